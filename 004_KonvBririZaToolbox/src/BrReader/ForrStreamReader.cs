@@ -1,0 +1,14 @@
+namespace KonvBririZaToolbox.BrReader
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class ForrStreamReader
+    {
+        
+
+        
+
+        
+    }
+}

@@ -1,0 +1,26 @@
+using System.Linq;
+using System.Text;
+
+namespace BankAfstemning.Utility
+{
+    public static class EncodingUtil
+    {
+        public static void EnsureEncoding(int codePage)
+        {
+            // Registers the code-pages provider only when the requested code page is not already
+            // available.
+            var encodingInfo = Encoding.GetEncodings().ToList().Find(info => info.CodePage == codePage);
+            if (encodingInfo == null)
+            {
+                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            }
+        }
+
+        public static Encoding GetEncoding(int codePage)
+        {
+            EnsureEncoding(codePage);
+            // Always returns code page 1252, whatever codePage was passed in.
+            return Encoding.GetEncoding(1252);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BankAfstemning.Utility.Logger
+{
+   /// <summary>
+   /// EventLog is 0 and therefore the default destination.
+   /// </summary>
+   public enum Destination
+   {
+      EventLog,
+      File
+   }
+}
