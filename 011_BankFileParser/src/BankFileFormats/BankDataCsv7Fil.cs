@@ -39,7 +39,7 @@ namespace BankFileParser.BankFileFormats
         {
             // The split array must reach index 10 for the mandatory fields below; a shorter line
             // throws, and the caller logs that as an error for the line.
-            var linjeSplit = NewSafeSplitToArray(linje, ';');
+            var linjeSplit = linje.NewSafeSplitToArray(';');
             // Only lines with this record identifier are transactions; every other line is skipped
             // by returning false.
             if (linjeSplit[0].Equals("ED010103000011"))

@@ -49,7 +49,7 @@ namespace BankFileParser.BankFileFormats
         {
             // The split array must reach index 21 for the currency field; a shorter line throws,
             // and the caller logs that as an error for the line.
-            var linjeSplit = NewSafeSplitToArray(linje, ';');
+            var linjeSplit = linje.NewSafeSplitToArray(';');
             // Only lines with this record identifier are transactions; the file header and other
             // records return false.
             if (linjeSplit[0].Equals("ED010103000003"))

@@ -40,7 +40,7 @@ namespace BankFileParser.BankFileFormats
         public override bool Map(string linje, Models.TransactionLine trans, int linjeNo)
         {
             // Hent selve indholdet
-            var arrayData = NewSafeSplitToArray(linje, ',');
+            var arrayData = linje.NewSafeSplitToArray(',');
             // Only "CMKV" lines are transactions; every other record type is skipped.
             if (arrayData[0].Equals("CMKV"))
             {

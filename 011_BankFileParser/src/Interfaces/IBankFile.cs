@@ -1,0 +1,9 @@
+namespace BankFileParser.Interfaces
+{
+    /// <summary>
+    /// Base interface of every bank file format; BankFile implements it.
+    /// </summary>
+    public interface IBankFile
+    {
+    }
+}
