@@ -142,6 +142,28 @@ namespace BankFileParser.Enums
         [StringValue("SDC V3 CSV")]                          
         SdcCsvV3Fil = 20,                                    
 
+        /// <summary>
+        /// Other names of Ukendt: an account without an import type
+        /// </summary>
+        UnKnown = Ukendt,
+        None = Ukendt,
+
+        /// <summary>
+        /// Other names of InternalAccount: an account whose postings are taken from the housing system
+        /// </summary>
+        InternAccount = InternalAccount,
+        ManualAccount = InternalAccount,
+        DsBoligApi = InternalAccount,
+        Panda = InternalAccount,
+
+        /// <summary>
+        /// Other names of GeneralXmlV1Fil: a bank's own Xml format, named by ImportTypeId and turned by its
+        /// XSLT into the General Xml layout
+        /// </summary>
+        ExtendedXml = GeneralXmlV1Fil,
+        XmlXslType = GeneralXmlV1Fil,
+        XlsAmpelX = GeneralXmlV1Fil,
+        XmlConvertedByXsl = GeneralXmlV1Fil,
     }
     
 }
