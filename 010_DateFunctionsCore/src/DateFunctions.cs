@@ -215,10 +215,9 @@ namespace DateFunctionsCore
         private static DateTime PrimoNextWeek(DateTime aDate) => PrimoThisWeek(aDate.AddDays(7));
 
         /// <summary>
-        /// Moves back to Monday: DayOfWeek counts Sunday as 0, so a Sunday moves forward 1 day
-        /// instead of back 6.
+        /// Moves back to Monday: DayOfWeek counts Sunday as 0, so a Sunday moves back 6 days.
         /// </summary>
-        private static DateTime PrimoThisWeek(DateTime aDate) => aDate.AddDays(-Convert.ToInt16(aDate.DayOfWeek) + Convert.ToInt16(DayOfWeek.Monday));
+        private static DateTime PrimoThisWeek(DateTime aDate) => aDate.AddDays(-((Convert.ToInt16(aDate.DayOfWeek) + 6) % 7));
 
         private static DateTime PrimoNextQuarter(DateTime aDate) => PrimoThisQuarter(aDate.AddMonths(3));
 
@@ -478,9 +477,7 @@ namespace DateFunctionsCore
 
             for (int i = 0; i< tmpString.Length; i++)
             {
-                // Tests validString while indexing tmpString. The two differ once letters have
-                // been removed.
-                if (!char.IsNumber(validString[i]))
+                if (!char.IsNumber(tmpString[i]))
                 {
                     if (tmpString[i] == ':')
                     {
@@ -578,7 +575,7 @@ namespace DateFunctionsCore
                     validString = new StringBuilder(validString).Remove(0, 1).ToString();
                     returnDate = _workingDate;
                 }
-                else if (tmp == ValidInput.ViDay || tmp == ValidInput.ViWeek)
+                else if ((tmp == ValidInput.ViDay || tmp == ValidInput.ViWeek) && char.IsLetter(validString[0]))
                 {
                     validString = new StringBuilder(validString).Remove(0, 1).ToString();
                     returnDate = DateTime.Today;
