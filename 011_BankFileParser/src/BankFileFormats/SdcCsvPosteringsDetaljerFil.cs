@@ -24,8 +24,7 @@ namespace BankFileParser.BankFileFormats
                 throw new FileTypeException("Ikke Sdc Detaljer CSV format");
             try
             {
-                // TestFil checks the date in field 7, while TestBankFileType and Map use field 8.
-                felter[7].ToDateTime("yyyy-MM-dd");
+                felter[8].ToDateTime("yyyy-MM-dd");
             }
             catch
             {

@@ -74,7 +74,7 @@ namespace BankFileParser.BankFileFormats
 
                 trans.Belob = beløb;
 
-                trans.LangTekst = splittet[6] + System.Environment.NewLine + splittet[6];
+                trans.LangTekst = splittet[5] + System.Environment.NewLine + splittet[6];
 
                 return true;
             }
