@@ -8,6 +8,9 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils.Menu
 {
+    /// <summary>A component that shows the menus of the controls it is set on (bar manager, ribbon).</summary>
+    public interface IDXMenuManager { }
+
     public class DXMenuItem
     {
         public DXMenuItem() : this(string.Empty) { }
