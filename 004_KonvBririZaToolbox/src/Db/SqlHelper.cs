@@ -3,14 +3,14 @@ using System.Globalization;
 
 namespace KonvBririZaToolbox.Db
 {
-    public class SqlHelper
+    public static class SqlHelper
     {
         /// <summary>
         /// Renders a value as an SQL literal: DateTime, string, decimal and float get special
         /// handling, and any other type uses ToString. A null value throws at GetType before any
         /// "NULL" branch can be reached.
         /// </summary>
-        public static string ConvertToSqlString(object value)
+        public static string ConvertToSqlString(this object value)
         {
             Type type = value.GetType();
             if (type == typeof(System.DateTime))

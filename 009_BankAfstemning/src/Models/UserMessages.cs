@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using KonvBririZaToolbox.Generel;
+using InfoMessageType = BankFileParser.Models.FileInfoMessageType;
 
 namespace BankAfstemning.Models
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using BankAfstemning.Formel;
 using KonvToolbox;
 
 namespace BankAfstemning.Utility

@@ -8,6 +8,8 @@ namespace BankFileParser.Models
         ImtInformation,
         ImtWarning,
         ImtError,
-        ImtSucces
+        ImtSucces,
+        // The same values under the names of KonvBririZaToolbox.Generel.InfoMessageType.
+        Information = ImtInformation, Warning = ImtWarning, Error = ImtError, Succes = ImtSucces
     }
 }
