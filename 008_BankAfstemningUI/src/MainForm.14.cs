@@ -31,7 +31,6 @@ using DevExpress.XtraGrid.Views.Base;
 using ModuleCallerToolbox;
 using BankAfstemningUI.Cache.Entities;
 using static BankAfstemning.lib.Enums.UserPermissions;
-using DevExpress.XtraRichEdit.Import.OpenXml;
 using KonvBririZaToolbox;
 using BankAfstemningUI.Properties;
 

@@ -1,12 +1,10 @@
 using DevExpress.Export;
 using DevExpress.Utils;
-using DevExpress.Utils.Extensions;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraCharts;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraRichEdit;
-using DevExpress.XtraVerticalGrid.Rows;
 using KonvToolbox.Strings;
 using KonvUiToolbox;
 using KonvBririZaToolbox.Db;

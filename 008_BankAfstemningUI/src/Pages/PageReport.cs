@@ -41,7 +41,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Printing;
 using KonvUiToolbox;
 using TextEdit = DevExpress.XtraEditors.TextEdit;
-using DevExpress.Drawing;
 using BankAfstemning.Utility;
 
 namespace BankAfstemningUI.Pages
