@@ -53,6 +53,21 @@ namespace DevExpress.XtraEditors
         protected override void OnCheckStateChanged(EventArgs e)
         {
             base.OnCheckStateChanged(e);
+            RaiseIfChanged();
+        }
+
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            base.OnCheckedChanged(e);
+            RaiseIfChanged();
+        }
+
+        private CheckState _raisedState;
+
+        private void RaiseIfChanged()
+        {
+            if (CheckState == _raisedState) return;
+            _raisedState = CheckState;
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             _properties.RaiseEditValueChanged(this);
         }
