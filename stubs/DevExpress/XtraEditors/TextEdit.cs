@@ -95,8 +95,9 @@ namespace DevExpress.XtraEditors
             _updatingText = true;
             try
             {
-                Text = GetDisplayText();
-                _lastAcceptedText = Text;
+                _showingCustomText = false;
+                base.Text = GetDisplayText();
+                _lastAcceptedText = base.Text;
             }
             finally
             {
@@ -108,21 +109,48 @@ namespace DevExpress.XtraEditors
         {
             if (!_updatingText)
             {
-                if (!_properties.Mask.IsMatch(Text))
+                if (!_properties.Mask.IsMatch(base.Text))
                 {
                     int caret = Math.Max(0, SelectionStart - 1);
                     _updatingText = true;
-                    Text = _lastAcceptedText;
+                    base.Text = _lastAcceptedText;
                     _updatingText = false;
-                    SelectionStart = Math.Min(caret, Text.Length);
+                    SelectionStart = Math.Min(caret, base.Text.Length);
                     return;
                 }
-                _lastAcceptedText = Text;
+                _lastAcceptedText = base.Text;
+                _showingCustomText = false;
                 IsModified = true;
-                if (!ParsesOnCommit) SetEditValue(Text, false);
+                if (!ParsesOnCommit) SetEditValue(base.Text, false);
                 else if (!Focused) DoValidate();
+                if (!Focused && CustomDisplayText != null && !ParsesOnCommit) ShowCustomText();
             }
             base.OnTextChanged(e);
+        }
+
+        private bool _showingCustomText;
+        private string _rawText;
+
+        /// <summary>
+        /// Text set from code or a binding is shown through CustomDisplayText, while Text still gives
+        /// the text that was set.
+        /// </summary>
+        private void ShowCustomText()
+        {
+            var raw = base.Text;
+            var shown = GetDisplayText();
+            if (shown == raw) return;
+            _updatingText = true;
+            try { base.Text = shown; }
+            finally { _updatingText = false; }
+            _rawText = raw;
+            _showingCustomText = true;
+        }
+
+        public override string Text
+        {
+            get => _showingCustomText ? _rawText : base.Text;
+            set => base.Text = value;
         }
 
         /// <summary>Turns the typed text into EditValue (ParseEditValue first); text that does not parse is put back.</summary>
@@ -130,7 +158,7 @@ namespace DevExpress.XtraEditors
         {
             if (!ParsesOnCommit || !IsModified) return true;
             IsModified = false;
-            var value = _properties.ParseText(Text, out bool valid);
+            var value = _properties.ParseText(base.Text, out bool valid);
             if (valid) SetEditValue(value, true);
             else UpdateText();
             return valid;
