@@ -38,6 +38,13 @@ namespace DevExpress.XtraEditors
 
         public IStyleController StyleController { get; set; }
 
+        /// <summary>Properties.ReadOnly: the text cannot be changed by typing.</summary>
+        public new bool ReadOnly
+        {
+            get => _properties.ReadOnly;
+            set => _properties.ReadOnly = value;
+        }
+
         public virtual string EditorTypeName => _properties.EditorTypeName;
 
         public bool IsModified { get; set; }
@@ -358,7 +365,7 @@ namespace DevExpress.XtraEditors
 
         public void ShowPopup()
         {
-            if (ReadOnly && Properties.ReadOnly || !Enabled) return;
+            if (Properties.ReadOnly || !Enabled) return;
             QueryPopUp?.Invoke(this, EventArgs.Empty);
             var content = CreatePopupControl();
             if (content == null) return;
