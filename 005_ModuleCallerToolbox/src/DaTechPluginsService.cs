@@ -38,7 +38,7 @@ namespace ModuleCallerToolbox
         /// <returns>PluginInfoModel</returns>
         public async Task<PluginInfoModel> GetPlugin(int programCode)
         {
-            var getPlugin = "/DaTech/GetPlugin".SetQueryParams(new
+            var getPlugin = "DaTech/GetPlugin".SetQueryParams(new
             {
                 programCode
             });
@@ -54,7 +54,7 @@ namespace ModuleCallerToolbox
         public async Task<IEnumerable<PluginInfoModel>> ReadPluginsByRequest(
             IEnumerable<VersionRequest> request = null)
         {
-            var readPluginsByRequestUrl = "/DaTech/ReadPluginsByRequest".SetQueryParams(new
+            var readPluginsByRequestUrl = "DaTech/ReadPluginsByRequest".SetQueryParams(new
             {
                 customerNo = _secureValues.CustomerNo,
                 serviceNo = _secureValues.ServiceNo
@@ -82,7 +82,7 @@ namespace ModuleCallerToolbox
         public async Task<IEnumerable<PluginInfoModel>> GetAllPlugins()
         {
             return await GetAsync<IEnumerable<PluginInfoModel>>(
-                       "/DaTech/GetAllPlugins".SetQueryParams(new
+                       "DaTech/GetAllPlugins".SetQueryParams(new
                        {
                            customerNo = _secureValues.CustomerNo,
                            serviceNo = _secureValues.ServiceNo
