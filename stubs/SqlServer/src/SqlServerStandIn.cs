@@ -13,7 +13,7 @@ namespace SqlServer {
     public sealed class SqlServerStandIn : IDisposable {
         readonly TcpListener _listener;
         readonly bool _deleteFile;
-        Database _database;
+        volatile Database _database;
         string _file;
 
         public int Port { get; }
@@ -42,8 +42,8 @@ namespace SqlServer {
             return new SqlServerStandIn(file, port, temp);
         }
 
-        /// <summary>Replaces the database by a new one with only the host ERP schema. Open client
-        /// connections keep the old file; SqlConnection.ClearAllPools() drops pooled ones.</summary>
+        /// <summary>Replaces the database by a new one with only the host ERP schema. Each client
+        /// connection, pooled ones too, runs its next request in a new session on the new database.</summary>
         public void Reset() {
             string old = _file;
             _file = Path.Combine(Path.GetTempPath(), "sqlstandin-" + Guid.NewGuid().ToString("N") + ".db");
@@ -62,7 +62,7 @@ namespace SqlServer {
                     return;
                 }
                 client.NoDelay = true;
-                var connection = new TdsConnection(client, _database);
+                var connection = new TdsConnection(client, () => _database);
                 new Thread(connection.Run) { IsBackground = true, Name = "SqlServerStandIn client" }.Start();
             }
         }

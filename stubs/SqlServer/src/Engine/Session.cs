@@ -100,6 +100,19 @@ namespace SqlServer.Engine {
             using (var cmd = Raw(sql)) cmd.ExecuteNonQuery();
         }
 
+        void ResetSequence(string table) {
+            foreach (string schema in new[] { "main", "temp" }) {
+                try {
+                    using (var cmd = Raw("DELETE FROM " + schema + ".sqlite_sequence WHERE name = @n")) {
+                        cmd.Parameters.AddWithValue("@n", table);
+                        cmd.ExecuteNonQuery();
+                    }
+                } catch (SqliteException) {
+                    // No table has had an IDENTITY column yet.
+                }
+            }
+        }
+
         SqliteCommand Command(string sql, IEnumerable<string> vars) {
             SqliteCommand cmd = Raw(sql);
             foreach (string key in vars) {

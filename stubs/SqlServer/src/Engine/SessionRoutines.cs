@@ -308,7 +308,7 @@ namespace SqlServer.Engine {
                             throw new TSqlError(3701, "Cannot drop the table '" + table + "', because it does not exist or you do not have permission.", 11);
                         }
                         RawExec("DROP TABLE " + (info.Temp ? "temp." : "") + Translator.Q(table));
-                        RawExec("DELETE FROM sqlite_sequence WHERE name = '" + table.Replace("'", "''") + "'");
+                        ResetSequence(table);
                         Catalog.Invalidate();
                     }
                     break;

@@ -143,7 +143,7 @@ namespace SqlServer.Engine {
                     string table = new Translator(this).TableName(t.TableName);
                     if (Catalog.Table(table) == null) throw new TSqlError(4701, "Cannot find the object \"" + table + "\" because it does not exist or you do not have permissions.");
                     RawExec("DELETE FROM " + Translator.Q(table));
-                    RawExec("DELETE FROM sqlite_sequence WHERE name = '" + table.Replace("'", "''") + "'");
+                    ResetSequence(table);
                     return Flow.Normal;
                 }
                 default:

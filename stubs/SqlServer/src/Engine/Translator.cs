@@ -688,7 +688,7 @@ namespace SqlServer.Engine {
             string A(int i, out SqlType at) => Expr(args[i], scope, out at);
             string Part(int i) {
                 if (args[i] is ColumnReferenceExpression cr && cr.MultiPartIdentifier.Count == 1) return Lit(cr.MultiPartIdentifier.Identifiers[0].Value);
-                if (args[i] is StringLiteral sl) return Lit(sl.Value);
+                if (args[i] is Literal sl && (sl.LiteralType == LiteralType.Identifier || sl.LiteralType == LiteralType.String)) return Lit(sl.Value);
                 throw new TSqlError(155, "Invalid parameter 1 specified for " + name + ".");
             }
             string Args(out List<SqlType> types) {

@@ -14,11 +14,14 @@ namespace SqlServer.Tds {
 
         readonly TcpClient _client;
         readonly Stream _stream;
-        readonly Database _database;
+        readonly Func<Database> _database;
         Session _session;
+        string _dbName, _user, _app, _host;
         int _packetSize = 4096;
 
-        public TdsConnection(TcpClient client, Database database) {
+        /// <summary>database gives the server's current database; after a reset, the next request
+        /// of a pooled connection runs in a new session on the new database.</summary>
+        public TdsConnection(TcpClient client, Func<Database> database) {
             _client = client;
             _stream = client.GetStream();
             _database = database;
@@ -112,6 +115,10 @@ namespace SqlServer.Tds {
             var writer = new TdsWriter();
             try {
                 if (_session == null) throw new TSqlError(18456, "Login failed.");
+                if (_session.Db != _database()) {
+                    _session.Close();
+                    _session = new Session(_database(), _dbName, _user, _app, _host);
+                }
                 switch (type) {
                     case PktSqlBatch: {
                         var r = new TdsReader(payload);
@@ -186,7 +193,11 @@ namespace SqlServer.Tds {
                 return;
             }
             if (dbName.Length == 0) dbName = "master";
-            _session = new Session(_database, dbName, user, app, host);
+            _dbName = dbName;
+            _user = user;
+            _app = app;
+            _host = host;
+            _session = new Session(_database(), dbName, user, app, host);
             w.EnvChange(1, dbName, "master");
             w.Message(false, 5701, 2, 0, "Changed database context to '" + dbName + "'.", "", 1);
             w.EnvCollation();

@@ -209,6 +209,15 @@ namespace SqlServer.Tds {
 
         /// <summary>A value in a bulk-load ROW: text, ntext and image carry a text pointer first.</summary>
         public object RowValue(TdsTypeInfo t) {
+            if (t.Type == 0x6A || t.Type == 0x6C) {
+                // SqlClient's bulk copy writes the metadata length but always 16 bytes of magnitude.
+                int len = Byte();
+                if (len == 0) return DBNull.Value;
+                bool positive = Byte() == 1;
+                int lo = Int(), mid = Int(), hi = Int();
+                Int();
+                return (double)new decimal(lo, mid, hi, !positive, t.Scale);
+            }
             if (t.Type == 0x23 || t.Type == 0x63 || t.Type == 0x22) {
                 int ptrLen = Byte();
                 if (ptrLen == 0) return DBNull.Value;
