@@ -57,7 +57,8 @@ namespace SqlServer.Engine {
             _s = session;
         }
 
-        public static string Q(string identifier) => "\"" + identifier.Replace("\"", "\"\"") + "\"";
+        /// <summary>Quotes an identifier with backticks: SQLite reads a double-quoted name that matches no column as a string.</summary>
+        public static string Q(string identifier) => "`" + identifier.Replace("`", "``") + "`";
 
         static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
 
