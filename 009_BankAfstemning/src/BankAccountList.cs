@@ -138,7 +138,7 @@ namespace BankAfstemning
                         "Type = @Type, BbanType = @BbanType, Bban = @Bban, Iban = @Iban, BankCode = @BankCode, AccountNumber = @AccountNumber, LinkedAccountId = @LinkedId, " +
                         "ImportType = @ImportType, ImportTypeId = @ImportTypeId" +
                         " WHERE DSBankAccountId = @baAccountId", conn))
-	                    foreach (var ba in ToList().Where(a => a.IsDirty))
+	                    foreach (var ba in this.ToList().Where(a => a.IsDirty))
 	                    {
 		                    ba.FixAccount();
 
@@ -186,7 +186,7 @@ namespace BankAfstemning
         {
             try
             {
-	            var changedAccounts = ToList().Where(a => a.IsDirty).ToList();
+	            var changedAccounts = this.ToList().Where(a => a.IsDirty).ToList();
 	            if (changedAccounts.Count <= 0) return;
 	            using (var conn = new SqlConnection(_valdafenDb.Connectionstring))
                 {
@@ -266,7 +266,7 @@ namespace BankAfstemning
             return found?.AccountId ?? 0;
         }
 
-        public List<BankAccount> AllBankAccountsInCompany(User user, bool useGroup = true)
+        public List<BankAccount> AllBankAccountsInCompany(User user = null, bool useGroup = true)
         {
             var list = new List<BankAccount>();
             

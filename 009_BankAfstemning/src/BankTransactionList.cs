@@ -2094,7 +2094,7 @@ namespace BankAfstemning
             GetAllBankTransactions(bankAccountId, from, to);
             DoublesHandler.CalculateDoubleLevel(this, ignoreMarked);
 
-            foreach (var banktrans in ToList().Where(bankTrans => autoMarkLevels.Contains(bankTrans.DuplicateLevel)))
+            foreach (var banktrans in this.ToList().Where(bankTrans => autoMarkLevels.Contains(bankTrans.DuplicateLevel)))
             {
                 banktrans.BankAccountId = -Math.Abs(bankAccountId);
                 banktrans.Taint();

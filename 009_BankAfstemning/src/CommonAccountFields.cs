@@ -6,7 +6,6 @@ using BankAfstemning.Models;
 using BankAfstemning.Formel;
 using DevExpress.Data.Filtering;
 using BankAfstemning.Integration;
-using KonvBririZaToolbox.Toolbox.ModuleField;
 
 namespace BankAfstemning
 {

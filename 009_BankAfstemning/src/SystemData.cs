@@ -15,7 +15,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using TalroZa;
-using static BankAfstemning.BankafstemningEnum;
+using BankAfstemning.BankafstemningEnum;
 
 namespace BankAfstemning
 {

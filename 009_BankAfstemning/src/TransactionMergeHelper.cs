@@ -26,7 +26,7 @@ namespace BankAfstemning
         /// then saves both lists and rechecks whether the account of the first external posting
         /// balances. The caller's lists are modified in place.
         /// </summary>
-        public void MergeTransactions(User user, System.Collections.Generic.List<ExternalTransaction> etrows, System.Collections.Generic.List<BankTransaction> btrows, bool automatch, UserSettingsClass usersettings, CalcMethodParams calcParams)
+        public void MergeTransactions(User user, System.Collections.Generic.List<ExternalTransaction> etrows, System.Collections.Generic.List<BankTransaction> btrows, bool automatch = false, UserSettingsClass settings = null, CalcMethodParams calcMethodParams = null)
         {
             if (etrows == null || btrows == null) return;
 
@@ -68,14 +68,14 @@ namespace BankAfstemning
 
             _externalTransactionList.UpdateExternalTransactionsMapped(
                     user,
-                    calcParams.SystemSetting,
-                    calcParams.ExternalTransactionTable,
-                    calcParams.ExternalTransactionLink,
+                    calcMethodParams.SystemSetting,
+                    calcMethodParams.ExternalTransactionTable,
+                    calcMethodParams.ExternalTransactionLink,
                     true);
             _bankTransactionList.UpdateBankTransactions(user, true);
             // The account looked up is the one of the first surviving external row, so all rows
             // are assumed to belong to the same account.
-            _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == etrows[0].ExternAccountId), usersettings, calcParams);
+            _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == etrows[0].ExternAccountId), settings, calcMethodParams);
         }
 
         private void MatchTransactions1On1(ExternalTransaction externalTransaction, BankTransaction bankTransaction, bool automatch)
@@ -171,20 +171,20 @@ namespace BankAfstemning
         /// Undoing one external posting also undoes every posting linked to it, directly or through
         /// further links.
         /// </summary>
-        public void UnmergeExternalTransaction(User user, ExternalTransaction transaction, UserSettingsClass usersettings, CalcMethodParams calcParams)
+        public void UnmergeExternalTransaction(User user, ExternalTransaction transaction, UserSettingsClass settings, CalcMethodParams calcMethodParams)
         {
             if (transaction == null) return;
             if (_bankTransactionList == null) return;
             if (_externalTransactionList == null) return;
             _bankIterate = new System.Collections.Generic.List<BankTransaction>();
             _externalIterate = new System.Collections.Generic.List<ExternalTransaction> { transaction };
-            AddBankTransAction(new System.Collections.Generic.List<int> { transaction.TransactionId }, calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
-            IntUpdate(user, calcParams.SystemSetting, calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
+            AddBankTransAction(new System.Collections.Generic.List<int> { transaction.TransactionId }, calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
+            IntUpdate(user, calcMethodParams.SystemSetting, calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
 
-            _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == transaction.ExternAccountId), usersettings, calcParams);
+            _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == transaction.ExternAccountId), settings, calcMethodParams);
         }
 
-        public void UnmergeExternalTransactions(User user, System.Collections.Generic.List<ExternalTransaction> transrows, UserSettingsClass usersettings, CalcMethodParams calcParams)
+        public void UnmergeExternalTransactions(User user, System.Collections.Generic.List<ExternalTransaction> transrows, UserSettingsClass settings, CalcMethodParams calcMethodParams)
         {
             if (transrows == null) return;
             if (!transrows.Any()) return;
@@ -198,18 +198,18 @@ namespace BankAfstemning
                 _bankIterate = new System.Collections.Generic.List<BankTransaction>();
                 _externalIterate = new System.Collections.Generic.List<ExternalTransaction>();
                 _externalIterate.AddRange(externalTransactions);
-                AddBankTransAction(_externalIterate.Select(et => et.TransactionId).ToList(), calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
-                IntUpdate(user, calcParams.SystemSetting, calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
+                AddBankTransAction(_externalIterate.Select(et => et.TransactionId).ToList(), calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
+                IntUpdate(user, calcMethodParams.SystemSetting, calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
             }
             // The balance check uses the account of the first posting in the whole external list,
             // not of the undone rows, and it runs even when nothing was undone.
             var externalTrans = _externalTransactionList.FirstOrDefault();
             if (externalTrans != null)
-                _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == externalTrans.ExternAccountId), usersettings, calcParams);
+                _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == externalTrans.ExternAccountId), settings, calcMethodParams);
 
         }
 
-        public void UnmergeBankTransaction(User user, BankTransaction transaction, UserSettingsClass usersettings, CalcMethodParams calcParams)
+        public void UnmergeBankTransaction(User user, BankTransaction transaction, UserSettingsClass settings, CalcMethodParams calcMethodParams)
         {
             if (transaction == null) return;
             if (_bankTransactionList == null) return;
@@ -217,15 +217,15 @@ namespace BankAfstemning
             _bankIterate = new System.Collections.Generic.List<BankTransaction>();
             _externalIterate = new System.Collections.Generic.List<ExternalTransaction>();
             _bankIterate.Add(transaction);
-            AddExternalTransAction(new System.Collections.Generic.List<int> { transaction.TransactionId }, calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
-            IntUpdate(user, calcParams.SystemSetting, calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
+            AddExternalTransAction(new System.Collections.Generic.List<int> { transaction.TransactionId }, calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
+            IntUpdate(user, calcMethodParams.SystemSetting, calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
             // The account comes from the first external posting reached by the walk. If none was
             // reached, the lookup searches for a null account id.
-            _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == _externalIterate.FirstOrDefault()?.ExternAccountId), usersettings, calcParams);
+            _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == _externalIterate.FirstOrDefault()?.ExternAccountId), settings, calcMethodParams);
 
         }
 
-        public void UnmergeBankTransactions(User user, System.Collections.Generic.List<BankTransaction> transrows, UserSettingsClass usersettings, CalcMethodParams calcParams)
+        public void UnmergeBankTransactions(User user, System.Collections.Generic.List<BankTransaction> transrows, UserSettingsClass settings, CalcMethodParams calcMethodParams)
         {
             if (transrows == null) return;
             if (!transrows.Any()) return;
@@ -238,12 +238,12 @@ namespace BankAfstemning
                 _bankIterate = new System.Collections.Generic.List<BankTransaction>();
                 _externalIterate = new System.Collections.Generic.List<ExternalTransaction>();
                 _bankIterate.AddRange(bankTransactions);
-                AddExternalTransAction(_bankIterate.Select(b => b.TransactionId).ToList(), calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
-                IntUpdate(user, calcParams.SystemSetting, calcParams.ExternalTransactionTable, calcParams.ExternalTransactionLink);
+                AddExternalTransAction(_bankIterate.Select(b => b.TransactionId).ToList(), calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
+                IntUpdate(user, calcMethodParams.SystemSetting, calcMethodParams.ExternalTransactionTable, calcMethodParams.ExternalTransactionLink);
             }
             var externalTrans = _externalTransactionList.FirstOrDefault();
             if (externalTrans != null)
-                _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == externalTrans.ExternAccountId), usersettings, calcParams);
+                _externalAccountList.CheckAtunement(_externalAccountList.Find(ea => ea.AccountId == externalTrans.ExternAccountId), settings, calcMethodParams);
         }
 
         /// <summary>

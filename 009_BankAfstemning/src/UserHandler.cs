@@ -527,7 +527,7 @@ namespace BankAfstemning
         /// Lists users whose AccessToken is not null. A null or non-positive groupId adds no group
         /// filter, since the lifted comparison null &gt; 0 is false.
         /// </summary>
-        public List<User> GetAccessUsers(int? groupId)
+        public List<User> GetAccessUsers(int? groupId = null)
         {
             List<User> result = new List<User>();
             try

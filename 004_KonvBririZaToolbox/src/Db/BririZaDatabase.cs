@@ -541,7 +541,7 @@ END";
         /// Returns the first column of the first row, converted to T; no rows or a failed
         /// conversion give default(T). With openclose false the caller must open the connection.
         /// </summary>
-        public static T DoSql<T>(SqlConnection connection, string sql, bool openclose)
+        public static T DoSql<T>(SqlConnection connection, string sql, bool openclose = true)
         {
             T result = default(T);
             using (SqlCommand command = connection.CreateCommand())
@@ -588,7 +588,7 @@ END";
             }
         }
 
-        public static bool Exists(SqlConnection connection, string sql, bool openclose)
+        public static bool Exists(SqlConnection connection, string sql, bool openclose = true)
         {
             using (SqlCommand command = connection.CreateCommand())
             {

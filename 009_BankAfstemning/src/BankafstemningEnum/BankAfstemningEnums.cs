@@ -5,7 +5,15 @@ namespace BankAfstemning.BankafstemningEnum
    public enum LicensType
    {
       Basis,
-      Normal
+      Normal,
+      Bankkassen,
+      // The product and feature names that the program checks; a higher value includes the lower.
+      BankafstemningOld = Basis,
+      BankafstemUdvidet = Normal,
+      Plus = Normal,
+      FULL = Normal,
+      OpenApi = Normal,
+      TilmeldingAdresseFunk = Normal
    }
 
    public enum SyncValidationControlLevel
@@ -23,7 +31,10 @@ namespace BankAfstemning.BankafstemningEnum
       Old = -1,
       None,
       Own,
-      Chosen
+      Chosen,
+      AlleKonti = None,
+      EgneKonti = Own,
+      ValgteKonti = Chosen
    }
 
    /// <summary>
@@ -58,7 +69,22 @@ namespace BankAfstemning.BankafstemningEnum
       ValidateBalanceOnInternalCounterEntries,
       [CanUserChangeValue( true )]
       [DefaultBoolValue( true )]
-      AddTilbageFortAlone
+      AddTilbageFortAlone,
+      [CanUserChangeValue( true )]
+      [DefaultBoolValue( false )]
+      Konvtekstbox,
+      [CanUserChangeValue( true )]
+      [DefaultBoolValue( false )]
+      Attune,
+      [CanUserChangeValue( true )]
+      [DefaultBoolValue( false )]
+      Performance,
+      [CanUserChangeValue( true )]
+      [DefaultBoolValue( false )]
+      IsAttunedExperiment1,
+      [CanUserChangeValue( true )]
+      [DefaultBoolValue( false )]
+      GetStatementPeriod
    }
 
 
@@ -78,6 +104,9 @@ namespace BankAfstemning.BankafstemningEnum
    {
       None,
       AutoFetch,
-      Splash
+      Splash,
+      // The program's names: an unattended start syncs, any other start shows the main form.
+      AutoSync = AutoFetch,
+      MainForm = Splash
    }
 }

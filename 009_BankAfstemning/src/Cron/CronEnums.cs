@@ -17,7 +17,16 @@ namespace BankAfstemning.Cron
       Weekly,
       Monthly,
       Yearly,
-      Once
+      Once,
+      // CronEditor's tabs name the same schedules.
+      Days = Daily,
+      Weeks = Weekly,
+      Months = Monthly,
+      Years = Yearly,
+      Time = 8,
+      ftpheader,
+      identifier,
+      webheader
    };
 
    /// <summary>
@@ -43,7 +52,9 @@ namespace BankAfstemning.Cron
       [Display( Name = "Dag" )]
       Day,
       [Display( Name = "Hverdag" )]
-      WorkDay
+      WorkDay,
+      [Display( Name = "Hverdag" )]
+      WeekDay = WorkDay
    }
 
    /// <summary>

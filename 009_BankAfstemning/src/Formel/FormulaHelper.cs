@@ -58,7 +58,7 @@ namespace BankAfstemning.Formel
             return (T)attribute;             
         }
 
-        public static string ReplacePattern<T>(string pattern)
+        public static string ReplacePattern<T>(this string pattern)
         {
             string returnStr = pattern;
             if (string.IsNullOrEmpty(returnStr))

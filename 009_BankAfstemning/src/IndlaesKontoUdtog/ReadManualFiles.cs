@@ -55,7 +55,7 @@ namespace BankAfstemning.IndlaesKontoUdtog
             return true;
         }
 
-        public void ReadFiles(Translator translator, int? group)
+        public void ReadFiles(Translator translator, int? group = null)
         {
             if (!Shouldcontinue())
             {

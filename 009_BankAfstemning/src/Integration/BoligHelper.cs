@@ -265,7 +265,7 @@ namespace BankAfstemning.Integration
         /// Reserves antal consecutive ids for tabelNavn through sp_GetNextId and returns what the
         /// procedure outputs; 0 when it returns null.
         /// </summary>
-        public static int GetNextId(string tabelNavn, int antal)
+        public static int GetNextId(string tabelNavn, int antal = 1)
         {
             int ret = 0;
             using (var conn = new SqlConnection(SystemData.Instance.ValdafenDb.Connectionstring))

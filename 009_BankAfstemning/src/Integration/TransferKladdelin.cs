@@ -55,7 +55,7 @@ namespace BankAfstemning.Integration
             _numrator = new Numrator(_systemData.ValdafenDb.Connectionstring);
         }
 
-        public TransferKladdelin(SystemData systemData, ExternalAccount externalAccount, BankAccount bankAccount, bool automatic)
+        public TransferKladdelin(SystemData systemData, ExternalAccount externalAccount, BankAccount bankAccount, bool automatic = false)
         {
             _systemData = systemData;
             _externalAccount = externalAccount;

@@ -8,7 +8,13 @@ namespace BankAfstemning.Models
    {
       Selected,
       FilteretItems,
-      All
+      All,
+      // The names that the screens use for the same levels.
+      Single = Selected,
+      Soft = Selected,
+      Current = FilteretItems,
+      Group = FilteretItems,
+      AllVisible = All
    }
    /// <summary>
    /// All equals Accept | Approve (1 | 2 = 3) numerically, although the enum is not marked Flags.
@@ -18,14 +24,38 @@ namespace BankAfstemning.Models
       None = 0,
       Accept = 1,
       Approve = 2,
-      All = 3
+      All = 3,
+      // The steps that the screens name: reconciling sets the reconciled-to date (Accept),
+      // approving sets the approval (Approve), and a step without divided approval does both.
+      Afstemt = Accept,
+      Primo = Accept,
+      Started = Accept,
+      Godkendt = All,
+      Manager = Approve,
+      AfstemDone = Approve,
+      AccountApproval = Approve,
+      BankReport = All,
+      Possibles = All,
+      Discharged = All
    };
 
    public enum GodkendelseType
    {
       Default = 0,
       ApproveWithNote = 1,
-      ApproveWithoutNote = 2
+      ApproveWithoutNote = 2,
+      // The screens' names: a pdf note is the note of the default approval.
+      Pdf = Default,
+      Note = ApproveWithNote,
+      MedNote = ApproveWithNote,
+      AfstemMedNote = ApproveWithNote,
+      GodkendMedNote = ApproveWithNote,
+      Godkendt = ApproveWithNote,
+      Intet = ApproveWithoutNote,
+      UdenNote = ApproveWithoutNote,
+      AfstemUdenNote = ApproveWithoutNote,
+      GodkendUdenNote = ApproveWithoutNote,
+      GodkendtUkontrolleret = ApproveWithoutNote
    };
 
    /// <summary>
@@ -51,7 +81,11 @@ namespace BankAfstemning.Models
       WrongMapped,
       Returned,
       Ignored,
-      Duplicate
+      Duplicate,
+      Normal,
+      PartialMapping,
+      External,
+      Internal
    }
 
    /// <summary>
@@ -62,7 +96,27 @@ namespace BankAfstemning.Models
       [StringValue("Valdafen Bolig finanspost")]
       BririZaTransaction = 1,
       [StringValue("Importeret finanspost")]
-      ExternalTransaction = 2
+      ExternalTransaction = 2,
+      // Postings of the housing system's ledger (FinPos).
+      [StringValue("Valdafen Bolig finanspost")]
+      ViaBank = BririZaTransaction,
+      [StringValue("Valdafen Bolig finanspost")]
+      Import = BririZaTransaction,
+      [StringValue("Valdafen Bolig finanspost")]
+      LikvidKonto = BririZaTransaction,
+      // Imported postings (DSFinancialTransaction).
+      [StringValue("Importeret finanspost")]
+      File = ExternalTransaction,
+      [StringValue("Importeret finanspost")]
+      Finance = ExternalTransaction,
+      [StringValue("Importeret finanspost")]
+      Extern = ExternalTransaction,
+      [StringValue("Importeret finanspost")]
+      Arkiv = ExternalTransaction,
+      Manual = 3,
+      Tax = 4,
+      Vsd = 5,
+      ExtremeKontoTerminer = 6
    }
 
    public enum AutoafstemMetode
@@ -80,7 +134,14 @@ namespace BankAfstemning.Models
       One,
       Selected,
       Visible,
-      All
+      All,
+      Single = One,
+      SelectedAccount = One,
+      SelectedRows = Selected,
+      ChoseAccounts = Selected,
+      Filtered = Visible,
+      Filter = Visible,
+      AllAccounts = All
    }
 
    public enum TagType
@@ -88,7 +149,14 @@ namespace BankAfstemning.Models
       [StringValue("Simple")]
       Simple,
       [StringValue("Formula")]
-      Formula
+      Formula,
+      // 0 is a value and 1 a formula, as stored in DsRecordTag.
+      [StringValue("Simple")]
+      Value = Simple,
+      [StringValue("Simple")]
+      Account = Simple,
+      [StringValue("Formula")]
+      Amount = Formula
    }
 
    /// <summary>
@@ -132,5 +200,15 @@ namespace BankAfstemning.Models
       Full,
       [StringValue("DubletLevelFullStateDiff")]
       FullStateDiff,
+      NoLevel,
+      Duplicate,
+      OldDuplicate,
+      PossibleDuplicate,
+      AmountMatch,
+      AmounAndDateMatch,
+      TextAndAmountMatch,
+      TextAndDateMatch,
+      BalanceAndAmountMatch,
+      BalanceAndDateMatch
    }
 }

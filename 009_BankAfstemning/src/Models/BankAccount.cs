@@ -1,9 +1,9 @@
 using BankAfstemning.Update;
 using BankAfstemning.Utility;
 using BankFileParser.Extensions;
+using IBanParser = BankAfstemning.Utility.IBanParser;
 using KonvBririZaToolbox.Extensions;
 using KonvBririZaToolbox.Kode;
-using KonvBririZaToolbox.Ui;
 using System;
 using System.ComponentModel;
 using System.Data.SqlClient;

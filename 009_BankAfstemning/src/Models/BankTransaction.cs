@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BankAfstemning.Experimental;
 using BankAfstemning.Properties;
 using BankAfstemning.Utility;
 using KonvBririZaToolbox.Db;
@@ -10,7 +9,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Data.SqlClient;
 using BankAfstemning.BankafstemningEnum;
-using KonvBririZaToolbox.Util;
 using BankAfstemning.Update;
 
 namespace BankAfstemning.Models

@@ -83,7 +83,7 @@ namespace BankAfstemning.Models
         /// Returns ids as an SQL IN list, e.g. "3, 7"; "-1" when none match, so "IN ()" is never
         /// produced.
         /// </summary>
-        public static string GetInSqlByKodeGruppe(List<Kode> koder, int kodeGruppe)
+        public static string GetInSqlByKodeGruppe(List<Kode> koder, int kodeGruppe = (int)LikvidkontoStatus.Åben)
         {
             List<Kode> foundKoder = GetByKodeGruppe(koder, kodeGruppe);
 

@@ -7,7 +7,7 @@ namespace BankAfstemning.Utility
         /// <summary>
         /// Clamps to 1900-01-01, drops the time and marks the result Local.
         /// </summary>
-        public static DateTime MakeValidFirstDate(DateTime input)
+        public static DateTime MakeValidFirstDate(this DateTime input)
         {
             var firstDate = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
             var date = input <= firstDate ? firstDate : input;

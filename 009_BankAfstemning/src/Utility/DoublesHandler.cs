@@ -11,7 +11,7 @@ namespace BankAfstemning.Utility
     public static class DoublesHandler
     {
         /// <exception cref="Exception">Exception can be thrown from this object</exception>
-        public static void CalculateDoubleLevel(BankTransactionList transactionList, bool ignoreMarked)
+        public static void CalculateDoubleLevel(BankTransactionList transactionList, bool ignoreMarked = false)
         {
             // Never cancels, so every transaction is processed.
             CalculateDoubleLevel(transactionList, ignoreMarked, () => false, () => { });

@@ -1,8 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Text;
-using BankAfstemning.CalcFinInternal;
-using BulkExecuteToolBox;
 using KonvBririZaToolbox.Db;
 
 namespace BankAfstemning.Utility

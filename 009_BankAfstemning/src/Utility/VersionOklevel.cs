@@ -7,6 +7,10 @@ namespace BankAfstemning.Utility
     {
         Fail = 0,
         Ok = 1,
-        Valdafen = 2
+        Valdafen = 2,
+        ClientShouldUpgrade = 3,
+        DbShouldUpgrade = 4,
+        Toohigh = 5,
+        Toolow = 6
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using BankAfstemning.Integration;
 using BankAfstemning.Models;
-using BulkExecuteToolBox;
 using KonvBririZaToolbox.Db;
 
 namespace BankAfstemning.Utility

@@ -6,6 +6,7 @@ namespace BankAfstemning.Utility.Logger
    public enum Destination
    {
       EventLog,
-      File
+      File,
+      Eventlog = EventLog
    }
 }

@@ -1,0 +1,11 @@
+using KonvBririZaToolbox.Db;
+
+namespace BankAfstemning.Update
+{
+    public static class DatabaseOpdatering
+    {
+        public static void UpdateDatabase(BririZaDatabase valdafenDb)
+        {
+        }
+    }
+}
