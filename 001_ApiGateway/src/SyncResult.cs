@@ -8,6 +8,16 @@ namespace ApiGateway {
 	    Fail = 1,
 	    NoData = 2,
 	    NotConnected = 3,
-	    AccessDenied = 4
+	    AccessDenied = 4,
+	    // The names that 008 uses for the same results
+	    Success = Ok,
+	    Failed = Fail,
+	    Error = Fail,
+	    NoNewData = NoData,
+	    No_New_Data = NoData,
+	    LoginFailed = NotConnected,
+	    Login_Error = NotConnected,
+	    ConnectionError = NotConnected,
+	    AccountLocked = AccessDenied
 	}
 }

@@ -9,9 +9,9 @@ using System.Threading.Tasks;
 using BankAfstemning;
 using BankAfstemning.Models;
 
-using DortalinBririZaToolbox.Db;
+using KonvBririZaToolbox.Db;
 
-using DortalinToolbox;
+using KonvToolbox;
 
 using ModuleCallerToolbox;
 
@@ -130,7 +130,7 @@ namespace ApiGateway
 
                 foreach (var item in users)
                 {
-                    _openBankingService.RequestAccountSynchronization(item.AccessToken, RedirectUrl, "da");
+                    _openBankingService.RequestAccountSynchronization(item.AccessToken, RedirectUrl, "da", false);
                 }
 
 
@@ -730,7 +730,7 @@ namespace ApiGateway
             BankAccount mapResult = BankAccountMap(user, account, false);
             mapAccountList.Add(mapResult);
 
-            return new BankAccountList().SaveAccounts(_valdafenDb, mapAccountList, user.DsGruppeid);
+            return new BankAccountList().SaveAccounts(_valdafenDb, mapAccountList, user.DsGruppeid, false);
         }
 
         private void MapAccounts(List<GetAccountItem> accounts)
@@ -749,7 +749,7 @@ namespace ApiGateway
 
             SystemData.Instance.LogHandler.LogDebug("MapAccounts newBanks: " + mapAccountList.Count.ToString());
 
-            new BankAccountList().SaveAccounts(_valdafenDb, mapAccountList);
+            new BankAccountList().SaveAccounts(_valdafenDb, mapAccountList, null, false);
         }
 
         private UserMessages MapAccounts(User user, OpenBankingResult<IEnumerable<AccountDto>> accounts, bool changeOwner)

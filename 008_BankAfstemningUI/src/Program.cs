@@ -437,12 +437,12 @@ namespace BankAfstemningUI
             SystemData.Instance.LogHandler.Log(EventLogEntryType.Information, "AutoFetch Start");
             // Tokens are refreshed before synchronising, so the fetch runs with current
             // credentials.
-            viiaApi.RefreshAllTokens();
+            viiaApi.RefreshAllTokens(null);
 
             SystemData.Instance.LogHandler.LogDebug("SynchronizeDataFromViiaDataByGroupFromViia 1");
             // Reserved transactions are fetched only when ReserveredePoster is off. Forced is
             // passed through from the command line.
-            viiaApi.SynchronizeDataFromViiaDataByGroupFromViia(fromDate, null, !SystemData.Instance.SystemSetting.ReserveredePoster, SystemData.Instance.Pars.ValueExists("Forced"), Translator.Instance, SystemData.Instance.SystemSetting.HandleDoubleTransactions, SystemData.Instance.SystemSetting.AutoMarkLevels);
+            viiaApi.SynchronizeDataFromViiaDataByGroupFromViia(fromDate, null, !SystemData.Instance.SystemSetting.ReserveredePoster, SystemData.Instance.Pars.ValueExists("Forced"), Translator.Instance, SystemData.Instance.SystemSetting.HandleDoubleTransactions, SystemData.Instance.SystemSetting.AutoMarkLevels, SystemData.Instance.SystemSetting.SmartFetch);
 
             SystemData.Instance.LogHandler.LogDebug("SynchronizeDataFromViiaDataByGroupFromViia manualFiles");
             new ReadManualFiles(SystemData.Instance.ValdafenDb, bankAccountList.GetBankAccountId).ReadFiles(Translator.Instance);

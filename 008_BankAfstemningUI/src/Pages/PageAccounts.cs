@@ -1046,7 +1046,7 @@ namespace BankAfstemningUI.Pages
                     !SystemData.Instance.SystemSetting.ReserveredePoster,
                     Translator.Instance, 
                     SystemData.Instance.SystemSetting.HandleDoubleTransactions,
-                    SystemData.Instance.SystemSetting.AutoMarkLevels);
+                    SystemData.Instance.SystemSetting.AutoMarkLevels, SystemData.Instance.SystemSetting.SmartFetch);
                 if (result != null && result.HasError())
                 {
                     InfoMessageUc.ShowInfoDialog(Resources.Program_Main_BankAccountSynk, result);
@@ -1255,7 +1255,7 @@ namespace BankAfstemningUI.Pages
                                     false, 
                                     Translator.Instance, 
                                     SystemData.Instance.SystemSetting.HandleDoubleTransactions,
-                                    SystemData.Instance.SystemSetting.AutoMarkLevels);
+                                    SystemData.Instance.SystemSetting.AutoMarkLevels, SystemData.Instance.SystemSetting.SmartFetch);
                             });
                         }
                         finally
