@@ -34,12 +34,16 @@ namespace SqlServer.Engine {
                     default: return r;
                 }
             } catch (Exception ex) {
-                var error = ex as TSqlError ?? (ex.InnerException as TSqlError) ?? new TSqlError(50000, ex.Message);
-                if (Session.Current != null) Session.Current.PendingError = error;
-                byte[] msg = Encoding.UTF8.GetBytes(error.Message);
-                sqlite3_result_error((IntPtr)ContextField.GetValue(this), msg, msg.Length);
-                return error.Message;
+                return Fail(this, ex as TSqlError ?? (ex.InnerException as TSqlError) ?? new TSqlError(50000, ex.Message));
             }
+        }
+
+        /// <summary>Ends the SQLite statement with the error; the session reports it.</summary>
+        public static object Fail(SqliteFunction function, TSqlError error) {
+            if (Session.Current != null) Session.Current.PendingError = error;
+            byte[] msg = Encoding.UTF8.GetBytes(error.Message);
+            sqlite3_result_error((IntPtr)ContextField.GetValue(function), msg, msg.Length);
+            return error.Message;
         }
 
         public static void RegisterAll() {
@@ -555,6 +559,28 @@ namespace SqlServer.Engine {
             var st = contextData as State;
             if (st == null || !st.Any) return DBNull.Value;
             return st.Real ? (object)(double)st.Sum : (long)st.Sum;
+        }
+    }
+
+    /// <summary>The value of a scalar subquery; more than one row is T-SQL's error 512.</summary>
+    [SqliteFunction(Name = "tsql_one", Arguments = 1, FuncType = FunctionType.Aggregate)]
+    sealed class FOne : SqliteFunction {
+        sealed class State { public object Value = DBNull.Value; public int Count; }
+
+        public override void Step(object[] args, int stepNumber, ref object contextData) {
+            var st = contextData as State ?? new State();
+            contextData = st;
+            st.Count++;
+            st.Value = args[0];
+        }
+
+        public override object Final(object contextData) {
+            var st = contextData as State;
+            if (st == null || st.Count == 0) return DBNull.Value;
+            if (st.Count > 1) {
+                return TSqlFunction.Fail(this, new TSqlError(512, "Subquery returned more than 1 value. This is not permitted when the subquery follows =, !=, <, <= , >, >= or when the subquery is used as an expression."));
+            }
+            return st.Value;
         }
     }
 

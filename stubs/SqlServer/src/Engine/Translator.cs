@@ -147,7 +147,12 @@ namespace SqlServer.Engine {
             return wrap ? "SELECT * FROM (" + sql + ")" : sql;
         }
 
+        /// <summary>Set for a scalar subquery: its first column, when unnamed, is named __s.</summary>
+        bool _nameScalar;
+
         string Spec(QuerySpecification qs, Scope outer, out List<OutColumn> cols, List<SqlType> targets) {
+            bool nameScalar = _nameScalar;
+            _nameScalar = false;
             var scope = new Scope(outer);
             string from = qs.FromClause != null ? " FROM " + FromClause(qs.FromClause, scope) : "";
             cols = new List<OutColumn>();
@@ -176,7 +181,11 @@ namespace SqlServer.Engine {
                             sql = name == null ? "coalesce(tsql_xmltext(" + sql + "), '')"
                                 : "coalesce(" + Lit("<" + name + ">") + " || tsql_xmltext(" + sql + ") || " + Lit("</" + name + ">") + ", '')";
                         }
-                        items.Add(name != null && !forXml ? sql + " AS " + Q(name) : sql);
+                        if (name == null && nameScalar && index == 0) {
+                            items.Add(sql + " AS `__s`");
+                        } else {
+                            items.Add(name != null && !forXml ? sql + " AS " + Q(name) : sql);
+                        }
                         cols.Add(new OutColumn(name ?? "", t));
                         index++;
                         break;
@@ -593,9 +602,13 @@ namespace SqlServer.Engine {
                     return sb.Append(" END)").ToString();
                 }
                 case ScalarSubquery sq: {
+                    bool single = SingleRow(sq.QueryExpression);
+                    _nameScalar = !single;
                     string sql = Query(sq.QueryExpression, scope, out var cols);
                     t = cols.Count > 0 && cols[0] != null ? cols[0].Type : SqlType.Unknown;
-                    return "(" + sql + ")";
+                    if (single || cols.Count != 1) return "(" + sql + ")";
+                    // More than one row is T-SQL's error 512, which tsql_one raises.
+                    return "(SELECT tsql_one(" + Q(string.IsNullOrEmpty(cols[0].Name) ? "__s" : cols[0].Name) + ") FROM (" + sql + "))";
                 }
                 case LeftFunctionCall l:
                     return StringFn("tsql_left", l.Parameters, scope, out t);
@@ -617,6 +630,26 @@ namespace SqlServer.Engine {
                     return Function(f, scope, out t);
             }
             throw TSqlError.NotSupported("the expression " + e.GetType().Name);
+        }
+
+        /// <summary>A query that gives at most one row: TOP 1, FOR XML, or an aggregate without GROUP BY.</summary>
+        static bool SingleRow(QueryExpression q) {
+            while (q is QueryParenthesisExpression p) q = p.QueryExpression;
+            if (!(q is QuerySpecification qs)) return false;
+            if (qs.ForClause != null || qs.FromClause == null) return true;
+            if (qs.TopRowFilter?.Expression is IntegerLiteral il && il.Value == "1") return true;
+            return qs.GroupByClause == null && qs.SelectElements.Count == 1 && qs.SelectElements[0] is SelectScalarExpression se && IsAggregate(se.Expression);
+        }
+
+        static bool IsAggregate(ScalarExpression e) {
+            while (e is ParenthesisExpression p) e = p.Expression;
+            if (e is CoalesceExpression c) return c.Expressions.Count > 0 && IsAggregate(c.Expressions[0]);
+            if (e is FunctionCall f && f.OverClause == null && f.CallTarget == null) {
+                switch (f.FunctionName.Value.ToLowerInvariant()) {
+                    case "sum": case "count": case "count_big": case "min": case "max": case "avg": case "isnull": return f.FunctionName.Value.ToLowerInvariant() != "isnull" || (f.Parameters.Count > 0 && IsAggregate(f.Parameters[0]));
+                }
+            }
+            return false;
         }
 
         string Cast(ScalarExpression value, DataTypeReference type, ScalarExpression style, bool tryCast, Scope scope, out SqlType t) {
