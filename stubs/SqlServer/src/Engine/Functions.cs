@@ -15,7 +15,7 @@ namespace SqlServer.Engine {
     /// (sqlite3_result_error) and is handed on to the session, which reports it to the client.
     /// </summary>
     public abstract class TSqlFunction : SqliteFunction {
-        [DllImport("libsqlite3.so.0")]
+        [DllImport("sqlite3")]
         static extern void sqlite3_result_error(IntPtr ctx, byte[] msg, int n);
 
         static readonly FieldInfo ContextField = typeof(SqliteFunction).GetField("_context", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -276,7 +276,7 @@ namespace SqlServer.Engine {
                 } catch (SqliteException) {
                 }
             }
-            Catalog.Invalidate();
+            if (f.Tables.Count > 0) Catalog.Invalidate();
         }
 
         public string VariableKey(string name) {
