@@ -86,7 +86,7 @@ namespace SqlServer.Engine {
                 }
                 var session = new Session(db, "BririZa", "sa", "SqlServer stand-in", Environment.MachineName);
                 try {
-                    session.ExecuteBatch(script, new NullSink());
+                    session.ExecuteBatch(script, new NullSink(), true);
                 } finally {
                     session.Close();
                 }

@@ -173,10 +173,14 @@ namespace SqlServer.Engine {
 
         // ================================================================ entry points
 
-        public void ExecuteBatch(string sql, IResultSink sink) {
+        /// <summary>Runs a batch. GO is a separator of client tools, not T-SQL: only the stand-in's own scripts may use it.</summary>
+        public void ExecuteBatch(string sql, IResultSink sink, bool allowGo = false) {
             Current = this;
             Catalog.Invalidate();
             TSqlScript script = ParseScript(sql);
+            if (!allowGo && script.ScriptTokenStream.Any(t => t.TokenType == TSqlTokenType.Go)) {
+                throw new TSqlError(102, "Incorrect syntax near 'GO'.", 15);
+            }
             foreach (TSqlBatch batch in script.Batches) {
                 PushFrame(sink, sql);
                 try {
