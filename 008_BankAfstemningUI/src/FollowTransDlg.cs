@@ -22,7 +22,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraPdfViewer;
 using KonvToolbox;
 using KonvUiToolbox;
 using KonvBririZaToolbox;

@@ -20,7 +20,6 @@ using DateFunctions;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Toolbar;
 using DevExpress.XtraGrid.Views.Grid;
 using KonvUiToolbox;
 using KonvUiToolbox.BusyHandler;

@@ -15,7 +15,6 @@ using BankAfstemningUI.UiHelper;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.ToolbarForm;
 using DevExpress.XtraGrid.Views.Grid;
 using KonvUiToolbox;
 using KonvBririZaToolbox.Bolig4Integration;

@@ -15,12 +15,10 @@ using BankAfstemningUI.ModuleCallerFake;
 using BankAfstemningUI.UiHelper;
 using BankFileParser;
 using DevExpress.Data;
-using DevExpress.XtraBars.Alerter;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using KonvUiToolboxWin;
 using KonvBririZaToolbox;
 using Microsoft.Toolkit.Uwp.Notifications;
@@ -36,10 +34,8 @@ using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.XtraEditors.ButtonsPanelControl;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraPrinting.Preview;
 using KonvToolbox;
 using PaymentForManager = ModuleCallerToolbox.Entities.PaymentForManager;
-using DevExpress.XtraPdfViewer.Commands;
 
 namespace BankAfstemningUI;
 

@@ -1,7 +1,6 @@
 using DevExpress.Export;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
-using DevExpress.XtraCharts;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraRichEdit;
