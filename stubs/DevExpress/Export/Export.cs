@@ -83,7 +83,7 @@ namespace DevExpress.Export
         {
             var value = view.GetListSourceRowCellValue(index, column);
             var text = view.GetDisplayText(index, column, value);
-            var plain = column.ColumnEdit == null && text == column.DisplayFormat.GetDisplayText(value);
+            var plain = column.ColumnEdit == null && text == GridView.FormatCellValue(column, value);
             switch (value)
             {
                 case DateTime date when plain:

@@ -427,39 +427,50 @@ namespace DevExpress.XtraBars.Ribbon
                     _groupsPanel.Controls.Add(CreateGroupPanel(group));
             _groupsPanel.ResumeLayout(true);
             var groupsHeight = _groupsPanel.Controls.Count == 0 ? 0
-                : _groupsPanel.Controls.Cast<Control>().Max(c => c.GetPreferredSize(Size.Empty).Height) + _groupsPanel.Padding.Vertical + 4;
+                : _groupsPanel.Controls.Cast<Control>().Max(c => c.Height) + _groupsPanel.Padding.Vertical + 4;
             _groupsPanel.Visible = !Minimized && groupsHeight > 0;
             Height = (_header.Visible ? _header.GetPreferredSize(Size.Empty).Height : 0) + (_groupsPanel.Visible ? groupsHeight : 0);
         }
 
         private static Control CreateGroupPanel(RibbonPageGroup group)
         {
-            var panel = new TableLayoutPanel
-            {
-                AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, ColumnCount = 1, RowCount = 2,
-                Margin = new Padding(0, 0, 4, 0), Enabled = group.Enabled, CellBorderStyle = TableLayoutPanelCellBorderStyle.None
-            };
+            var panel = new Panel { Margin = new Padding(0, 0, 4, 0), Enabled = group.Enabled };
             var strip = new ToolStrip
             {
-                GripStyle = ToolStripGripStyle.Hidden, RenderMode = ToolStripRenderMode.System, Dock = DockStyle.Fill,
-                AutoSize = true, CanOverflow = false, LayoutStyle = ToolStripLayoutStyle.HorizontalStackWithOverflow
+                GripStyle = ToolStripGripStyle.Hidden, RenderMode = ToolStripRenderMode.System, Dock = DockStyle.Top,
+                CanOverflow = false, LayoutStyle = ToolStripLayoutStyle.HorizontalStackWithOverflow
             };
             foreach (var link in group.ItemLinks)
             {
                 if (link.BeginGroup && strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
                 strip.Items.Add(link.CreateEntry(false));
             }
-            var caption = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Dock = DockStyle.Fill, Margin = Padding.Empty };
-            caption.Controls.Add(new Label { Text = group.Text, AutoSize = true, ForeColor = SystemColors.GrayText, Margin = new Padding(3, 0, 0, 0) });
+            var caption = new Panel { Dock = DockStyle.Bottom, Height = 16 };
+            var label = new Label { Text = group.Text, Dock = DockStyle.Fill, ForeColor = SystemColors.GrayText, TextAlign = ContentAlignment.MiddleCenter, AutoEllipsis = true };
+            caption.Controls.Add(label);
+            var captionWidth = TextRenderer.MeasureText(group.Text, label.Font).Width + 8;
             if (group.HasCaptionButton)
             {
-                var button = new Button { Text = "\u2198", Width = 18, Height = 16, FlatStyle = FlatStyle.Flat, Margin = Padding.Empty, TabStop = false };
-                button.FlatAppearance.BorderSize = 0;
+                var button = new Button { Text = "...", Width = 20, Dock = DockStyle.Right, FlatStyle = FlatStyle.Popup, TabStop = false, Padding = Padding.Empty, Font = new Font(label.Font.FontFamily, 6f) };
                 button.Click += (s, e) => group.RaiseCaptionButtonClick();
                 caption.Controls.Add(button);
+                captionWidth += button.Width;
             }
-            panel.Controls.Add(strip, 0, 0);
-            panel.Controls.Add(caption, 0, 1);
+            panel.Controls.Add(strip);
+            panel.Controls.Add(caption);
+            void Fit()
+            {
+                var size = strip.GetPreferredSize(Size.Empty);
+                var width = Math.Max(captionWidth, strip.Items.Cast<ToolStripItem>().Where(i => i.Available).Sum(i => i.Width + i.Margin.Horizontal) + strip.Padding.Horizontal + 4);
+                panel.Size = new Size(width + 1, size.Height + caption.Height + 2);
+            }
+            Fit();
+            strip.LayoutCompleted += (s, e) =>
+            {
+                var before = panel.Size;
+                Fit();
+                if (panel.Size != before) panel.Parent?.PerformLayout();
+            };
             panel.Paint += (s, e) => e.Graphics.DrawLine(SystemPens.ControlDark, panel.Width - 1, 2, panel.Width - 1, panel.Height - 2);
             group.Panel = panel;
             return panel;

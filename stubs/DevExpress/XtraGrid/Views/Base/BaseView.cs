@@ -196,7 +196,7 @@ namespace DevExpress.XtraGrid.Views.Base
             _list = ResolveList(dataSource);
             _boundList = _list as IBindingList;
             if (_boundList != null) _boundList.ListChanged += OnListChanged;
-            _properties = _dataSource is ITypedList typed ? typed.GetItemProperties(null) : ListBindingHelper.GetListItemProperties(_list);
+            _properties = (_list as ITypedList ?? _dataSource as ITypedList)?.GetItemProperties(null) ?? ListBindingHelper.GetListItemProperties(_list);
             if ((_properties == null || _properties.Count == 0) && _list.Count > 0 && _list[0] != null)
                 _properties = TypeDescriptor.GetProperties(_list[0]);
             _propertyCache.Clear();
@@ -356,12 +356,17 @@ namespace DevExpress.XtraGrid.Views.Base
             return GetDisplayText(listSourceRowIndex, column, value);
         }
 
+        /// <summary>The value as the column shows it: through its editor or display format (dates as short dates).</summary>
+        internal static string FormatCellValue(GridColumn column, object value)
+        {
+            if (column.ColumnEdit != null) return column.ColumnEdit.GetDisplayText(column.DisplayFormat.FormatType != Utils.FormatType.None ? column.DisplayFormat : null, value);
+            if (value is DateTime date && column.DisplayFormat.FormatType == Utils.FormatType.None) return date.ToString("d", CultureInfo.CurrentCulture);
+            return column.DisplayFormat.GetDisplayText(value);
+        }
+
         internal string GetDisplayText(int listSourceRowIndex, GridColumn column, object value)
         {
-            string text;
-            if (column.ColumnEdit != null) text = column.ColumnEdit.GetDisplayText(column.DisplayFormat.FormatType != Utils.FormatType.None ? column.DisplayFormat : null, value);
-            else if (value is bool b) text = b ? "True" : "False";
-            else text = column.DisplayFormat.GetDisplayText(value);
+            var text = FormatCellValue(column, value);
             if (CustomColumnDisplayText == null) return text;
             var e = new CustomColumnDisplayTextEventArgs(column, listSourceRowIndex, value, text);
             CustomColumnDisplayText(this, e);

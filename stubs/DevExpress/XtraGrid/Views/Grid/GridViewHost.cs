@@ -153,7 +153,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             return gridColumn;
         }
 
-        private static bool IsNumeric(Type type)
+        internal static bool IsNumeric(Type type)
         {
             type = type == null ? null : Nullable.GetUnderlyingType(type) ?? type;
             return type == typeof(int) || type == typeof(long) || type == typeof(short) || type == typeof(decimal) || type == typeof(double) || type == typeof(float);
@@ -352,9 +352,23 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         // ---- focus, selection, sort ----
 
+        /// <summary>Whether the user is clicking or typing in the grid (the grid also moves its current cell and selection by itself).</summary>
+        private bool IsUserInput => Grid.ContainsFocus || MouseButtons != MouseButtons.None;
+
+        /// <summary>Shows the view's focus and selection again after the grid changed them by itself.</summary>
+        private void ResyncLater()
+        {
+            if (IsHandleCreated) BeginInvoke(new Action(() => { SyncFocus(); SyncSelection(); }));
+        }
+
         private void OnCurrentCellChanged(object sender, EventArgs e)
         {
             if (_sync || Grid.CurrentCell == null) return;
+            if (!IsUserInput)
+            {
+                ResyncLater();
+                return;
+            }
             _sync = true;
             try
             {
@@ -370,6 +384,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void OnSelectionChanged(object sender, EventArgs e)
         {
             if (_sync || !_view.OptionsSelection.MultiSelect) return;
+            if (!IsUserInput)
+            {
+                ResyncLater();
+                return;
+            }
             _sync = true;
             try
             {
