@@ -64,6 +64,7 @@ namespace DevExpress.XtraBars.Docking
         private Splitter _splitter;
         private Size _openSize;
         private bool _collapsed;
+        private readonly Timer _autoHideTimer = new Timer { Interval = 700 };
 
         public DockPanel()
         {
@@ -73,8 +74,9 @@ namespace DevExpress.XtraBars.Docking
                 ForeColor = SystemColors.ControlLightLight, Padding = new Padding(4, 0, 0, 0), AutoEllipsis = true
             };
             _caption.Click += (s, e) => { if (_visibility == DockVisibility.AutoHide) SetCollapsed(!_collapsed); };
+            _caption.MouseEnter += (s, e) => OnMouseEnter(e);
             Controls.Add(_caption);
-            MouseLeave += (s, e) => CollapseIfLeft();
+            _autoHideTimer.Tick += (s, e) => CollapseIfLeft();
             base.Dock = DockStyle.Left;
         }
 
@@ -226,6 +228,7 @@ namespace DevExpress.XtraBars.Docking
                 else Height = _openSize.Height;
             }
             _collapsed = collapsed;
+            _autoHideTimer.Enabled = !collapsed && _visibility == DockVisibility.AutoHide;
             foreach (Control c in Controls)
                 if (c != _caption) c.Visible = !collapsed;
             if (_splitter != null) _splitter.Visible = !collapsed && base.Visible;
@@ -241,7 +244,13 @@ namespace DevExpress.XtraBars.Docking
         private void CollapseIfLeft()
         {
             if (_visibility != DockVisibility.AutoHide || _collapsed || !IsHandleCreated) return;
-            if (!RectangleToScreen(ClientRectangle).Contains(MousePosition)) SetCollapsed(true);
+            if (!RectangleToScreen(ClientRectangle).Contains(MousePosition) && !ContainsFocus) SetCollapsed(true);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _autoHideTimer.Dispose();
+            base.Dispose(disposing);
         }
 
         protected override void OnControlAdded(ControlEventArgs e)

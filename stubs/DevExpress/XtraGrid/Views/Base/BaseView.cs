@@ -202,6 +202,7 @@ namespace DevExpress.XtraGrid.Views.Base
             _propertyCache.Clear();
             _selected.Clear();
             PopulateColumnsIfEmpty();
+            if (!IsUpdateLocked) OnColumnLayoutChanged();
             var previous = _focusedRowHandle;
             _focusedRowHandle = GridControl.InvalidRowHandle;
             RebuildRows(false);

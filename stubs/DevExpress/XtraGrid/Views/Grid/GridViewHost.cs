@@ -32,6 +32,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private Control _editor;
         private GridColumn _editorColumn;
         private int _editorRow = -1;
+        private bool _selectorClick;
 
         public GridViewHost(GridView view)
         {
@@ -97,7 +98,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             _sync = true;
             try
             {
-                Grid.RowCount = 0;
+                Grid.Rows.Clear();
                 Grid.Columns.Clear();
                 Grid.MultiSelect = _view.OptionsSelection.MultiSelect;
                 Grid.ColumnHeadersVisible = _view.OptionsView.ShowColumnHeaders;
@@ -169,7 +170,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var count = Grid.Columns.Count == 0 ? 0 : _view.RowCount;
                 if (Grid.RowCount != count)
                 {
-                    Grid.RowCount = 0;
+                    Grid.Rows.Clear();
                     Grid.RowCount = count;
                 }
                 foreach (DataGridViewColumn gridColumn in Grid.Columns)
@@ -384,7 +385,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void OnSelectionChanged(object sender, EventArgs e)
         {
             if (_sync || !_view.OptionsSelection.MultiSelect) return;
-            if (!IsUserInput)
+            var checkBoxes = _view.OptionsSelection.MultiSelectMode == GridMultiSelectMode.CheckBoxRowSelect;
+            if (!IsUserInput || checkBoxes && (_selectorClick || !_view.OptionsSelection.ResetSelectionClickOutsideCheckboxSelector))
             {
                 ResyncLater();
                 return;
@@ -423,6 +425,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>A right click on a row that is not selected focuses and selects it, before the menu shows.</summary>
         private void OnCellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
+            _selectorClick = e.ColumnIndex >= 0 && Grid.Columns[e.ColumnIndex].Name == SelectorColumn;
             if (e.Button != MouseButtons.Right || e.RowIndex < 0 || _view.IsRowSelected(e.RowIndex)) return;
             _view.FocusedRowHandle = e.RowIndex;
             if (_view.OptionsSelection.MultiSelect)
