@@ -17,7 +17,7 @@ namespace BankAfstemning.Update
         private const string JaNej = "bit DEFAULT 0";
 
         /// <summary>
-        /// Each table: its name, then its columns with their types; the first column is the key.
+        /// Each table: its name, then its columns with their types (the key first, where there is one).
         /// </summary>
         private static readonly string[][] Tabeller =
         {
