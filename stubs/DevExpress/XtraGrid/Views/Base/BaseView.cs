@@ -148,7 +148,6 @@ namespace DevExpress.XtraGrid.Views.Base
         private string _findFilterText = string.Empty;
         private bool _identityHandles;
         private int _sortLock;
-        private bool _columnsPopulated;
 
         protected ColumnView()
         {
@@ -236,8 +235,7 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>Creates a shown column for each field when the view has none and may populate them.</summary>
         private void PopulateColumnsIfEmpty()
         {
-            if (Columns.Count > 0 || _columnsPopulated || !AutoPopulateColumns || _properties == null) return;
-            _columnsPopulated = true;
+            if (Columns.Count > 0 || !AutoPopulateColumns || _properties == null) return;
             BeginUpdate();
             try
             {
@@ -258,7 +256,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public void PopulateColumns()
         {
             Columns.Clear();
-            _columnsPopulated = false;
             PopulateColumnsIfEmpty();
             RefreshData();
         }
@@ -697,7 +694,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private bool IsRowShown(int index, ExpressionEvaluator evaluator, List<GridColumn> findColumns)
         {
             var visible = true;
-            if (evaluator != null) visible = evaluator.Fit(new RowReference(index));
+            if (evaluator != null) visible = Fits(evaluator, index);
             if (visible && findColumns != null)
             {
                 var words = _findFilterText.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -708,6 +705,20 @@ namespace DevExpress.XtraGrid.Views.Base
             var e = new RowFilterEventArgs(index, visible);
             CustomRowFilter(this, e);
             return e.Handled ? e.Visible : visible;
+        }
+
+        /// <summary>Whether the row meets the filter; a filter that cannot be computed for the row hides it.</summary>
+        private static bool Fits(ExpressionEvaluator evaluator, int index)
+        {
+            try
+            {
+                return evaluator.Fit(new RowReference(index));
+            }
+            catch (Exception ex) when (ex is InvalidPropertyPathException || ex is InvalidCastException || ex is FormatException
+                                       || ex is ArgumentException || ex is NotSupportedException || ex is OverflowException)
+            {
+                return false;
+            }
         }
 
         private int CompareRows(int a, int b, GridColumn[] sorted, Dictionary<int, object>[] values)
