@@ -63,7 +63,7 @@ public class CreateManualAccountDlg : DevExpress.XtraEditors.XtraForm
         CreateColumns();
         InitControls();
         _likvidStatus = likvidStatus;
-        likvidgc.DataSource = BririZaDatabase.GetData(SystemData.Instance.ValdafenDb.DbConnection, GetSql(), ReadLikvidkonti);
+        likvidgc.DataSource = BririZaDatabase.GetData(SystemData.Instance.ValdafenDb.DbConnection, GetSql(), ReadLikvidkonti, true);
     }
 
     private void InitControls()

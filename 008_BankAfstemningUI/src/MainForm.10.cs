@@ -6,7 +6,6 @@ using BankAfstemning;
 using BankAfstemning.Models;
 using BankAfstemning.Utility;
 using BankAfstemningUI.Cache;
-using BankAfstemningUI.CacheSettings;
 using BankAfstemningUI.Components;
 using BankAfstemningUI.DisplayClasses;
 using BankAfstemningUI.UiHelper;

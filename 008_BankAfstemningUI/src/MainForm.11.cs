@@ -6,16 +6,13 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using ApiGateway;
 using BankAfstemning;
-using BankAfstemning.Enumerables;
 using BankAfstemning.Extensions;
 using BankAfstemning.Integration;
 using BankAfstemning.Models;
 using BankAfstemning.Utility;
 using BankAfstemningUI.Cache;
 using BankAfstemningUI.Components;
-using BankAfstemningUI.DataAccess;
 using BankAfstemningUI.Properties;
-using BankAfstemningUI.Reporting;
 using BankAfstemningUI.UiHelper;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraBars;
@@ -145,7 +142,7 @@ namespace BankAfstemningUI
             return Dialogs.QuestionBox(msg, Properties.Resources.Rapport_Approval_Date_Validation, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.OK;            
         }
 
-        private bool DoContinueAcceptReport(string question, string title, ExternalAccount workAccount)
+        private bool DoContinueAcceptReport(string question, string title, ExternalAccount workAccount = null)
         {
             // Short-circuit evaluation means the prior-approval prompt appears only after the user
             // has confirmed the first question.
@@ -627,7 +624,7 @@ namespace BankAfstemningUI
             // auto-match.
             if (ba == null) return SyncResult.Success;
 
-            if (ba.ImportType == (int)ImportType.BririZaSqlDb)
+            if (ba.ImportType == (int)BankFileParser.Enums.FileBankType.DsBoligApi)
             {
                 BoligHelper.UpdateDsBankAccountFromBririZa(ba, PersistentData.AfstemFromDate);
             }

@@ -6,19 +6,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BankAfstemning;
-using BankAfstemning.Entities;
-using BankAfstemning.Imports;
 using BankAfstemning.Models;
-using BankAfstemning.Printers;
 using BankAfstemning.Utility;
 using BankAfstemningUI.Cache;
 using BankAfstemningUI.Components;
-using BankAfstemningUI.Reports;
 using BankAfstemningUI.UiHelper;
 using BankAfstemningUI.Utility;
 using BankFileParser;
 using BankFileParser.Models;
-using DateFunctions;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpress.LookAndFeel;
@@ -36,7 +31,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using KonvUiToolbox;
 using ApiGateway;
 using SystemIO = System.IO;
-using ConfigurationManager = KonvToolbox.ConfigurationManager;
 
 namespace BankAfstemningUI
 {

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BankAfstemning;
-using BankAfstemning.ApiGateway;
-using BankAfstemning.Enum;
 using BankAfstemning.Integration;
 using BankAfstemning.Models;
 using BankAfstemning.Utility;
@@ -16,17 +14,14 @@ using BankFileParser;
 using BankFileParser.Enums;
 using BankFileParser.Extensions;
 using BankFileParser.Models;
-using DateFunctions;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraGrid.Views.Grid;
 using KonvUiToolbox;
-using KonvUiToolbox.BusyHandler;
 using KonvBririZaToolbox;
 using KonvBririZaToolbox.Db;
 using ModuleCallerToolbox;
-using Uni_License.Backend;
 
 namespace BankAfstemningUI
 {
@@ -700,7 +695,7 @@ namespace BankAfstemningUI
             // The folder import runs on a worker thread, so this method returns before it
             // finishes.
             Task.Run(() =>
-                Variables.ImportAlotFilesDirs(this, PersistentData.VisibleBankAccountList, PersistentData.VisibleExternalAccountList));
+                new BankAfstemning.IndlaesKontoUdtog.ReadManualFiles(SystemData.Instance.ValdafenDb, PersistentData.VisibleBankAccountList.GetBankAccountId).ReadFiles(Translator.Instance));
         }
 
         private void importbankfilbtn_ItemClick(object sender, ItemClickEventArgs e)

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using BankAfstemning;
-using BankAfstemning.lib.Enums;
 using BankAfstemning.Models;
 using DevExpress.Data;
 using DevExpress.Utils;
@@ -19,7 +18,6 @@ using KonvToolbox;
 using BankAfstemningUI.UiHelper;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Timer = System.Windows.Forms.Timer;
-using ApiGateway.Models;
 using BankFileParser.Extensions;
 using BankFileParser.Enums;
 using BankAfstemningUI.Cache;
@@ -29,8 +27,6 @@ using BankAfstemningUI.Components;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraGrid.Views.Base;
 using ModuleCallerToolbox;
-using BankAfstemningUI.Cache.Entities;
-using static BankAfstemning.lib.Enums.UserPermissions;
 using KonvBririZaToolbox;
 using BankAfstemningUI.Properties;
 
@@ -596,14 +592,14 @@ namespace BankAfstemningUI
             {
                 if (e.TransactionId > 0)
                 {
-                    DisplayBankPost(e.TransactionId);
+                    DisplayBankPost(e.TransactionId, false);
                 }
             }
             else
             {
                 if (e.TransactionId > 0)
                 {
-                    DisplayFinanspost(e.TransactionId);
+                    DisplayFinanspost(e.TransactionId, false);
                 }
             }
         }

@@ -1,8 +1,5 @@
 using BankAfstemning;
 using BankFileParser;
-using BankFileParser.Zspejl;
-using Dapper;
-using DateFunctions;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.Utils.Animation;
@@ -22,14 +19,8 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraTab;
 using DevExpress.XtraWaitForm;
-using Header.Components;
-using DortalinToolbox;
-using DortalinToolbox.Components;
-using DortalinUiToolbox.Extensions;
 using ModuleCallerToolbox;
 using ModuleCallerToolbox.Entities;
-using ModuleCallerToolbox.Components.ReportViewer;
-using OfficeOpenXml;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -40,7 +31,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using static DevExpress.XtraEditors.Mask.MaskSettings;
-using MyIcons = DortalinToolbox.Icons;
 
 namespace BankAfstemningUI
 {

@@ -1,5 +1,4 @@
 using BankAfstemning;
-using BankAfstemning.Database;
 using BankAfstemning.Models;
 using BankAfstemning.Utility;
 using BankAfstemningUI.BackgroundWorkers;
@@ -15,7 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using BankAfstemningUI.UI;
 using DevExpress.Export;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
@@ -24,8 +22,6 @@ using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraPrinting;
-using KonvToolbox.Diverse;
-using KonvToolboxWin.KonvUi;
 
 namespace BankAfstemningUI
 {
@@ -403,7 +399,7 @@ namespace BankAfstemningUI
         /// </summary>
         private void LoadFullData()
         {
-            var list = PersistentData.CreateBankTransactionList(GetSelectedFromDate(), GetSelectedToDate());
+            var list = PersistentData.CreateBankTransactionList(GetSelectedFromDate(), GetSelectedToDate(), SystemData.Instance.SystemSetting.HandleDoubleTransactions);
             list.ToggleTransactions(PersistentData.AfstemChosenAccount.LinkedAccountId.GetValueOrDefault(), true, true, true, GetSelectedFromDate(), GetSelectedToDate());
             PrimoTrans(list);
             UltimoTrans(list);

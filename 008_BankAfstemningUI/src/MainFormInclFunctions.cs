@@ -18,7 +18,6 @@ using System.Linq;
 using BankAfstemningUI.Properties;
 using System.Windows.Forms;
 using System.Security.Permissions;
-using BankAfstemning.Models.NextelModels;
 using DevExpress.Data;
 using BarItemVisibility = DevExpress.XtraBars.BarItemVisibility;
 

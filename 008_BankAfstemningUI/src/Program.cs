@@ -12,6 +12,7 @@ using BankAfstemning.Formel;
 using BankAfstemning.Integration;
 using BankAfstemning.IndlaesKontoUdtog;
 using BankAfstemning.Models;
+using BankAfstemning.Update;
 using BankAfstemning.Utility;
 using BankAfstemning.Utility.Logger;
 using BankAfstemningUI.Database;
@@ -412,7 +413,7 @@ namespace BankAfstemningUI
                 {
                     var tmh = new TransactionMergeHelper(externalTransactionList, bankTransactionList, externalAfstemtList);
 
-                    tmh.AutoMergeTransactionsOnAccount(SystemData.Instance.ActiveUser, SystemData.Instance.SystemSetting.AfstemMetode,
+                    tmh.AutoMergeTransactionsOnAccount(SystemData.Instance.ActiveUser, (AutoafstemMetode)SystemData.Instance.SystemSetting.AfstemMetode,
                         SystemData.Instance.SystemSetting.AfstemMetodeData, false, SystemData.Instance.UserSettings,
                         new CalcMethodParams()
                         {

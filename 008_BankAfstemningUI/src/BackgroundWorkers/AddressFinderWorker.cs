@@ -293,7 +293,7 @@ namespace BankAfstemningUI.BackgroundWorkers
 
             using (var db = new SqlConnection(SystemData.Instance.ValdafenDb.Connectionstring))
             {
-                var queryCommand = GetSqlCommand(AddressFinderSql(), db);
+                var queryCommand = BaSqlCommand.GetSqlCommand(AddressFinderSql(), db);
                 db.Open();
                 queryCommand.Parameters.Clear();
                 queryCommand.Parameters.AddWithValue("@FinselskabNr", finselskabNr);
@@ -334,7 +334,7 @@ namespace BankAfstemningUI.BackgroundWorkers
             {
                 // Priority here is property 1, financial unit 2, check account 3, the reverse of
                 // the address query; "Orden > 0" keeps only these three tables.
-                var queryCommand = GetSqlCommand(@"
+                var queryCommand = BaSqlCommand.GetSqlCommand(@"
 select top 1 * from (
 select case f.Tabelnavn when 'EJENDOM' then 1 when 'FINSELSKAB' then 2  when 'CHECKKONTO' then 3 else  0 end as Orden, 
 d.Userinit as Navn, d.DSUserId

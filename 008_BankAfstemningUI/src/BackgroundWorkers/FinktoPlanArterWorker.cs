@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BankAfstemning;
 using BankAfstemning.Models;
-using BankAfstemningUI.Components;
+using BankAfstemningUI.DisplayClasses;
 using KonvBririZaToolbox.Db;
 
 namespace BankAfstemningUI.BackgroundWorkers

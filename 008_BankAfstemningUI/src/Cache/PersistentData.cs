@@ -10,8 +10,8 @@ using BankAfstemningUI.Utility;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
-using DortalinToolbox;
-using DortalinUiToolbox;
+using KonvToolbox;
+using KonvUiToolbox;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -21,9 +21,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ApiGateway;
-using DortalinBririZaToolbox.Db;
-using DortalinBririZaToolbox.Generel;
-using DortalinBririZaToolbox.Kode;
+using KonvBririZaToolbox.Kode;
 using DevExpress.XtraEditors;
 using DevExpress.Utils;
 using BankAfstemning.Utility;
@@ -32,7 +30,6 @@ using System.Net;
 using System.Diagnostics;
 using BankAfstemning.Report;
 using System.Data;
-using BankAfstemning.BankfyldningRead;
 
 namespace BankAfstemningUI.Cache
 {
@@ -216,7 +213,8 @@ namespace BankAfstemningUI.Cache
             UserSettings,
             Settings,
             FaqPage,
-            Support
+            Support,
+            None
         }
 
         public static ExternalBrowserAddAccount ExternalBrowserAddAccount { get; set; }
@@ -734,7 +732,7 @@ namespace BankAfstemningUI.Cache
             }
         }
 
-        public static void ShowError(string error, bool addToRecent, string caption = "")
+        public static void ShowError(string error, bool addToRecent = false, string caption = "")
         {
             // With addToRecent the error is also kept in the info message list; the error box is
             // shown either way.

@@ -1,7 +1,6 @@
 using BankAfstemning;
 using BankAfstemningUI.DisplayClasses;
 using BankAfstemningUI.Properties;
-using ModuleCallerToolbox.ToolboxAudit;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

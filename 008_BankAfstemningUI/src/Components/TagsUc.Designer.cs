@@ -4,7 +4,6 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraRichEdit;
-using KonvToolbox.Strings;
 using KonvUiToolbox;
 using KonvBririZaToolbox.Db;
 using BankAfstemning;
@@ -14,7 +13,6 @@ using BankAfstemning.Utility;
 using BankAfstemningUI.UiHelper;
 using KonvToolbox;
 using MessageBox = System.Windows.Forms.MessageBox;
-using KonvBririZaToolbox.Utils;
 
 namespace BankAfstemningUI.Components
 {

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading.Tasks;
 using BankAfstemning;
 using BankAfstemning.Models;
-using KonvToolbox.Enums;
 using KonvBririZaToolbox.Db;
 using KonvBririZaToolbox.Kode;
 

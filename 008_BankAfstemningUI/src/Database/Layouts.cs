@@ -24,7 +24,7 @@ public class Layouts
         _unikdb = valdafenDb;
     }
 
-    public void SaveLayout(GridView view, string programNavn, string classname, string gridnavn, string name, string bruger, bool ispublic)
+    public void SaveLayout(GridView view, string programNavn, string classname, string gridnavn, string name, string bruger, bool ispublic = false)
     {
         using (var stream = new MemoryStream())
         {

@@ -4,11 +4,8 @@ using System.Data;
 using BankAfstemning;
 using System.Threading.Tasks;
 using BankAfstemning.Models;
-using BankAfstemningUI.Infos;
 using BankAfstemningUI.Interface;
 using BankAfstemningUI.Utility;
-using BankFileParser.Trans;
-using DortalinToolbox;
 
 namespace BankAfstemningUI.DisplayClasses
 {

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Text;
 using BankAfstemning;
 using BankAfstemningUI.Database;
-using DortalinToolbox;
+using KonvToolbox;
 namespace BankAfstemningUI.DisplayClasses
 {
     /// <summary>

@@ -60,8 +60,8 @@ namespace BankAfstemningUI.DisplayClasses
             // liquid code group.
             sb.AppendLine("and ((Ck.LikvidStatus is null) or ( Ck.LikvidStatus IN (" +
                           BoligKoder.GetInSqlByKodeGruppe(BoligKoder.LikvidKoder, 1) + ")))");
-            // A null status is kept; only accounts marked AktivIgnor are left out.
-            sb.AppendLine($"and ((BA.Status is null) or ( BA.Status <> {(int) KontoStatusEnum.AktivIgnor}))");
+            // A null status is kept; only annulled accounts (status 2) are left out.
+            sb.AppendLine($"and ((BA.Status is null) or ( BA.Status <> {(int) KonvToolbox.KontoStatusType.Annal}))");
             // The alias passed here must match the DSBankAccount alias BA used above.
             sb.AppendLine(SystemData.Instance.ActiveUser.GetAllowedAccountSql("BA"));
             sb.AppendLine(SystemData.Instance.ActiveUser.GetAllowedAccountByFunktionSql("BA"));

@@ -7,9 +7,8 @@ using System.Threading.Tasks;
 using BankAfstemning;
 using BankAfstemningUI.Database;
 using BankAfstemningUI.Interface;
-using BankFileParser.Trans;
-using DortalinToolbox;
-using DortalinBririZaToolbox.Db;
+using KonvToolbox;
+using KonvBririZaToolbox.Db;
 
 namespace BankAfstemningUI.DisplayClasses
 {

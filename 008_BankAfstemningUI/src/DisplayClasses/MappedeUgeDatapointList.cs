@@ -7,9 +7,7 @@ using BankAfstemning;
 using BankAfstemningUI.Database;
 using BankAfstemningUI.Interface;
 using BankAfstemningUI.Properties;
-using BankFileParser.Trans;
-using DortalinToolbox;
-using DortalinBririZaToolbox.Db;
+using KonvBririZaToolbox.Db;
 
 namespace BankAfstemningUI.DisplayClasses
 {

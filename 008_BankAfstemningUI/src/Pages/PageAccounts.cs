@@ -833,7 +833,7 @@ namespace BankAfstemningUI.Pages
 
                 // With Ctrl held down, an empty consent id is passed instead of the user's own.
                 var aa = new AddAccountForm(PersistentData.BankDataApi.RequestAuthenticationUrl(defaltmail, ModifierKeys.HasFlag(Keys.Control) ? "" : SystemData.Instance.ActiveUser.ConsentId), PersistentData.BankDataApi.RedirectUrl,
-                    title);
+                    title, true);
 
                 if (aa.ShowDialog() != DialogResult.OK)
                 {

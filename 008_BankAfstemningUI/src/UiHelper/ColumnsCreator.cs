@@ -231,7 +231,7 @@ namespace BankAfstemningUI.UiHelper
         /// <summary>
         /// Opret kolonner til bank-kontooversigten
         /// </summary>
-        public void CreateKontoValgKolonner(GridView kontovalgView, bool isReport)
+        public void CreateKontoValgKolonner(GridView kontovalgView, bool isReport = false)
         {
             // Cleared first, so repeated calls rebuild the whole set instead of appending to it.
             kontovalgView.Columns.Clear();
@@ -949,7 +949,7 @@ namespace BankAfstemningUI.UiHelper
         /// caption has no effect on binding. Sort mode Custom sends sorting through the view's
         /// CustomColumnSort event.
         /// </summary>
-        public GridColumn OpretFelt(GridView gv, string fieldName, string caption, int width, bool visible, bool allowEdit, bool setFormat = false, DevExpress.Utils.FormatType formatType = DevExpress.Utils.FormatType.None, string formatString = "")
+        public GridColumn OpretFelt(GridView gv, string fieldName, string caption, int width, bool visible = true, bool allowEdit = false, bool setFormat = false, DevExpress.Utils.FormatType formatType = DevExpress.Utils.FormatType.None, string formatString = "")
         {
             GridColumn col = gv.Columns.AddField(fieldName);
             col.Caption = caption;
@@ -969,7 +969,7 @@ namespace BankAfstemningUI.UiHelper
         /// Creates a column that belongs to no view. The caller has to add it to a view's Columns
         /// before it shows.
         /// </summary>
-        public static GridColumn OpretFelt(string fieldName, string caption, int width, bool visible, bool allowEdit, bool setFormat = false, DevExpress.Utils.FormatType formatType = DevExpress.Utils.FormatType.None, string formatString = "")
+        public static GridColumn OpretFelt(string fieldName, string caption, int width, bool visible = true, bool allowEdit = false, bool setFormat = false, DevExpress.Utils.FormatType formatType = DevExpress.Utils.FormatType.None, string formatString = "")
         {
             var col = new GridColumn { FieldName = fieldName, Caption = caption, Width = width, Visible = visible };
             col.OptionsColumn.AllowEdit = allowEdit;

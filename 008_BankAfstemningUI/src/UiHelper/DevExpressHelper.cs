@@ -217,7 +217,7 @@ namespace BankAfstemningUI.UiHelper
             view.EndSort();
         }
 
-        public static void ExportViewToExcel(this DevExpress.XtraGrid.Views.Grid.GridView view, bool selected, string header, string footer, CustomizeCellEventHandler optCustomizeCell = null)
+        public static string ExportViewToExcel(this DevExpress.XtraGrid.Views.Grid.GridView view, bool selected = false, string header = "", string footer = "", CustomizeCellEventHandler optCustomizeCell = null)
         {
             // Each export writes to a fresh random file, so earlier exports are never overwritten.
             string fileName = PathHelper.GetRandomFileName("xlsx");
@@ -232,6 +232,7 @@ namespace BankAfstemningUI.UiHelper
             // The file is opened with the shell's default handler for .xlsx only if the export
             // actually produced it.
             if (File.Exists(fileName)) System.Diagnostics.Process.Start(fileName);
+            return fileName;
         }
 
         public static int GetBookMark(this DevExpress.XtraGrid.Views.Grid.GridView view)

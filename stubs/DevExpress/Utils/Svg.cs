@@ -44,6 +44,13 @@ namespace DevExpress.Utils.Svg
 
         public static SvgImage FromStream(Stream stream) => new SvgImage(stream);
 
+        /// <summary>The image of an .svg file's bytes (as Resources hands out a byte[] resource).</summary>
+        public static implicit operator SvgImage(byte[] bytes)
+        {
+            using (var stream = new MemoryStream(bytes))
+                return new SvgImage(stream);
+        }
+
         public static SvgImage FromFile(string path)
         {
             using (var stream = File.OpenRead(path))
