@@ -33,6 +33,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private GridColumn _editorColumn;
         private int _editorRow = -1;
         private bool _selectorClick;
+        private bool _inGridEvent;
 
         public GridViewHost(GridView view)
         {
@@ -92,8 +93,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         // ---- columns and rows ----
 
+        /// <summary>Whether a change must wait until the grid's own event is over (the grid refuses new rows inside it).</summary>
+        private bool Defer(Action action)
+        {
+            if (!_inGridEvent || !IsHandleCreated) return false;
+            BeginInvoke(action);
+            return true;
+        }
+
         public void RebuildColumns()
         {
+            if (Defer(RebuildColumns)) return;
             CancelEditor();
             _sync = true;
             try
@@ -163,6 +173,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Shows the view's current rows, focus and selection.</summary>
         public void RefreshRows()
         {
+            if (Defer(RefreshRows)) return;
             CancelEditor();
             _sync = true;
             try
@@ -370,7 +381,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 ResyncLater();
                 return;
             }
-            _sync = true;
+            _sync = _inGridEvent = true;
             try
             {
                 if (Grid.Columns[Grid.CurrentCell.ColumnIndex].Tag is GridColumn column) _view.FocusedColumn = column;
@@ -378,7 +389,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             finally
             {
-                _sync = false;
+                _sync = _inGridEvent = false;
             }
         }
 
@@ -391,7 +402,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 ResyncLater();
                 return;
             }
-            _sync = true;
+            _sync = _inGridEvent = true;
             try
             {
                 _view.SetSelection(Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
@@ -399,7 +410,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             finally
             {
-                _sync = false;
+                _sync = _inGridEvent = false;
             }
         }
 
