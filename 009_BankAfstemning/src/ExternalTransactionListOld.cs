@@ -12,13 +12,12 @@ namespace BankAfstemning
     {
         
         /// <summary>
-        /// Reloads the list in old mode. It returns the unreconciled postings dated from basisDate
-        /// up to, but not including, fromDate.
+        /// Adds the unreconciled postings dated from basisDate up to, but not including, fromDate,
+        /// as the bank side adds its earlier lines.
         /// </summary>
         public void GetOldTransactions(int accountId, DateTime fromDate, DateTime basisDate,
             bool benytValuta, string tableName, string linkTableName)
         {
-            Clear();
             try
             {
                 using (var conn = new SqlConnection(_valdafenDb.Connectionstring))
