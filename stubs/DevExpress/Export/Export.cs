@@ -25,17 +25,13 @@ namespace DevExpress.Export
 
     public class CustomizeCellEventArgs : EventArgs
     {
-        public CustomizeCellEventArgs(int rowHandle, string columnFieldName, object value, XlFormattingObject formatting)
+        public CustomizeCellEventArgs(int rowHandle, XlFormattingObject formatting)
         {
             RowHandle = rowHandle;
-            ColumnFieldName = columnFieldName;
-            Value = value;
             Formatting = formatting;
         }
 
         public int RowHandle { get; }
-        public string ColumnFieldName { get; }
-        public object Value { get; set; }
         public XlFormattingObject Formatting { get; }
         public bool Handled { get; set; }
     }
@@ -44,13 +40,12 @@ namespace DevExpress.Export
 
     internal static class GridXlsxExporter
     {
-        public static void Export(GridView view, string filePath, XlsxExportOptions options)
+        public static void Export(GridView view, string filePath, XlsxExportOptionsEx options)
         {
-            options = options ?? new XlsxExportOptionsEx();
             var columns = view.GetPrintColumns();
             using (var workbook = new XLWorkbook())
             {
-                var sheet = workbook.Worksheets.Add(string.IsNullOrEmpty(options.SheetName) ? "Sheet" : options.SheetName);
+                var sheet = workbook.Worksheets.Add("Sheet");
                 var row = 1;
                 foreach (var line in Lines(RtfToText(view.OptionsPrint.RtfPageHeader)))
                     sheet.Cell(row++, 1).Value = line;
@@ -68,7 +63,7 @@ namespace DevExpress.Export
                 {
                     var index = view.GetDataSourceRowIndex(handle);
                     for (int c = 0; c < columns.Count; c++)
-                        WriteCell(view, sheet.Cell(row, c + 1), handle, index, columns[c], options as XlsxExportOptionsEx);
+                        WriteCell(view, sheet.Cell(row, c + 1), handle, index, columns[c], options);
                     row++;
                 }
                 var footer = Lines(RtfToText(view.OptionsPrint.RtfPageFooter)).ToList();
@@ -103,7 +98,7 @@ namespace DevExpress.Export
             }
             var appearance = view.GetCellAppearance(handle, column);
             var formatting = new XlFormattingObject { BackColor = appearance.BackColor };
-            options?.RaiseCustomizeCell(new CustomizeCellEventArgs(handle, column.FieldName, value, formatting));
+            options?.RaiseCustomizeCell(new CustomizeCellEventArgs(handle, formatting));
             if (!formatting.BackColor.IsEmpty && formatting.BackColor.A > 0)
                 cell.Style.Fill.BackgroundColor = XLColor.FromColor(Color.FromArgb(255, formatting.BackColor));
             if (!appearance.ForeColor.IsEmpty) cell.Style.Font.FontColor = XLColor.FromColor(appearance.ForeColor);
@@ -154,15 +149,9 @@ namespace DevExpress.XtraPrinting
 {
     public enum XlsxExportMode { SingleFile, SingleFilePageByPage, DifferentFiles }
 
-    public class XlsxExportOptions
+    public class XlsxExportOptionsEx
     {
         public XlsxExportMode ExportMode { get; set; }
-        public string SheetName { get; set; } = string.Empty;
-        public bool ShowGridLines { get; set; } = true;
-    }
-
-    public class XlsxExportOptionsEx : XlsxExportOptions
-    {
         public DevExpress.Export.ExportType ExportType { get; set; }
 
         /// <summary>Raised for each exported cell; the handler may change its Formatting.</summary>

@@ -31,8 +31,6 @@ namespace DevExpress.XtraBars
 
         public BarShortcut(Keys key) { Key = key; }
 
-        public BarShortcut(Shortcut shortcut) : this((Keys)shortcut) { }
-
         public Keys Key { get; }
 
         public bool IsExist => Key != Keys.None;
@@ -59,15 +57,11 @@ namespace DevExpress.XtraBars
     public class BarItemImageOptions : ImageOptions
     {
         public Image LargeImage { get; set; }
-        public int LargeImageIndex { get; set; } = -1;
     }
 
     public class BarItemAppearance
     {
         public AppearanceObject Normal { get; } = new AppearanceObject();
-        public AppearanceObject Hovered { get; } = new AppearanceObject();
-        public AppearanceObject Pressed { get; } = new AppearanceObject();
-        public AppearanceObject Disabled { get; } = new AppearanceObject();
     }
 
     /// <summary>One place where an item is shown; LinkedObject is that place (a page group, a popup menu, a status bar).</summary>
@@ -84,8 +78,6 @@ namespace DevExpress.XtraBars
         public object LinkedObject { get; }
 
         public bool BeginGroup { get; set; }
-
-        public string Caption => Item.Caption;
 
         /// <summary>Whether the link is on screen now.</summary>
         public bool Visible
@@ -146,8 +138,6 @@ namespace DevExpress.XtraBars
 
         public int Count => _links.Count;
 
-        public BarItemLink this[int index] => _links[index];
-
         public BarItemLink Add(BarItem item) => Add(item, false);
 
         public BarItemLink Add(BarItem item, bool beginGroup)
@@ -166,27 +156,6 @@ namespace DevExpress.XtraBars
             link.LinkVisible = visible;
             return link;
         }
-
-        public void AddRange(BarItem[] items)
-        {
-            foreach (var item in items) Add(item);
-        }
-
-        public void Remove(BarItemLink link)
-        {
-            if (!_links.Remove(link)) return;
-            link.Item.Links.Remove(link);
-            _changed?.Invoke();
-        }
-
-        public void Clear()
-        {
-            foreach (var link in _links) link.Item.Links.Remove(link);
-            _links.Clear();
-            _changed?.Invoke();
-        }
-
-        public bool Contains(BarItem item) => _links.Any(l => l.Item == item);
 
         public IEnumerator<BarItemLink> GetEnumerator() => _links.GetEnumerator();
 
@@ -217,7 +186,6 @@ namespace DevExpress.XtraBars
         private bool _enabled = true;
         private BarItemVisibility _visibility;
         private SuperToolTip _superTip;
-        private string _hint = string.Empty;
 
         protected BarItem()
         {
@@ -229,7 +197,6 @@ namespace DevExpress.XtraBars
 
         public string Name { get; set; } = string.Empty;
         public int Id { get; set; } = -1;
-        public object Tag { get; set; }
         public bool CausesValidation { get; set; }
         public BarItemLinkAlignment Alignment { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
@@ -261,12 +228,6 @@ namespace DevExpress.XtraBars
             set { _visibility = value; Changed(); }
         }
 
-        public string Hint
-        {
-            get => _hint;
-            set { _hint = value ?? string.Empty; Changed(); }
-        }
-
         public SuperToolTip SuperTip
         {
             get => _superTip;
@@ -279,8 +240,6 @@ namespace DevExpress.XtraBars
         internal BarItemLink ClickingLink { get; private set; }
 
         public BarItemLinkCollection GetVisibleLinks() => new BarItemLinkCollection(Links.Where(l => l.Visible));
-
-        public BarItemLinkCollection LinksCollection => new BarItemLinkCollection(Links);
 
         internal virtual BarItemLink CreateLink(object linkedObject) => new BarItemLink(this, linkedObject);
 
@@ -337,7 +296,6 @@ namespace DevExpress.XtraBars
                 : ToolStripItemDisplayStyle.ImageAndText;
             if (!link.InMenu && entry.Image != null && RibbonStyle == RibbonItemStyles.All) entry.TextImageRelation = TextImageRelation.ImageAboveText;
             var tip = SuperTip?.ToString();
-            if (string.IsNullOrEmpty(tip)) tip = Hint;
             if (ItemShortcut.IsExist && ShowItemShortcut != DefaultBoolean.False)
             {
                 tip = string.IsNullOrEmpty(tip) ? Caption + " (" + ItemShortcut.DisplayString + ")" : tip + " (" + ItemShortcut.DisplayString + ")";
@@ -360,17 +318,8 @@ namespace DevExpress.XtraBars
 
     public class BarButtonItem : BarItem
     {
-        private bool _down;
         private BarButtonStyle _buttonStyle;
         private object _dropDownControl;
-
-        public BarButtonItem() { }
-
-        public BarButtonItem(BarManager manager, string caption) : this()
-        {
-            Caption = caption;
-            manager?.Items.Add(this);
-        }
 
         public BarButtonStyle ButtonStyle
         {
@@ -385,22 +334,7 @@ namespace DevExpress.XtraBars
             set { _dropDownControl = value; Changed(); }
         }
 
-        public bool ActAsDropDown { get; set; }
-
-        /// <summary>Whether a check-style button is pressed.</summary>
-        public bool Down
-        {
-            get => _down;
-            set { _down = value; Changed(); }
-        }
-
         internal override BarItemLink CreateLink(object linkedObject) => new BarButtonItemLink(this, linkedObject);
-
-        protected override void OnClick(BarItemLink link)
-        {
-            if (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown) Down = !Down;
-            base.OnClick(link);
-        }
 
         internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
         {
@@ -415,21 +349,10 @@ namespace DevExpress.XtraBars
             if (!inMenu && DropDownControl is PopupMenu popup && ButtonStyle != BarButtonStyle.Default && ButtonStyle != BarButtonStyle.Check)
             {
                 var split = new ToolStripSplitButton { DropDown = popup.CreateDropDown() };
-                split.ButtonClick += (s, e) =>
-                {
-                    if (ActAsDropDown) split.ShowDropDown();
-                    else PerformClick(link);
-                };
+                split.ButtonClick += (s, e) => PerformClick(link);
                 return split;
             }
             return base.CreateToolStripItem(link, inMenu);
-        }
-
-        internal override void UpdateToolStripItem(ToolStripItem entry, BarItemLink link)
-        {
-            base.UpdateToolStripItem(entry, link);
-            if (entry is ToolStripButton button) button.Checked = Down;
-            else if (entry is ToolStripMenuItem menuItem) menuItem.Checked = Down;
         }
     }
 
@@ -458,8 +381,6 @@ namespace DevExpress.XtraBars
             set => Checked = value;
         }
 
-        public BarCheckStyles CheckStyle { get; set; }
-
         protected override void OnClick(BarItemLink link)
         {
             Checked = !Checked;
@@ -473,8 +394,6 @@ namespace DevExpress.XtraBars
             else if (entry is ToolStripMenuItem menuItem) menuItem.Checked = Checked;
         }
     }
-
-    public enum BarCheckStyles { Standard, Radio }
 
     /// <summary>An on/off switch; a click toggles Checked.</summary>
     public class BarToggleSwitchItem : BarCheckItem
@@ -490,10 +409,6 @@ namespace DevExpress.XtraBars
     public class BarStaticItem : BarItem
     {
         public bool ShowImageInToolbar { get; set; } = true;
-
-        public bool AutoSize { get; set; } = true;
-
-        public int Width { get; set; }
 
         internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
         {
@@ -543,8 +458,6 @@ namespace DevExpress.XtraBars
 
         public int EditWidth { get; set; } = 100;
 
-        public int EditHeight { get; set; }
-
         public object EditValue
         {
             get => _editValue;
@@ -592,7 +505,7 @@ namespace DevExpress.XtraBars
         {
             entry.Enabled = Enabled;
             entry.Available = Visibility != BarItemVisibility.Never;
-            entry.ToolTipText = SuperTip?.ToString() ?? Hint;
+            entry.ToolTipText = SuperTip?.ToString();
             var panel = (entry as ToolStripControlHost)?.Control;
             if (panel == null) return;
             var label = panel.Controls.OfType<Label>().First();
@@ -600,26 +513,6 @@ namespace DevExpress.XtraBars
             label.Visible = !string.IsNullOrEmpty(Caption);
             var editor = FindEditor(link);
             if (editor != null) editor.Width = EditWidth;
-        }
-    }
-
-    /// <summary>A sub-menu item: its links open as a menu.</summary>
-    public class BarSubItem : BarItem
-    {
-        public BarSubItem() { ItemLinks = new BarItemLinkCollection(this, Changed); }
-
-        public BarItemLinkCollection ItemLinks { get; }
-
-        internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
-        {
-            var entry = inMenu ? new ToolStripMenuItem() : (ToolStripDropDownItem)new ToolStripDropDownButton();
-            entry.DropDownOpening += (s, e) =>
-            {
-                entry.DropDownItems.Clear();
-                PopupMenu.AddEntries(entry.DropDownItems, ItemLinks);
-            };
-            entry.DropDownItems.Add(new ToolStripMenuItem());
-            return entry;
         }
     }
 }

@@ -21,8 +21,6 @@ namespace DevExpress.XtraBars
 
         internal BarManagerItemCollection(BarManager manager) { _manager = manager; }
 
-        public BarItem this[string name] => this.FirstOrDefault(i => i.Name == name);
-
         public void AddRange(BarItem[] items)
         {
             foreach (var item in items) Add(item);
@@ -59,8 +57,6 @@ namespace DevExpress.XtraBars
 
         public int MaxItemId { get; set; }
 
-        public object Controller { get; set; }
-
         /// <summary>The form whose key presses click the items that have them as shortcut.</summary>
         public Control Form
         {
@@ -77,8 +73,6 @@ namespace DevExpress.XtraBars
         public void BeginInit() { }
 
         public void EndInit() { }
-
-        public void ForceInitialize() { }
 
         protected override void Dispose(bool disposing)
         {
@@ -133,15 +127,9 @@ namespace DevExpress.XtraBars
         }
 
         public BarManager Manager { get; set; }
-
-        public DockStyle DockStyle
-        {
-            get => Dock;
-            set => Dock = value;
-        }
     }
 
-    /// <summary>A menu of item links, shown as a context menu (ShowPopup) or as a button's drop-down.</summary>
+    /// <summary>A menu of item links, shown as a button's drop-down.</summary>
     public class PopupMenu : Component, ISupportInitialize
     {
         private int _initCount;
@@ -149,11 +137,6 @@ namespace DevExpress.XtraBars
         public PopupMenu() { ItemLinks = new BarItemLinkCollection(this, null); }
 
         public PopupMenu(IContainer container) : this() { container?.Add(this); }
-
-        public PopupMenu(BarManager manager) : this() { Manager = manager; }
-
-        public event EventHandler Popup;
-        public event EventHandler CloseUp;
 
         public string Name { get; set; } = string.Empty;
 
@@ -165,10 +148,6 @@ namespace DevExpress.XtraBars
         public BarManager Manager { get; set; }
 
         public RibbonControl Ribbon { get; set; }
-
-        public object Tag { get; set; }
-
-        public bool Visible { get; private set; }
 
         public void BeginInit() => _initCount++;
 
@@ -201,38 +180,11 @@ namespace DevExpress.XtraBars
             dropDown.Opening += (s, e) =>
             {
                 FillItems(dropDown.Items);
-                Visible = true;
-                Popup?.Invoke(this, EventArgs.Empty);
                 e.Cancel = dropDown.Items.Count == 0;
-            };
-            dropDown.Closed += (s, e) =>
-            {
-                Visible = false;
-                CloseUp?.Invoke(this, EventArgs.Empty);
             };
             dropDown.Items.Add(new ToolStripMenuItem());
             return dropDown;
         }
-
-        /// <summary>Shows the menu at a point of the screen.</summary>
-        public void ShowPopup(Point screenPoint)
-        {
-            var menu = new ContextMenuStrip();
-            FillItems(menu.Items);
-            menu.Closed += (s, e) =>
-            {
-                Visible = false;
-                CloseUp?.Invoke(this, EventArgs.Empty);
-                menu.BeginInvoke(new Action(menu.Dispose));
-            };
-            Visible = true;
-            Popup?.Invoke(this, EventArgs.Empty);
-            menu.Show(screenPoint);
-        }
-
-        public void ShowPopup(BarManager manager, Point screenPoint) => ShowPopup(screenPoint);
-
-        public void HidePopup() { }
     }
 
     public class BarAndDockingControllerProperties

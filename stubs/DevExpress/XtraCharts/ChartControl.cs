@@ -29,7 +29,6 @@ namespace DevExpress.XtraCharts
 
         public string Argument { get; set; }
         public double[] Values { get; set; }
-        public Color Color { get; set; }
     }
 
     public class SeriesPointCollection : Collection<SeriesPoint>
@@ -50,8 +49,6 @@ namespace DevExpress.XtraCharts
 
     public class Series
     {
-        public Series() : this(string.Empty, ViewType.Bar) { }
-
         public Series(string name, ViewType viewType)
         {
             Name = name;
@@ -60,13 +57,10 @@ namespace DevExpress.XtraCharts
 
         public string Name { get; set; }
         public ViewType ViewType { get; private set; }
-        public bool Visible { get; set; } = true;
-        public object Tag { get; set; }
         public SeriesPointCollection Points { get; } = new SeriesPointCollection();
         public object DataSource { get; set; }
         public string ArgumentDataMember { get; set; } = string.Empty;
         public ValueDataMemberCollection ValueDataMembers { get; } = new ValueDataMemberCollection();
-        public DefaultBoolean LabelsVisibility { get; set; }
 
         public void ChangeView(ViewType viewType) => ViewType = viewType;
 
@@ -100,9 +94,6 @@ namespace DevExpress.XtraCharts
     public class ChartTitle
     {
         public string Text { get; set; } = string.Empty;
-        public Font Font { get; set; }
-        public Color TextColor { get; set; } = Color.Empty;
-        public DefaultBoolean Visibility { get; set; }
     }
 
     public class ChartTitleCollection : Collection<ChartTitle>
@@ -167,15 +158,15 @@ namespace DevExpress.XtraCharts
             var g = e.Graphics;
             g.SmoothingMode = SmoothingMode.AntiAlias;
             var area = Rectangle.Inflate(ClientRectangle, -6, -4);
-            foreach (var title in Titles.Where(t => t.Visibility != DefaultBoolean.False && !string.IsNullOrEmpty(t.Text)))
+            foreach (var title in Titles.Where(t => !string.IsNullOrEmpty(t.Text)))
             {
-                var font = title.Font ?? (title == Titles[0] ? new Font(Font, FontStyle.Bold) : Font);
+                var font = title == Titles[0] ? new Font(Font, FontStyle.Bold) : Font;
                 var height = TextRenderer.MeasureText(g, title.Text, font).Height;
-                TextRenderer.DrawText(g, title.Text, font, new Rectangle(area.X, area.Y, area.Width, height),
-                    title.TextColor.IsEmpty ? ForeColor : title.TextColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.EndEllipsis);
+                TextRenderer.DrawText(g, title.Text, font, new Rectangle(area.X, area.Y, area.Width, height), ForeColor,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.EndEllipsis);
                 area = Rectangle.FromLTRB(area.Left, area.Top + height + 2, area.Right, area.Bottom);
             }
-            var series = Series.Where(s => s.Visible).Select((s, i) => new { s, points = s.GetPoints(), color = SeriesColor(i) }).ToList();
+            var series = Series.Select((s, i) => new { s, points = s.GetPoints(), color = SeriesColor(i) }).ToList();
             if (series.Count > 1 && Legend.Visibility != DefaultBoolean.False)
             {
                 var x = area.Left;

@@ -18,18 +18,10 @@ namespace DevExpress.XtraGrid
     public class ControlNavigator
     {
         public Padding Margin { get; set; }
-        public bool Visible { get; set; }
     }
 
     public class GridLevelNodeCollection : Collection<GridLevelNode>
     {
-        public GridLevelNode Add(string relationName, BaseView template)
-        {
-            var node = new GridLevelNode { RelationName = relationName, LevelTemplate = template };
-            Add(node);
-            return node;
-        }
-
         public void AddRange(GridLevelNode[] nodes)
         {
             foreach (var node in nodes) Add(node);
@@ -42,7 +34,6 @@ namespace DevExpress.XtraGrid
         public BaseView LevelTemplate { get; set; }
         public string RelationName { get; set; } = string.Empty;
         public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
-        public bool HasChildren => Nodes.Count > 0;
     }
 
     public class ViewRepositoryCollection : Collection<BaseView>
@@ -74,8 +65,6 @@ namespace DevExpress.XtraGrid
     public class GridControl : UserControl, ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
-        public const int NewItemRowHandle = int.MinValue + 1;
-        public const int AutoFilterRowHandle = int.MinValue + 2;
 
         private readonly Panel _detailPanel;
         private readonly Splitter _detailSplitter;
@@ -104,8 +93,6 @@ namespace DevExpress.XtraGrid
             }
         }
 
-        public string DataMember { get; set; } = string.Empty;
-
         /// <summary>The view that shows the rows; the grid creates a GridView when none is set.</summary>
         public BaseView MainView
         {
@@ -132,8 +119,6 @@ namespace DevExpress.XtraGrid
             }
         }
 
-        public BaseView DefaultView => MainView;
-
         internal BaseView MainViewCore => _mainView;
 
         /// <summary>The view whose rows have the input focus: the main view, or the detail view.</summary>
@@ -147,19 +132,13 @@ namespace DevExpress.XtraGrid
 
         public ViewRepositoryCollection ViewCollection { get; }
 
-        public ViewRepositoryCollection Views => ViewCollection;
-
         public GridLevelNode LevelTree { get; } = new GridLevelNode();
 
         public IDXMenuManager MenuManager { get; set; }
 
         public bool ShowOnlyPredefinedDetails { get; set; }
 
-        public bool UseEmbeddedNavigator { get; set; }
-
         public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
-
-        public BorderStyle LookAndFeelBorderStyle { get; set; }
 
         /// <summary>Shows the tips that the controller's GetActiveObjectInfo hands back for the grid.</summary>
         public ToolTipController ToolTipController
@@ -227,11 +206,7 @@ namespace DevExpress.XtraGrid
 
         // ---- export ----
 
-        public void ExportToXlsx(string filePath) => (MainView as GridView)?.ExportToXlsx(filePath);
-
-        public void ExportToXlsx(string filePath, XlsxExportOptions options) => (MainView as GridView)?.ExportToXlsx(filePath, options);
-
-        public void ExportToPdf(string filePath) => (MainView as GridView)?.ExportToPdf(filePath);
+        public void ExportToXlsx(string filePath, XlsxExportOptionsEx options) => (MainView as GridView)?.ExportToXlsx(filePath, options);
 
         protected override void Dispose(bool disposing)
         {

@@ -25,7 +25,6 @@ namespace DevExpress.XtraPrinting
                 if (GlobalFontSettings.FontResolver == null) GlobalFontSettings.FontResolver = new SystemFontResolver();
             var document = new PdfDocument();
             document.Info.Subject = ps.PrintingDocument.InfoString ?? string.Empty;
-            document.Info.Title = ps.PrintingDocument.Name ?? string.Empty;
             var pages = ps.Pages.Count > 0 ? ps.Pages : new List<PrintPage> { new PrintPage { Size = new SizeF(794, 1123) } };
             foreach (var printPage in pages)
             {

@@ -19,16 +19,9 @@ namespace DevExpress.XtraBars.Docking
 
     public class VisibilityChangedEventArgs : EventArgs
     {
-        public VisibilityChangedEventArgs(DockPanel panel, DockVisibility visibility, DockVisibility oldVisibility)
-        {
-            Panel = panel;
-            Visibility = visibility;
-            OldVisibility = oldVisibility;
-        }
+        public VisibilityChangedEventArgs(DockVisibility visibility) { Visibility = visibility; }
 
-        public DockPanel Panel { get; }
         public DockVisibility Visibility { get; }
-        public DockVisibility OldVisibility { get; }
     }
 
     public delegate void VisibilityChangedEventHandler(object sender, VisibilityChangedEventArgs e);
@@ -46,7 +39,6 @@ namespace DevExpress.XtraBars.Docking
         public bool ShowCloseButton { get; set; } = true;
         public bool ShowMaximizeButton { get; set; } = true;
         public bool ShowMinimizeButton { get; set; } = true;
-        public bool ShowAutoHideButton { get; set; } = true;
     }
 
     /// <summary>The client area of a dock panel.</summary>
@@ -84,7 +76,7 @@ namespace DevExpress.XtraBars.Docking
 
         public Guid ID { get; set; }
 
-        public DockManager DockManager { get; internal set; }
+        internal DockManager DockManager { get; set; }
 
         public DockPanelOptions Options { get; } = new DockPanelOptions();
 
@@ -93,10 +85,6 @@ namespace DevExpress.XtraBars.Docking
         public bool AllowBorderColorBlending { get; set; }
 
         public Size OriginalSize { get; set; }
-
-        public Size FloatSize { get; set; }
-
-        public Point FloatLocation { get; set; }
 
         public DockingStyle SavedDock { get; set; }
 
@@ -125,18 +113,15 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
-        public ControlContainer ControlContainer => Controls.OfType<ControlContainer>().FirstOrDefault();
-
         public DockVisibility Visibility
         {
             get => _visibility;
             set
             {
                 if (_visibility == value) return;
-                var old = _visibility;
                 _visibility = value;
                 ApplyVisibility();
-                VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs(this, value, old));
+                VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs(value));
             }
         }
 
@@ -146,14 +131,6 @@ namespace DevExpress.XtraBars.Docking
             if (_visibility == DockVisibility.AutoHide) SetCollapsed(true);
             else Visibility = DockVisibility.Hidden;
         }
-
-        public new void Show()
-        {
-            if (_visibility == DockVisibility.AutoHide) SetCollapsed(false);
-            else Visibility = DockVisibility.Visible;
-        }
-
-        public void Close() => Visibility = DockVisibility.Hidden;
 
         private static DockStyle ToDockStyle(DockingStyle style)
         {
@@ -295,8 +272,6 @@ namespace DevExpress.XtraBars.Docking
             base.Add(panel);
             panel.DockManager = _manager;
         }
-
-        public DockPanel this[string name] => this.FirstOrDefault(p => p.Name == name);
     }
 
     /// <summary>Keeps a form's dock panels: the root panels are shown, the hidden panels are added when they are shown.</summary>
@@ -326,16 +301,12 @@ namespace DevExpress.XtraBars.Docking
 
         public DockPanelCollection HiddenPanels { get; }
 
-        public IEnumerable<DockPanel> Panels => RootPanels.Concat(HiddenPanels).Distinct();
-
-        public DockPanel this[string name] => Panels.FirstOrDefault(p => p.Name == name);
+        private IEnumerable<DockPanel> Panels => RootPanels.Concat(HiddenPanels).Distinct();
 
         public IDXMenuManager MenuManager { get; set; }
 
         /// <summary>Names of control types that stay in front of the dock panels.</summary>
         public List<string> TopZIndexControls { get; } = new List<string>();
-
-        public BarAndDockingController Controller { get; set; }
 
         public void BeginInit() { }
 

@@ -72,8 +72,6 @@ namespace DevExpress.XtraBars.Ribbon
                 if (!Controls.Contains(value)) Controls.Add(value);
             }
         }
-
-        public bool AllowMdiBar { get; set; }
     }
 
     public class RibbonPageGroupCollection : Collection<RibbonPageGroup>
@@ -81,8 +79,6 @@ namespace DevExpress.XtraBars.Ribbon
         private readonly RibbonPage _page;
 
         internal RibbonPageGroupCollection(RibbonPage page) { _page = page; }
-
-        public RibbonPageGroup this[string text] => this.FirstOrDefault(g => g.Text == text || g.Name == text);
 
         public void AddRange(RibbonPageGroup[] groups)
         {
@@ -113,18 +109,10 @@ namespace DevExpress.XtraBars.Ribbon
 
         public RibbonPageGroup() { ItemLinks = new BarItemLinkCollection(this, Changed); }
 
-        public RibbonPageGroup(string text) : this() { Text = text; }
-
         /// <summary>Raised by the small button beside the group's caption.</summary>
         public event RibbonPageGroupEventHandler CaptionButtonClick;
 
         public string Name { get; set; } = string.Empty;
-
-        public object Tag { get; set; }
-
-        public bool ShowCaptionButton { get; set; } = true;
-
-        public bool AllowTextClipping { get; set; } = true;
 
         public BarItemLinkCollection ItemLinks { get; }
 
@@ -155,7 +143,7 @@ namespace DevExpress.XtraBars.Ribbon
 
         internal Control Panel { get; set; }
 
-        internal bool HasCaptionButton => ShowCaptionButton && CaptionButtonClick != null;
+        internal bool HasCaptionButton => CaptionButtonClick != null;
 
         internal void RaiseCaptionButtonClick() => CaptionButtonClick?.Invoke(Page?.Ribbon ?? (object)this, new RibbonPageGroupEventArgs(this));
 
@@ -167,8 +155,6 @@ namespace DevExpress.XtraBars.Ribbon
         private readonly RibbonControl _ribbon;
 
         internal RibbonPageCollection(RibbonControl ribbon) { _ribbon = ribbon; }
-
-        public RibbonPage this[string text] => this.FirstOrDefault(p => p.Text == text || p.Name == text);
 
         public void AddRange(RibbonPage[] pages)
         {
@@ -198,11 +184,7 @@ namespace DevExpress.XtraBars.Ribbon
 
         public RibbonPage() { Groups = new RibbonPageGroupCollection(this); }
 
-        public RibbonPage(string text) : this() { Text = text; }
-
         public string Name { get; set; } = string.Empty;
-
-        public object Tag { get; set; }
 
         public RibbonPageGroupCollection Groups { get; }
 
@@ -272,8 +254,6 @@ namespace DevExpress.XtraBars.Ribbon
             Rebuild();
         }
 
-        public event EventHandler SelectedPageChanged;
-
         public RibbonBarManager Manager { get; }
 
         /// <summary>The ribbon's items: every item that its pages, menus and status bar link.</summary>
@@ -331,7 +311,7 @@ namespace DevExpress.XtraBars.Ribbon
         }
 
         /// <summary>The page whose groups are shown; the first shown page when none is chosen.</summary>
-        public RibbonPage SelectedPage
+        internal RibbonPage SelectedPage
         {
             get => _selectedPage != null && _selectedPage.Ribbon == this && _selectedPage.Visible ? _selectedPage : Pages.FirstOrDefault(p => p.Visible);
             set
@@ -339,7 +319,6 @@ namespace DevExpress.XtraBars.Ribbon
                 if (_selectedPage == value) return;
                 _selectedPage = value;
                 Rebuild();
-                SelectedPageChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -349,8 +328,6 @@ namespace DevExpress.XtraBars.Ribbon
         {
             if (_initCount > 0 && --_initCount == 0) Rebuild();
         }
-
-        public void ForceInitialize() => Rebuild();
 
         protected override void OnParentChanged(EventArgs e)
         {

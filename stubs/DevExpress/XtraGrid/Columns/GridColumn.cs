@@ -22,13 +22,6 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
-        public bool AllowFocus { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
-        public bool AllowMove { get; set; } = true;
-        public bool ReadOnly { get; set; }
-        public bool FixedWidth { get; set; }
-        public bool ShowCaption { get; set; } = true;
     }
 
     [DesignTimeVisible(false), ToolboxItem(false)]
@@ -47,7 +40,6 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn()
         {
             AppearanceCell.Changed += (s, e) => Changed(false);
-            AppearanceHeader.Changed += (s, e) => Changed(false);
         }
 
         /// <summary>The view that holds the column; null until it is added to a view's Columns.</summary>
@@ -55,8 +47,6 @@ namespace DevExpress.XtraGrid.Columns
         public ColumnView View { get; internal set; }
 
         public string Name { get; set; } = string.Empty;
-
-        public object Tag { get; set; }
 
         public string FieldName
         {
@@ -77,8 +67,6 @@ namespace DevExpress.XtraGrid.Columns
             var property = View?.FindProperty(_fieldName);
             return property != null && !string.IsNullOrEmpty(property.DisplayName) ? property.DisplayName : _fieldName;
         }
-
-        public string ToolTip { get; set; }
 
         public bool Visible
         {
@@ -112,19 +100,13 @@ namespace DevExpress.XtraGrid.Columns
 
         public int MinWidth { get; set; } = 20;
 
-        public int MaxWidth { get; set; }
-
-        public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
+        internal int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
 
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
 
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
 
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-
-        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
 
         /// <summary>The editor settings that format and edit the column's cells.</summary>
         public RepositoryItem ColumnEdit
@@ -139,10 +121,7 @@ namespace DevExpress.XtraGrid.Columns
             set { _unboundType = value; Changed(true); }
         }
 
-        /// <summary>A criteria expression that computes the value of an unbound column.</summary>
-        public string UnboundExpression { get; set; } = string.Empty;
-
-        public bool IsUnbound => _unboundType != UnboundColumnType.Bound || !string.IsNullOrEmpty(UnboundExpression);
+        public bool IsUnbound => _unboundType != UnboundColumnType.Bound;
 
         public ColumnSortMode SortMode { get; set; }
 
@@ -172,21 +151,9 @@ namespace DevExpress.XtraGrid.Columns
             }
         }
 
-        /// <summary>Grouping is shown as sorting: a grouped column sorts before the others.</summary>
-        public int GroupIndex { get; set; } = -1;
-
-        /// <summary>The column's value of the row with the given handle.</summary>
-        public object GetValue(int rowHandle) => View?.GetRowCellValue(rowHandle, this);
-
         private void Changed(bool dataChanged) => View?.OnColumnChanged(this, dataChanged);
 
         public override string ToString() => GetCaption();
-    }
-
-    public class OptionsColumnFilter
-    {
-        public bool AllowFilter { get; set; } = true;
-        public bool AllowAutoFilter { get; set; } = true;
     }
 
     [ListBindable(false)]
@@ -206,8 +173,6 @@ namespace DevExpress.XtraGrid.Columns
                ?? this.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
 
         public GridColumn ColumnByName(string name) => this.FirstOrDefault(c => c.Name == name);
-
-        public virtual GridColumn Add() => Add(View.CreateColumn());
 
         public virtual GridColumn Add(GridColumn column)
         {
@@ -256,8 +221,6 @@ namespace DevExpress.XtraGrid.Columns
         public void Remove(GridColumn column) => List.Remove(column);
 
         public int IndexOf(GridColumn column) => List.IndexOf(column);
-
-        public bool Contains(GridColumn column) => List.Contains(column);
 
         internal int NextVisibleIndex(GridColumn except)
             => this.Where(c => c != except && c.Visible).Select(c => c.VisibleIndex + 1).DefaultIfEmpty(0).Max();

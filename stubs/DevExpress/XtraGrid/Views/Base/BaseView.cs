@@ -50,8 +50,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public string Name { get; set; } = string.Empty;
 
-        public object Tag { get; set; }
-
         public int DetailHeight { get; set; } = 350;
 
         public BorderStyles BorderStyle { get; set; }
@@ -72,8 +70,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         /// <summary>Whether the view is the grid's main view (a detail view shows the rows of a master row).</summary>
         public bool IsDetailView => _gridControl != null && _gridControl.MainViewCore != this;
-
-        public bool IsLoading => _initCount > 0;
 
         protected bool IsUpdateLocked => _updateCount > 0 || _initCount > 0;
 
@@ -160,14 +156,10 @@ namespace DevExpress.XtraGrid.Views.Base
         public event CustomColumnSortEventHandler CustomColumnSort;
         public event RowFilterEventHandler CustomRowFilter;
         public event FocusedRowChangedEventHandler FocusedRowChanged;
-        public event FocusedColumnChangedEventHandler FocusedColumnChanged;
         public event SelectionChangedEventHandler SelectionChanged;
-        public event EventHandler ColumnFilterChanged;
         public event CancelEventHandler ShowingEditor;
         public event EventHandler DoubleClick;
-        public event EventHandler Click;
         public event KeyEventHandler KeyDown;
-        public event KeyPressEventHandler KeyPress;
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public GridColumnCollection Columns { get; }
@@ -177,7 +169,7 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>What the view shows: the grid's DataSource, or a master row's children in a detail view.</summary>
         public object DataSource => _dataSource;
 
-        public int ListSourceRowCount => _list.Count;
+        internal int ListSourceRowCount => _list.Count;
 
         /// <summary>The number of rows that pass the filter.</summary>
         public int RowCount => _rows.Count;
@@ -253,13 +245,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         protected virtual bool AutoPopulateColumns => true;
 
-        public void PopulateColumns()
-        {
-            Columns.Clear();
-            PopulateColumnsIfEmpty();
-            RefreshData();
-        }
-
         internal PropertyDescriptor FindProperty(string fieldName)
         {
             if (string.IsNullOrEmpty(fieldName)) return null;
@@ -301,8 +286,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public object GetFocusedRow() => GetRow(FocusedRowHandle);
 
-        public DataRow GetFocusedDataRow() => GetDataRow(FocusedRowHandle);
-
         public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName)
         {
             var column = Columns.ColumnByFieldName(fieldName);
@@ -313,11 +296,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (listSourceRowIndex < 0 || listSourceRowIndex >= _list.Count || column == null) return null;
             if (!column.IsUnbound) return ReadField(listSourceRowIndex, column.FieldName);
-            object value = null;
-            if (!string.IsNullOrEmpty(column.UnboundExpression))
-                value = new ExpressionEvaluator(RowDescriptors(), column.UnboundExpression, false).Evaluate(new RowReference(listSourceRowIndex));
-            if (CustomUnboundColumnData == null) return value;
-            var e = new CustomColumnDataEventArgs(column, listSourceRowIndex, value, true, _list[listSourceRowIndex]);
+            if (CustomUnboundColumnData == null) return null;
+            var e = new CustomColumnDataEventArgs(column, listSourceRowIndex, null, true);
             CustomUnboundColumnData(this, e);
             return e.Value;
         }
@@ -335,17 +315,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public object GetRowCellValue(int rowHandle, GridColumn column) => GetListSourceRowCellValue(GetDataSourceRowIndex(rowHandle), column);
 
-        public object GetRowCellValue(int rowHandle, string fieldName) => GetListSourceRowCellValue(GetDataSourceRowIndex(rowHandle), fieldName);
-
-        public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
-
-        public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
-
         /// <summary>The cell's text: the column editor's or display format, then CustomColumnDisplayText.</summary>
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
             => GetListSourceDisplayText(GetDataSourceRowIndex(rowHandle), column);
-
-        public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
 
         internal string GetListSourceDisplayText(int listSourceRowIndex, GridColumn column)
         {
@@ -366,7 +338,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var text = FormatCellValue(column, value);
             if (CustomColumnDisplayText == null) return text;
-            var e = new CustomColumnDisplayTextEventArgs(column, listSourceRowIndex, value, text);
+            var e = new CustomColumnDisplayTextEventArgs(column, listSourceRowIndex, text);
             CustomColumnDisplayText(this, e);
             return e.DisplayText ?? string.Empty;
         }
@@ -379,7 +351,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var row = _list[index];
             if (column.IsUnbound)
             {
-                CustomUnboundColumnData?.Invoke(this, new CustomColumnDataEventArgs(column, index, value, false, row));
+                CustomUnboundColumnData?.Invoke(this, new CustomColumnDataEventArgs(column, index, value, false));
             }
             else
             {
@@ -390,10 +362,6 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             RefreshRow(rowHandle);
         }
-
-        public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName], value);
-
-        public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(FocusedRowHandle, column, value);
 
         internal static object ConvertValue(object value, Type type)
         {
@@ -418,8 +386,6 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (ValuesEqual(GetRowCellValue(handle, column), value)) return handle;
             return GridControl.InvalidRowHandle;
         }
-
-        public int LocateByValue(string fieldName, object value) => LocateByValue(0, Columns[fieldName], value);
 
         internal static bool ValuesEqual(object a, object b)
         {
@@ -459,22 +425,12 @@ namespace DevExpress.XtraGrid.Views.Base
             set
             {
                 if (_focusedColumn == value) return;
-                var previous = _focusedColumn;
                 _focusedColumn = value;
                 OnFocusedColumnChanged();
-                FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value));
             }
         }
 
-        public bool IsFirstRow => _focusedRowHandle == 0;
-
-        public bool IsLastRow => _rows.Count > 0 && _focusedRowHandle == _rows.Count - 1;
-
-        public bool IsLastVisibleRow => IsLastRow;
-
-        public void MoveFirst() => FocusedRowHandle = 0;
-
-        public void MoveLast() => FocusedRowHandle = _rows.Count - 1;
+        public bool IsLastVisibleRow => _rows.Count > 0 && _focusedRowHandle == _rows.Count - 1;
 
         public void MoveNext()
         {
@@ -485,8 +441,6 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (_focusedRowHandle > 0) FocusedRowHandle = _focusedRowHandle - 1;
         }
-
-        public void MoveBy(int delta) => FocusedRowHandle = Math.Max(0, _focusedRowHandle + delta);
 
         protected virtual void OnFocusedRowHandleChanged(int previous, int current)
         {
@@ -510,8 +464,6 @@ namespace DevExpress.XtraGrid.Views.Base
             return _selected.Select(GetRowHandle).Where(h => h >= 0).OrderBy(h => h).ToArray();
         }
 
-        public int SelectedRowsCount => GetSelectedRows().Length;
-
         public bool IsRowSelected(int rowHandle)
             => MultiSelectEnabled ? _selected.Contains(GetDataSourceRowIndex(rowHandle)) : rowHandle == _focusedRowHandle && rowHandle >= 0;
 
@@ -530,20 +482,6 @@ namespace DevExpress.XtraGrid.Views.Base
             OnSelectionChangedCore();
             RaiseSelectionChanged(CollectionChangeAction.Remove, rowHandle);
         }
-
-        public void SelectRange(int startRowHandle, int endRowHandle)
-        {
-            if (!MultiSelectEnabled) return;
-            for (int h = Math.Min(startRowHandle, endRowHandle); h <= Math.Max(startRowHandle, endRowHandle); h++)
-            {
-                var index = GetDataSourceRowIndex(h);
-                if (index >= 0) _selected.Add(index);
-            }
-            OnSelectionChangedCore();
-            RaiseSelectionChanged(CollectionChangeAction.Refresh, int.MinValue);
-        }
-
-        public void SelectAll() => SelectRange(0, _rows.Count - 1);
 
         public void ClearSelection()
         {
@@ -580,20 +518,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (value == _filterString) return;
                 _filter = CriteriaOperator.Parse(value);
                 _filterString = value;
-                ColumnFilterChanged?.Invoke(this, EventArgs.Empty);
                 RefreshData();
             }
         }
-
-        public CriteriaOperator ActiveFilterCriteria
-        {
-            get => _filter;
-            set => ActiveFilterString = CriteriaOperator.ToString(value);
-        }
-
-        public bool ActiveFilterEnabled { get; set; } = true;
-
-        public void ClearColumnsFilter() => ActiveFilterString = string.Empty;
 
         /// <summary>Text that a shown row must contain in one of its shown columns.</summary>
         public string FindFilterText
@@ -608,8 +535,6 @@ namespace DevExpress.XtraGrid.Views.Base
                 RefreshData();
             }
         }
-
-        public void ApplyFindFilter(string text) => FindFilterText = text;
 
         protected virtual void OnFindFilterTextChanged() { }
 
@@ -635,9 +560,7 @@ namespace DevExpress.XtraGrid.Views.Base
             }
         }
 
-        public GridColumn[] SortedColumns
-            => Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex)
-                .Concat(Columns.Where(c => c.GroupIndex < 0 && c.SortIndex >= 0).OrderBy(c => c.SortIndex)).ToArray();
+        private GridColumn[] SortedColumns => Columns.Where(c => c.SortIndex >= 0).OrderBy(c => c.SortIndex).ToArray();
 
         // ---- rebuilding the rows ----
 
@@ -666,7 +589,7 @@ namespace DevExpress.XtraGrid.Views.Base
             try
             {
                 ExpressionEvaluator evaluator = null;
-                if (!ReferenceEquals(_filter, null) && ActiveFilterEnabled)
+                if (!ReferenceEquals(_filter, null))
                     evaluator = new ExpressionEvaluator(RowDescriptors(), _filter, false);
                 var findColumns = string.IsNullOrWhiteSpace(_findFilterText) ? null : ShownColumns().ToList();
                 for (int i = 0; i < _list.Count; i++)
@@ -729,7 +652,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 var order = column.SortOrder == ColumnSortOrder.None ? ColumnSortOrder.Ascending : column.SortOrder;
                 int result;
                 var e = CustomColumnSort != null && column.SortMode == ColumnSortMode.Custom
-                    ? new CustomColumnSortEventArgs(column, a, b, values[c][a], values[c][b], _list[a], _list[b], order)
+                    ? new CustomColumnSortEventArgs(column, a, b, _list[a], _list[b])
                     : null;
                 if (e != null) CustomColumnSort(this, e);
                 result = e != null && e.Handled ? e.Result : CompareValues(values[c][a], values[c][b]);
@@ -844,11 +767,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
         protected internal void RaiseDoubleClick(EventArgs e) => DoubleClick?.Invoke(this, e);
 
-        protected internal void RaiseClick(EventArgs e) => Click?.Invoke(this, e);
-
         protected internal void RaiseKeyDown(KeyEventArgs e) => KeyDown?.Invoke(this, e);
-
-        protected internal void RaiseKeyPress(KeyPressEventArgs e) => KeyPress?.Invoke(this, e);
 
         // ---- layout ----
 

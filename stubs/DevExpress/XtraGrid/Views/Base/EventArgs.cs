@@ -26,55 +26,36 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
-    public class FocusedColumnChangedEventArgs : EventArgs
-    {
-        public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn)
-        {
-            PrevFocusedColumn = prevFocusedColumn;
-            FocusedColumn = focusedColumn;
-        }
-
-        public GridColumn PrevFocusedColumn { get; }
-        public GridColumn FocusedColumn { get; }
-    }
-
-    public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
-
     /// <summary>Asks for (IsGetData) or hands over (IsSetData) the value of an unbound column.</summary>
     public class CustomColumnDataEventArgs : EventArgs
     {
-        public CustomColumnDataEventArgs(GridColumn column, int listSourceRowIndex, object value, bool isGetAction, object row)
+        public CustomColumnDataEventArgs(GridColumn column, int listSourceRowIndex, object value, bool isGetAction)
         {
             Column = column;
             ListSourceRowIndex = listSourceRowIndex;
             Value = value;
             IsGetData = isGetAction;
-            Row = row;
         }
 
         public GridColumn Column { get; }
         public int ListSourceRowIndex { get; }
         public object Value { get; set; }
         public bool IsGetData { get; }
-        public bool IsSetData => !IsGetData;
-        public object Row { get; }
     }
 
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
 
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
-        public CustomColumnDisplayTextEventArgs(GridColumn column, int listSourceRowIndex, object value, string displayText)
+        public CustomColumnDisplayTextEventArgs(GridColumn column, int listSourceRowIndex, string displayText)
         {
             Column = column;
             ListSourceRowIndex = listSourceRowIndex;
-            Value = value;
             DisplayText = displayText;
         }
 
         public GridColumn Column { get; }
         public int ListSourceRowIndex { get; }
-        public object Value { get; }
         public string DisplayText { get; set; }
     }
 
@@ -82,27 +63,20 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CustomColumnSortEventArgs : EventArgs
     {
-        public CustomColumnSortEventArgs(GridColumn column, int listSourceRowIndex1, int listSourceRowIndex2,
-            object value1, object value2, object rowObject1, object rowObject2, ColumnSortOrder sortOrder)
+        public CustomColumnSortEventArgs(GridColumn column, int listSourceRowIndex1, int listSourceRowIndex2, object rowObject1, object rowObject2)
         {
             Column = column;
             ListSourceRowIndex1 = listSourceRowIndex1;
             ListSourceRowIndex2 = listSourceRowIndex2;
-            Value1 = value1;
-            Value2 = value2;
             RowObject1 = rowObject1;
             RowObject2 = rowObject2;
-            SortOrder = sortOrder;
         }
 
         public GridColumn Column { get; }
         public int ListSourceRowIndex1 { get; }
         public int ListSourceRowIndex2 { get; }
-        public object Value1 { get; }
-        public object Value2 { get; }
         public object RowObject1 { get; }
         public object RowObject2 { get; }
-        public ColumnSortOrder SortOrder { get; }
         /// <summary>Less than 0 puts row 1 first, more than 0 row 2 (in ascending order).</summary>
         public int Result { get; set; }
         public bool Handled { get; set; }
@@ -147,19 +121,16 @@ namespace DevExpress.XtraGrid.Views.Base
     /// <summary>Drawing of one cell: Handled means the handler drew it; else the cell is drawn with Appearance and DisplayText.</summary>
     public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
-        public RowCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance,
-            int rowHandle, GridColumn column, object cellValue, string displayText)
+        public RowCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, string displayText)
             : base(cache, bounds, appearance)
         {
             RowHandle = rowHandle;
             Column = column;
-            CellValue = cellValue;
             DisplayText = displayText;
         }
 
         public int RowHandle { get; }
         public GridColumn Column { get; }
-        public object CellValue { get; }
         public string DisplayText { get; set; }
     }
 

@@ -20,8 +20,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public enum RowVisibleState { Hidden, Visible, Partially }
 
-    public enum GridMenuType { User, Summary, Column, Group, Row }
-
     public abstract class ViewOptionsBase
     {
         internal event Action Changed;
@@ -38,21 +36,13 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         private bool _rowAutoHeight;
         private bool _showDetailButtons = true;
-        private bool _showColumnHeaders = true;
-        private bool _showIndicator = true;
 
         public bool RowAutoHeight { get => _rowAutoHeight; set => Set(ref _rowAutoHeight, value); }
         public bool ShowDetailButtons { get => _showDetailButtons; set => Set(ref _showDetailButtons, value); }
-        public bool ShowColumnHeaders { get => _showColumnHeaders; set => Set(ref _showColumnHeaders, value); }
-        public bool ShowIndicator { get => _showIndicator; set => Set(ref _showIndicator, value); }
         public bool ShowGroupPanel { get; set; } = true;
         public bool ShowFooter { get; set; }
         public bool ShowAutoFilterRow { get; set; }
         public bool ShowGroupExpandCollapseButtons { get; set; } = true;
-        public bool ShowBands { get; set; } = true;
-        public bool ColumnAutoWidth { get; set; } = true;
-        public bool EnableAppearanceEvenRow { get; set; }
-        public bool AllowReadOnlyRowAppearance { get; set; }
         public GridBestFitMode BestFitMode { get; set; }
     }
 
@@ -65,8 +55,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridMultiSelectMode MultiSelectMode { get => _multiSelectMode; set => Set(ref _multiSelectMode, value); }
         public int CheckBoxSelectorColumnWidth { get; set; } = 30;
         public bool ResetSelectionClickOutsideCheckboxSelector { get; set; }
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
-        public bool EnableAppearanceFocusedCell { get; set; } = true;
     }
 
     public class GridOptionsBehavior : ViewOptionsBase
@@ -88,10 +76,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridOptionsCustomization
     {
         public bool AllowSort { get; set; } = true;
-        public bool AllowFilter { get; set; } = true;
-        public bool AllowColumnMoving { get; set; } = true;
-        public bool AllowColumnResizing { get; set; } = true;
-        public bool AllowGroup { get; set; } = true;
     }
 
     public class GridOptionsFind : ViewOptionsBase
@@ -99,7 +83,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         private bool _alwaysVisible;
 
         public bool AlwaysVisible { get => _alwaysVisible; set => Set(ref _alwaysVisible, value); }
-        public bool ShowCloseButton { get; set; } = true;
     }
 
     public class GridOptionsPrint
@@ -109,33 +92,26 @@ namespace DevExpress.XtraGrid.Views.Grid
         public string RtfPageHeader { get; set; } = string.Empty;
         /// <summary>Text (RTF) below the rows in a print or export.</summary>
         public string RtfPageFooter { get; set; } = string.Empty;
-        public bool PrintHeader { get; set; } = true;
-        public bool AutoWidth { get; set; } = true;
-        public bool UsePrintStyles { get; set; }
     }
 
     public class GridOptionsEditForm
     {
         public int PopupEditFormWidth { get; set; } = 500;
-        public int EditFormColumnCount { get; set; } = 3;
     }
 
     public class GridOptionsNavigation
     {
         public bool UseTabKey { get; set; } = true;
-        public bool AutoFocusNewRow { get; set; }
     }
 
     public class GridOptionsMenu
     {
-        public bool EnableColumnMenu { get; set; } = true;
         public bool ShowConditionalFormattingItem { get; set; }
     }
 
     public class GridOptionsLayout
     {
         public bool StoreFormatRules { get; set; }
-        public bool StoreAllOptions { get; set; }
     }
 
     public class RowCellStyleEventArgs : EventArgs
@@ -154,22 +130,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public delegate void RowCellStyleEventHandler(object sender, RowCellStyleEventArgs e);
 
-    /// <summary>The context menu about to show: handlers add items to Menu; Allow false shows none.</summary>
+    /// <summary>The context menu about to show: handlers add items to Menu.</summary>
     public class PopupMenuShowingEventArgs : EventArgs
     {
-        public PopupMenuShowingEventArgs(Menu.GridViewMenu menu, GridHitInfo hitInfo, Point point, GridMenuType menuType)
+        public PopupMenuShowingEventArgs(Menu.GridViewMenu menu, GridHitInfo hitInfo)
         {
             Menu = menu;
             HitInfo = hitInfo;
-            Point = point;
-            MenuType = menuType;
         }
 
         public Menu.GridViewMenu Menu { get; set; }
         public GridHitInfo HitInfo { get; }
-        public Point Point { get; }
-        public GridMenuType MenuType { get; }
-        public bool Allow { get; set; } = true;
     }
 
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
@@ -177,14 +148,9 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>Asks for the rows that the detail view shows under a master row.</summary>
     public class MasterRowGetChildListEventArgs : EventArgs
     {
-        public MasterRowGetChildListEventArgs(int rowHandle, int relationIndex)
-        {
-            RowHandle = rowHandle;
-            RelationIndex = relationIndex;
-        }
+        public MasterRowGetChildListEventArgs(int rowHandle) { RowHandle = rowHandle; }
 
         public int RowHandle { get; }
-        public int RelationIndex { get; }
         public IList ChildList { get; set; }
     }
 
@@ -212,8 +178,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool InRow { get; internal set; }
         public bool InRowCell { get; internal set; }
         public bool InColumn { get; internal set; }
-        public bool InColumnPanel => InColumn;
-        public bool IsValid => View != null;
     }
 }
 

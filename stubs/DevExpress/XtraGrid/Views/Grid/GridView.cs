@@ -55,13 +55,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
         public GridOptionsLayout OptionsLayout { get; } = new GridOptionsLayout();
 
-        public AppearanceObject AppearanceRow { get; } = new AppearanceObject();
-
         public int FixedLineWidth { get; set; } = 2;
-
-        public int RowHeight { get; set; } = -1;
-
-        public string ViewCaption { get; set; } = string.Empty;
 
         protected override bool MultiSelectEnabled => OptionsSelection.MultiSelect;
 
@@ -80,7 +74,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal bool IsColumnEditable(GridColumn column)
         {
             if (!OptionsBehavior.Editable || OptionsBehavior.ReadOnly || column == null) return false;
-            if (!column.OptionsColumn.AllowEdit || column.OptionsColumn.ReadOnly) return false;
+            if (!column.OptionsColumn.AllowEdit) return false;
             if (column.IsUnbound) return true;
             var property = FindProperty(column.FieldName);
             return property != null && !property.IsReadOnly;
@@ -88,11 +82,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal Type GetColumnType(GridColumn column) => FindProperty(column.FieldName)?.PropertyType;
 
+        /// <summary>The view shows no group rows: grouping shows as sorting.</summary>
         public bool IsGroupRow(int rowHandle) => false;
-
-        public bool IsDataRow(int rowHandle) => IsValidRowHandle(rowHandle);
-
-        public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
 
         // ---- showing ----
 
@@ -141,8 +132,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return (grid.Rows.GetRowState(rowHandle) & DataGridViewElementStates.Displayed) != 0 ? RowVisibleState.Visible : RowVisibleState.Hidden;
         }
 
-        public void MakeRowVisible(int rowHandle) => MakeRowVisible(rowHandle, false);
-
         public void MakeRowVisible(int rowHandle, bool invalidate) => _host?.ScrollTo(rowHandle);
 
         /// <summary>The first row on screen.</summary>
@@ -155,22 +144,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Commits the value in the open cell editor to the row.</summary>
         public void PostEditor() => _host?.PostEditor();
 
-        public bool CloseEditor()
-        {
-            _host?.PostEditor();
-            return true;
-        }
-
-        public void ShowEditor() => _host?.ShowEditor();
-
-        public void HideEditor() => _host?.CancelEditor();
-
-        public void BestFitColumns() => _host?.Grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.DisplayedCells);
-
         /// <summary>What lies at the point, given in the grid control's coordinates.</summary>
         public GridHitInfo CalcHitInfo(Point pt) => _host != null ? _host.CalcHitInfo(pt) : new GridHitInfo { HitPoint = pt, View = this };
-
-        public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
 
         // ---- appearance and drawing ----
 
@@ -178,7 +153,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal AppearanceObject GetCellAppearance(int rowHandle, GridColumn column)
         {
             var appearance = new AppearanceObject();
-            appearance.Assign(AppearanceRow);
             if (column.AppearanceCell.Options.UseBackColor) appearance.BackColor = column.AppearanceCell.BackColor;
             if (column.AppearanceCell.Options.UseForeColor) appearance.ForeColor = column.AppearanceCell.ForeColor;
             if (column.AppearanceCell.Options.UseFont) appearance.Font = column.AppearanceCell.Font;
@@ -197,11 +171,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Raises PopupMenuShowing for the point and shows the menu that the handlers filled.</summary>
         internal void ShowPopupMenu(Control control, Point location, GridHitInfo hitInfo)
         {
-            var menu = new GridViewMenu(this);
-            var menuType = hitInfo.InColumn ? GridMenuType.Column : hitInfo.InRow ? GridMenuType.Row : GridMenuType.User;
-            var e = new PopupMenuShowingEventArgs(menu, hitInfo, hitInfo.HitPoint, menuType);
+            var e = new PopupMenuShowingEventArgs(new GridViewMenu(this), hitInfo);
             PopupMenuShowing?.Invoke(this, e);
-            if (e.Allow && e.Menu != null) e.Menu.ShowPopup(control, location);
+            e.Menu?.ShowPopup(control, location);
         }
 
         internal void RaiseEditFormPrepared(Control panel) => EditFormPrepared?.Invoke(this, new EditFormPreparedEventArgs(panel));
@@ -226,12 +198,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             GridControl?.UpdateDetail();
         }
 
-        public void SetMasterRowExpanded(int rowHandle, int relationIndex, bool expand) => SetMasterRowExpanded(rowHandle, expand);
-
-        public void ExpandMasterRow(int rowHandle) => SetMasterRowExpanded(rowHandle, true);
-
-        public void CollapseMasterRow(int rowHandle) => SetMasterRowExpanded(rowHandle, false);
-
         public void CollapseAllDetails()
         {
             if (_expanded.Count == 0) return;
@@ -243,10 +209,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>The rows under a master row: MasterRowGetChildList, else the row's list of that relation name.</summary>
         internal IList GetChildList(int rowHandle, string relationName)
         {
-            var e = new MasterRowGetChildListEventArgs(rowHandle, 0);
+            var e = new MasterRowGetChildListEventArgs(rowHandle);
             MasterRowGetChildList?.Invoke(this, e);
             if (e.ChildList != null || string.IsNullOrEmpty(relationName)) return e.ChildList;
-            return GetRowCellValue(rowHandle, relationName) as IList;
+            return GetListSourceRowCellValue(GetDataSourceRowIndex(rowHandle), relationName) as IList;
         }
 
         internal override void SetDataSource(object dataSource)
@@ -273,21 +239,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal List<GridColumn> GetPrintColumns() => ShownColumns().ToList();
 
-        public void ExportToXlsx(string filePath) => ExportToXlsx(filePath, new XlsxExportOptionsEx());
-
         /// <summary>Writes the shown columns of the rows (or the selected rows) to an xlsx file.</summary>
-        public void ExportToXlsx(string filePath, XlsxExportOptions options) => Export.GridXlsxExporter.Export(this, filePath, options);
-
-        public void ExportToPdf(string filePath)
-        {
-            using (var ps = new PrintingSystem())
-            using (var link = new PrintableComponentLink(ps) { Component = GridControl })
-            {
-                link.View = this;
-                link.CreateDocument();
-                link.ExportToPdf(filePath);
-            }
-        }
+        public void ExportToXlsx(string filePath, XlsxExportOptionsEx options) => Export.GridXlsxExporter.Export(this, filePath, options);
 
         protected override void Dispose(bool disposing)
         {

@@ -76,9 +76,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             Grid.CellMouseClick += OnCellMouseClick;
             Grid.MouseUp += OnMouseUp;
             Grid.DoubleClick += (s, e) => { _view.RaiseDoubleClick(e); _view.GridControl?.RaiseDoubleClick(e); };
-            Grid.Click += (s, e) => _view.RaiseClick(e);
             Grid.KeyDown += OnKeyDown;
-            Grid.KeyPress += (s, e) => _view.RaiseKeyPress(e);
             Grid.CellBeginEdit += OnCellBeginEdit;
             Grid.ColumnWidthChanged += OnColumnWidthChanged;
             Grid.ColumnDisplayIndexChanged += OnColumnDisplayIndexChanged;
@@ -111,13 +109,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 Grid.Rows.Clear();
                 Grid.Columns.Clear();
                 Grid.MultiSelect = _view.OptionsSelection.MultiSelect;
-                Grid.ColumnHeadersVisible = _view.OptionsView.ShowColumnHeaders;
                 Grid.RowHeadersVisible = false;
                 Grid.AutoSizeRowsMode = _view.OptionsView.RowAutoHeight ? DataGridViewAutoSizeRowsMode.DisplayedCells : DataGridViewAutoSizeRowsMode.None;
                 Grid.DefaultCellStyle.WrapMode = _view.OptionsView.RowAutoHeight ? DataGridViewTriState.True : DataGridViewTriState.False;
                 Grid.ReadOnly = !_view.OptionsBehavior.Editable || _view.OptionsBehavior.ReadOnly;
                 _findPanel.Visible = _view.OptionsFind.AlwaysVisible || !string.IsNullOrEmpty(_view.FindFilterText);
-                _bandHeader.Visible = _view is BandedGridView banded && banded.OptionsView.ShowBands && banded.Bands.Count > 0;
+                _bandHeader.Visible = _view is BandedGridView banded && banded.Bands.Count > 0;
                 if (_view.OptionsSelection.MultiSelect && _view.OptionsSelection.MultiSelectMode == GridMultiSelectMode.CheckBoxRowSelect)
                     Grid.Columns.Add(new DataGridViewCheckBoxColumn
                     {
@@ -150,12 +147,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             gridColumn.Name = "c" + column.AbsoluteIndex;
             gridColumn.Tag = column;
             gridColumn.HeaderText = column.GetCaption();
-            gridColumn.ToolTipText = column.ToolTip;
             gridColumn.MinimumWidth = Math.Max(2, column.MinWidth);
             gridColumn.Width = Math.Max(gridColumn.MinimumWidth, column.Width);
             gridColumn.ReadOnly = !_view.IsColumnEditable(column);
             gridColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
-            if (!column.OptionsColumn.AllowSize || column.OptionsColumn.FixedWidth) gridColumn.Resizable = DataGridViewTriState.False;
             var alignment = column.AppearanceCell.TextOptions.HAlignment;
             if (alignment == HorzAlignment.Default && (column.DisplayFormat.FormatType == FormatType.Numeric || IsNumeric(type)))
                 alignment = HorzAlignment.Far;
@@ -336,8 +331,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             else if (appearance.ForeColor.IsEmpty) appearance.ForeColor = e.CellStyle.ForeColor;
             if (!appearance.Options.UseFont) appearance.Font = e.CellStyle.Font ?? Grid.Font;
             var text = e.FormattedValue as string ?? Convert.ToString(e.FormattedValue);
-            var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), e.CellBounds, appearance,
-                e.RowIndex, column, _view.GetRowCellValue(e.RowIndex, column), text);
+            var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), e.CellBounds, appearance, e.RowIndex, column, text);
             _view.RaiseCustomDrawCell(args);
             e.Handled = true;
             if (args.Handled) return;
@@ -417,7 +411,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void OnColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.Button != MouseButtons.Left || !(Grid.Columns[e.ColumnIndex].Tag is GridColumn column)) return;
-            if (!_view.OptionsCustomization.AllowSort || !column.OptionsColumn.AllowSort) return;
+            if (!_view.OptionsCustomization.AllowSort) return;
             var order = column.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
             _view.BeginSort();
             try
