@@ -62,5 +62,74 @@ namespace BankAfstemning.Tests
             helper.MergeTransactions(User, _ledger.ToList(), _bank.ToList(), settings: new UserSettingsClass(), calcMethodParams: Params());
             Assert.Equal(new[] { "1-Samlet", "2-Samlet" }, Links());
         }
+
+        [Fact]
+        public void AutoMatching_ByDays_PairsRowsWithinTheWindow_AlsoAGroupOfADayAgainstOneLine()
+        {
+            Bank("2024-03-04", 100, "Faktura 4711");
+            Bank("2024-03-10", 250, "Samlet");
+            Bank("2024-03-20", 75, "Langt fra");
+            Posting(1, "2024-03-06", 100, "Faktura 4711");
+            Posting(2, "2024-03-10", 200, "A");
+            Posting(3, "2024-03-10", 50, "B");
+            Posting(4, "2024-03-28", 75, "Langt fra");
+
+            Load().AutoMergeTransactionsOnAccount(User, AutoafstemMetode.Days, "2", false, new UserSettingsClass(), Params());
+
+            Assert.Equal(new[] { "1-Faktura 4711", "2-Samlet", "3-Samlet" }, Links());
+            Assert.Equal(2, Scalar<int>("select count(*) from DSBankTransaction where IsAutoMapped = 1"));
+
+            Load().AutoMergeTransactionsOnAccount(User, AutoafstemMetode.Month, "0", false, new UserSettingsClass(), Params());
+            Assert.Contains("4-Langt fra", Links());
+        }
+
+        [Fact]
+        public void AutoMatching_ByBankDays_BridgesAWeekend_WhereTheSameNumberOfDaysDoesNot()
+        {
+            Bank("2024-03-08", 100, "Fredag");
+            Posting(1, "2024-03-11", 100, "Mandag");
+
+            Load().AutoMergeTransactionsOnAccount(User, AutoafstemMetode.Days, "1", false, new UserSettingsClass(), Params());
+            Assert.Empty(Links());
+
+            Load().AutoMergeTransactionsOnAccount(User, AutoafstemMetode.BankDays, "1", false, new UserSettingsClass(), Params());
+            Assert.Equal(new[] { "1-Fredag" }, Links());
+        }
+
+        [Fact]
+        public void UndoingAMatch_UndoesEveryRowLinkedToIt_FromEitherSide()
+        {
+            Bank("2024-03-10", 250, "Samlet");
+            Bank("2024-03-12", 30, "Gebyr");
+            Posting(1, "2024-03-10", 200, "A");
+            Posting(2, "2024-03-10", 50, "B");
+            Posting(3, "2024-03-12", 30, "Gebyr");
+            TransactionMergeHelper MatchAll()
+            {
+                Load().AutoMergeTransactionsOnAccount(User, AutoafstemMetode.Days, "0", false, new UserSettingsClass(), Params());
+                Assert.Equal(3, Links().Count);
+                _bank.ToggleTransactions(BankAccountId, true, false, false, From, To);
+                _ledger.ToggleTransactions(1, true, false, false, From, To, false, "FinPos", "DSExternalTransaction");
+                return new TransactionMergeHelper(_ledger, _bank, _accounts);
+            }
+
+            // one ledger posting (the selected row of the ledger grid)
+            MatchAll().UnmergeExternalTransaction(User, _ledger.Single(t => t.TransactionId == 2), new UserSettingsClass(), Params());
+            Assert.Equal(new[] { "3-Gebyr" }, Links());
+            Assert.Equal(0, Scalar<int>("select count(*) from DSExternalTransaction where FinPosId in (1, 2) and IsMapped = 1"));
+            Assert.Equal(0, Scalar<int>("select count(*) from FinPos where FinPosId in (1, 2) and AfstemId is not null"));
+
+            // the selected or filtered bank lines
+            MatchAll().UnmergeBankTransactions(User, _bank.Where(t => t.Text == "Gebyr").ToList(), new UserSettingsClass(), Params());
+            Assert.Equal(new[] { "1-Samlet", "2-Samlet" }, Links());
+
+            // all rows of both grids
+            var helper = MatchAll();
+            helper.UnmergeBankTransactions(User, _bank.ToList(), new UserSettingsClass(), Params());
+            helper.UnmergeExternalTransactions(User, _ledger.ToList(), new UserSettingsClass(), Params());
+            Assert.Empty(Links());
+            Assert.Empty(MappedBank());
+            Assert.Equal(0, Scalar<int>("select count(*) from DSExternalTransaction where IsMapped = 1"));
+        }
     }
 }
