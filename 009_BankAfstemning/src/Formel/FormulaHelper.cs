@@ -146,6 +146,7 @@ namespace BankAfstemning.Formel
             }
 
             _lastEvaluate = inpStr;
+            _lastResult = null;
             
             if (!IsValidSelect(_lastEvaluate))
             {
