@@ -49,20 +49,17 @@ namespace BankAfstemning.Noter
                 var finId = externalAccount.FinselskabId;
 
 
-                // A property with no id falls back to the finance unit. If the finance unit is
-                // already targeted, the method returns the incoming result at once, so none of the
-                // notes collected so far are saved.
-                if (ejendomId <= 0)
+                // A property with no id falls back to the finance unit, unless the finance unit
+                // is already targeted.
+                if (ejendomId <= 0 && !SystemData.Instance.SystemSetting.GemPaaFinansenhed)
                 {
-                    if (SystemData.Instance.SystemSetting.GemPaaFinansenhed)
-                        return result;
                     var save = new SaveNote();
                     save.NoteRef = note;
                     save.RefTable = "FINSELSKAB";
                     save.RefId = finId;
                     noterToSave.Add(save);
                 }
-                else
+                else if (ejendomId > 0)
                 {
                     var save = new SaveNote();
                     save.NoteRef = note;

@@ -59,6 +59,8 @@ CREATE TABLE Kladdelin (KladdeLinId int NOT NULL PRIMARY KEY, KladdeHovedId int 
     AfventJN char(1) NULL, ModKontoType int NULL, ModKontoStreng nvarchar(100) NULL, BilagsNr nvarchar(20) NULL, LinieNr int NULL,
     Tekst nvarchar(40) NULL, KontoTypeFelter nvarchar(max) NULL, EksterntBilagsNr nvarchar(50) NULL, ExternRevisionsspor nvarchar(255) NULL, PostType int NULL)
 
+CREATE TABLE Kladdelindim (KladdeLinId int NOT NULL, Nr int NOT NULL, Dimension int NOT NULL)
+
 CREATE TABLE OpsaetningProperty (PropertyNavn nvarchar(100) NOT NULL PRIMARY KEY, PropertyValue nvarchar(max) NULL)
 
 CREATE TABLE sysparam (ParamNr int NOT NULL PRIMARY KEY, Paramdata varbinary(max) NULL)
