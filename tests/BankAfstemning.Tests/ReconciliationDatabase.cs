@@ -24,8 +24,8 @@ namespace BankAfstemning.Tests
                       insert into Finselskab (FinSelskabId, FinSelskabNr, FinSelskabNavn) values (1, 10, 'Boligselskabet')
                       insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (1, 10, '5810', 'Bank')
                       insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art, LikvidStatus) values (1, 10, 'Drift', '5810', 101)
-                      insert into DSBankAccount (Id, Name, Type, BankCode, AccountNumber, LinkedAccountId) values ('a1', 'Drift', 'Account', '1234', '0001', 1)
-                      insert into DSUser (UserInit, UserType) values ('AB', 19)");
+                      insert into DSUser (UserInit, UserType) values ('AB', 19)
+                      insert into DSBankAccount (DSUserId, Id, Name, Type, BankCode, AccountNumber, LinkedAccountId) values (1, 'a1', 'Drift', 'Account', '1234', '0001', 1)");
             SystemData.Instance.BoligKodeList = new Koder(Server.ConnectionString);
             BankAccountId = Scalar<int>("select DSBankAccountId from DSBankAccount");
             User = new User { UserId = Scalar<int>("select DSUserId from DSUser"), UserInit = "AB" };
