@@ -17,15 +17,20 @@
 //      "transactions": [{"id", "nagApiTransactionId", "amount", "balance": {"value"}, "currency",
 //        "date", "creationDate", "state", "text", "originalText", "type", "isDeleted"}]}]}
 // Errors come in the API's shape {"error": .., "error_description": ..}.
+// It speaks plain HTTP/1.1 on a TcpListener, one request a connection: Mono's HttpListener cannot parse a
+// request once the code-pages encoding provider is registered (BririZaDatabase does), so the tests that
+// run it in-process beside the program's code could not use it.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
+using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -37,7 +42,7 @@ namespace OpenBankingApi
 
         private static readonly string[] Cultures = { "da", "en", "sv", "nb", "fi" };
 
-        private readonly HttpListener _listener = new HttpListener();
+        private readonly TcpListener _listener;
         private readonly string _dataFile;
 
         // code -> redirect url and consent id of the consent it was given for
@@ -52,18 +57,10 @@ namespace OpenBankingApi
         public OpenBankingApiHost(int port, string dataFile)
         {
             _dataFile = dataFile;
-            if (port == 0)
-            {
-                var socket = new TcpListener(IPAddress.Loopback, 0);
-                socket.Start();
-                port = ((IPEndPoint)socket.LocalEndpoint).Port;
-                socket.Stop();
-            }
-
-            BaseAddress = $"http://127.0.0.1:{port}{PathPrefix}";
-            _listener.Prefixes.Add(BaseAddress);
+            _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
-            Task.Run(Serve);
+            BaseAddress = $"http://127.0.0.1:{((IPEndPoint)_listener.LocalEndpoint).Port}{PathPrefix}";
+            new Thread(Serve) { IsBackground = true, Name = "OpenBankingApi" }.Start();
         }
 
         /// <summary>
@@ -78,40 +75,43 @@ namespace OpenBankingApi
 
         private void Serve()
         {
-            while (_listener.IsListening)
+            while (true)
             {
-                HttpListenerContext context;
+                TcpClient client;
                 try
                 {
-                    context = _listener.GetContext();
+                    client = _listener.AcceptTcpClient();
                 }
-                catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException ||
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException ||
                                           e is InvalidOperationException)
                 {
                     return;
                 }
 
-                try
+                using (client)
                 {
-                    Answer(context);
-                }
-                catch (Exception e)
-                {
-                    Error(context.Response, 500, "", e.Message);
+                    var stream = client.GetStream();
+                    try
+                    {
+                        var request = Request.Read(stream);
+                        if (request != null)
+                            Answer(request, stream);
+                    }
+                    catch (Exception e)
+                    {
+                        Error(stream, 500, "", e.Message);
+                    }
                 }
             }
         }
 
-        private void Answer(HttpListenerContext context)
+        private void Answer(Request request, Stream response)
         {
-            var request = context.Request;
-            var response = context.Response;
-            var path = request.Url.AbsolutePath.Substring(PathPrefix.Length).Trim('/');
-            var text = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
-            OnReceived?.Invoke($"{request.HttpMethod} {path}{request.Url.Query} {text}");
-            var body = string.IsNullOrWhiteSpace(text) ? new JObject() : Parse(text);
+            var path = request.Path.Substring(PathPrefix.Length).Trim('/');
+            OnReceived?.Invoke($"{request.Method} {path}{request.RawQuery} {request.Body}");
+            var body = string.IsNullOrWhiteSpace(request.Body) ? new JObject() : Parse(request.Body);
             var data = Parse(File.ReadAllText(_dataFile));
-            var get = request.HttpMethod == "GET";
+            var get = request.Method == "GET";
 
             if (path == "oauth/connect" && get)
             {
@@ -161,9 +161,9 @@ namespace OpenBankingApi
             }
         }
 
-        private void Connect(HttpListenerRequest request, HttpListenerResponse response, JObject data)
+        private void Connect(Request request, Stream response, JObject data)
         {
-            var query = request.QueryString;
+            var query = request.Query;
             var redirectUrl = query["redirect_uri"];
             if (query["response_type"] != "code" || string.IsNullOrEmpty(redirectUrl) ||
                 (data["clientId"] != null && query["client_id"] != (string)data["clientId"]))
@@ -175,14 +175,12 @@ namespace OpenBankingApi
             var code = NewId();
             var consentId = string.IsNullOrEmpty(query["consentId"]) ? NewId() : query["consentId"];
             _codes[code] = Tuple.Create(redirectUrl, consentId);
-            response.StatusCode = 302;
-            response.RedirectLocation = redirectUrl.TrimEnd('/') + "/?code=" + code;
-            response.Close();
+            Write(response, 302, "", "Location: " + redirectUrl.TrimEnd('/') + "/?code=" + code + "\r\n");
         }
 
-        private void Token(HttpListenerRequest request, HttpListenerResponse response, JObject body, JObject data)
+        private void Token(Request request, Stream response, JObject body, JObject data)
         {
-            var credentials = request.Headers["Authorization"] ?? "";
+            var credentials = request.Header("Authorization");
             var client = credentials.StartsWith("Basic ")
                 ? Encoding.UTF8.GetString(Convert.FromBase64String(credentials.Substring(6))).Split(new[] { ':' }, 2)
                 : null;
@@ -240,9 +238,9 @@ namespace OpenBankingApi
             });
         }
 
-        private bool HasAccess(HttpListenerRequest request)
+        private bool HasAccess(Request request)
         {
-            var authorization = request.Headers["Authorization"] ?? "";
+            var authorization = request.Header("Authorization");
             return authorization.StartsWith("Bearer ") &&
                    _accessTokens.TryGetValue(authorization.Substring(7), out var expires) && expires > DateTime.UtcNow;
         }
@@ -251,7 +249,7 @@ namespace OpenBankingApi
         /// The account's transactions dated within dateRange, count at a time; pagingToken is the
         /// position of the next page, given while more remain.
         /// </summary>
-        private static void Transactions(HttpListenerResponse response, JObject body, JToken account)
+        private static void Transactions(Stream response, JObject body, JToken account)
         {
             var range = (Value(body, "dateRange") ?? "").Split('/');
             var pagingToken = Value(body, "pagingToken") ?? "0";
@@ -305,24 +303,102 @@ namespace OpenBankingApi
             return Guid.NewGuid().ToString("N");
         }
 
-        private static void Error(HttpListenerResponse response, int status, string error, string description)
+        private static void Error(Stream response, int status, string error, string description)
         {
             Json(response, status, new JObject { ["error"] = error, ["error_description"] = description });
         }
 
-        private static void Json(HttpListenerResponse response, int status, JToken json)
+        private static void Json(Stream response, int status, JToken json)
         {
-            var bytes = Encoding.UTF8.GetBytes(json.ToString(Formatting.None));
-            response.StatusCode = status;
-            response.ContentType = "application/json; charset=utf-8";
-            response.ContentLength64 = bytes.Length;
-            response.OutputStream.Write(bytes, 0, bytes.Length);
-            response.Close();
+            Write(response, status, json.ToString(Formatting.None), "");
+        }
+
+        private static void Write(Stream response, int status, string json, string headers)
+        {
+            var body = Encoding.UTF8.GetBytes(json);
+            var head = Encoding.ASCII.GetBytes($"HTTP/1.1 {status} {(HttpStatusCode)status}\r\n{headers}" +
+                                               $"Content-Type: application/json; charset=utf-8\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n");
+            response.Write(head, 0, head.Length);
+            response.Write(body, 0, body.Length);
         }
 
         public void Dispose()
         {
-            _listener.Close();
+            _listener.Stop();
+        }
+
+        /// <summary>
+        /// One HTTP/1.1 request: request line, headers, and a body of Content-Length bytes
+        /// </summary>
+        private class Request
+        {
+            private readonly Dictionary<string, string> _headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+            public string Method { get; private set; }
+
+            public string Path { get; private set; }
+
+            public string RawQuery { get; private set; }
+
+            public NameValueCollection Query { get; private set; }
+
+            public string Body { get; private set; }
+
+            public string Header(string name)
+            {
+                return _headers.TryGetValue(name, out var value) ? value : "";
+            }
+
+            /// <summary>
+            /// Null when the client closes the connection before a whole head has come
+            /// </summary>
+            public static Request Read(Stream stream)
+            {
+                var head = new List<byte>();
+                while (head.Count < 4 || head[head.Count - 4] != '\r' || head[head.Count - 3] != '\n' ||
+                       head[head.Count - 2] != '\r' || head[head.Count - 1] != '\n')
+                {
+                    var b = stream.ReadByte();
+                    if (b < 0)
+                        return null;
+                    head.Add((byte)b);
+                }
+
+                var lines = Encoding.ASCII.GetString(head.ToArray()).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                var requestLine = lines[0].Split(' ');
+                var target = requestLine[1];
+                var queryStart = target.IndexOf('?');
+                var request = new Request
+                {
+                    Method = requestLine[0],
+                    Path = Uri.UnescapeDataString(queryStart < 0 ? target : target.Substring(0, queryStart)),
+                    RawQuery = queryStart < 0 ? "" : target.Substring(queryStart)
+                };
+                request.Query = HttpUtility.ParseQueryString(request.RawQuery);
+                foreach (var line in lines.Skip(1))
+                {
+                    var colon = line.IndexOf(':');
+                    request._headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+                }
+
+                if (request.Header("Expect").Equals("100-continue", StringComparison.OrdinalIgnoreCase))
+                {
+                    var goOn = Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n");
+                    stream.Write(goOn, 0, goOn.Length);
+                }
+
+                var body = new byte[int.TryParse(request.Header("Content-Length"), out var length) ? length : 0];
+                for (var read = 0; read < body.Length;)
+                {
+                    var n = stream.Read(body, read, body.Length - read);
+                    if (n <= 0)
+                        return null;
+                    read += n;
+                }
+
+                request.Body = Encoding.UTF8.GetString(body);
+                return request;
+            }
         }
     }
 }
