@@ -279,7 +279,8 @@ namespace DevExpress.XtraEditors
             base.OnPropertiesChanged();
             if (_buttonPanel == null) return;
             var style = Properties.TextEditStyle;
-            base.ReadOnly = Properties.ReadOnly || style != TextEditStyles.Standard;
+            // The text box's own ReadOnly: TextEdit.ReadOnly sets Properties.ReadOnly, which would come back here.
+            ((TextBox)this).ReadOnly = Properties.ReadOnly || style != TextEditStyles.Standard;
             BuildButtons();
         }
 

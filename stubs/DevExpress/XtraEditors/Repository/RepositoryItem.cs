@@ -61,8 +61,9 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>The text that shows the value, after DisplayFormat and CustomDisplayText.</summary>
         public virtual string GetDisplayText(object editValue) => RaiseCustomDisplayText(editValue, FormatValue(editValue));
 
+        /// <summary>With no format the item's own text (an image combo's description, a lookup's display member).</summary>
         public string GetDisplayText(FormatInfo format, object editValue)
-            => RaiseCustomDisplayText(editValue, (format ?? DisplayFormat).GetDisplayText(editValue));
+            => format == null ? GetDisplayText(editValue) : RaiseCustomDisplayText(editValue, format.GetDisplayText(editValue));
 
         protected virtual string FormatValue(object editValue)
         {
