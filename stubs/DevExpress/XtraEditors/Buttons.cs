@@ -89,52 +89,43 @@ namespace DevExpress.XtraEditors
         {
             Image = ImageOptions.GetImage();
             ImageAlign = ControlLook.ImageAlign(ImageOptions.Location);
-            if (Image != null && !string.IsNullOrEmpty(Text)) TextImageRelation = TextImageRelation.ImageBeforeText;
-        }
-    }
-
-    /// <summary>A button that stays down when clicked (a CheckBox shown as a button).</summary>
-    public class CheckButton : CheckBox
-    {
-        private string _toolTip;
-
-        public CheckButton()
-        {
-            base.Appearance = System.Windows.Forms.Appearance.Button;
-            TextAlign = ContentAlignment.MiddleCenter;
-            ImageOptions.Changed += (s, e) => ApplyImage();
-            Appearance.Changed += (s, e) => ControlLook.Apply(this, Appearance);
-        }
-
-        public new AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
-        public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
-        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel(null);
-        public PaintStyles PaintStyle { get; set; }
-        public DefaultBoolean ShowFocusRectangle { get; set; }
-        public int GroupIndex { get; set; } = -1;
-        public bool AllowFocus { get => TabStop; set => TabStop = value; }
-
-        public string ToolTip
-        {
-            get => _toolTip;
-            set { _toolTip = value; ControlLook.SetToolTip(this, value); }
-        }
-
-        private void ApplyImage()
-        {
-            Image = ImageOptions.GetImage();
-            ImageAlign = ControlLook.ImageAlign(ImageOptions.Location);
             if (Image != null && !string.IsNullOrEmpty(Text))
                 TextImageRelation = ImageOptions.ImageToTextAlignment == ImageAlignToText.RightCenter
                     ? TextImageRelation.TextBeforeImage : TextImageRelation.ImageBeforeText;
         }
+    }
 
-        protected override void OnCheckedChanged(EventArgs e)
+    /// <summary>A button that stays down when clicked: a click toggles Checked, which raises CheckedChanged.</summary>
+    public class CheckButton : SimpleButton
+    {
+        private bool _checked;
+
+        public event EventHandler CheckedChanged;
+
+        public bool Checked
         {
-            base.OnCheckedChanged(e);
-            if (!AppearancePressed.BackColor.IsEmpty)
-                BackColor = Checked ? AppearancePressed.BackColor : Appearance.BackColor.IsEmpty ? SystemColors.Control : Appearance.BackColor;
+            get => _checked;
+            set
+            {
+                if (_checked == value) return;
+                _checked = value;
+                OnCheckedChanged(EventArgs.Empty);
+            }
+        }
+
+        public int GroupIndex { get; set; } = -1;
+
+        protected override void OnClick(EventArgs e)
+        {
+            Checked = !Checked;
+            base.OnClick(e);
+        }
+
+        protected virtual void OnCheckedChanged(EventArgs e)
+        {
+            var pressed = AppearancePressed.BackColor.IsEmpty ? SystemColors.ControlLight : AppearancePressed.BackColor;
+            BackColor = Checked ? pressed : Appearance.BackColor.IsEmpty ? SystemColors.Control : Appearance.BackColor;
+            CheckedChanged?.Invoke(this, e);
         }
     }
 

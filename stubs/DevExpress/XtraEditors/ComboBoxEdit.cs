@@ -15,6 +15,7 @@ namespace DevExpress.XtraEditors
         private readonly RepositoryItemComboBox _properties;
         private object _editValue;
         private bool _updating;
+        private bool _itemsChanging;
 
         public ComboBoxEdit() : this(null) { }
 
@@ -43,24 +44,36 @@ namespace DevExpress.XtraEditors
         protected virtual IList SourceItems => _properties.Items;
 
         protected virtual void HookItems()
-            => _properties.Items.CollectionChanged += (s, e) => { CollectionMirror.Apply(Items, _properties.Items, e, o => o); SelectEditValue(); };
+            => _properties.Items.CollectionChanged += (s, e) => ItemsChanged(() => CollectionMirror.Apply(Items, _properties.Items, e, o => o));
 
         /// <summary>The value that a list item stands for.</summary>
         protected virtual object ItemValue(object item) => item;
 
         protected void ReloadItems()
         {
-            _updating = true;
-            try
+            ItemsChanged(() =>
             {
                 Items.Clear();
                 foreach (var item in SourceItems) Items.Add(item);
+            });
+        }
+
+        /// <summary>
+        /// Changes the list items and selects EditValue's item. EditValue stays the same, so no
+        /// SelectedIndexChanged is raised.
+        /// </summary>
+        protected void ItemsChanged(Action change)
+        {
+            _itemsChanging = true;
+            try
+            {
+                change();
+                SelectEditValue();
             }
             finally
             {
-                _updating = false;
+                _itemsChanging = false;
             }
-            SelectEditValue();
         }
 
         [Bindable(true)]
@@ -117,6 +130,7 @@ namespace DevExpress.XtraEditors
 
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
+            if (_itemsChanging) return;
             if (!_updating)
             {
                 IsModified = true;
@@ -128,7 +142,7 @@ namespace DevExpress.XtraEditors
 
         protected override void OnTextChanged(EventArgs e)
         {
-            if (!_updating && DropDownStyle != ComboBoxStyle.DropDownList && SelectedIndex < 0)
+            if (!_updating && !_itemsChanging && DropDownStyle != ComboBoxStyle.DropDownList && SelectedIndex < 0)
             {
                 IsModified = true;
                 SetEditValue(Text);
@@ -161,7 +175,7 @@ namespace DevExpress.XtraEditors
         protected override IList SourceItems => Properties.Items;
 
         protected override void HookItems()
-            => Properties.Items.CollectionChanged += (s, e) => { CollectionMirror.Apply(Items, Properties.Items, e, o => o); SelectEditValue(); };
+            => Properties.Items.CollectionChanged += (s, e) => ItemsChanged(() => CollectionMirror.Apply(Items, Properties.Items, e, o => o));
 
         protected override object ItemValue(object item) => (item as ImageComboBoxItem)?.Value;
 
