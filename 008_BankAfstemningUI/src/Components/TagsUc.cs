@@ -59,8 +59,8 @@ namespace BankAfstemningUI.Components
             {
                 Items =
                 {
-                    new DevExpress.XtraEditors.Controls.ImageComboBoxItem { Description = Properties.Resources.ResourceManager.GetString("EnumDisplayNames_" + TagType.Account.ToString()), Value = TagType.Account },
-                    new DevExpress.XtraEditors.Controls.ImageComboBoxItem { Description = Properties.Resources.ResourceManager.GetString("EnumDisplayNames_" + TagType.Amount.ToString()), Value = TagType.Amount },
+                    new DevExpress.XtraEditors.Controls.ImageComboBoxItem { Description = Properties.Resources.ResourceManager.GetString("EnumDisplayNames_" + KonvToolbox.StringEnum.GetStringValue(TagType.Account)), Value = TagType.Account },
+                    new DevExpress.XtraEditors.Controls.ImageComboBoxItem { Description = Properties.Resources.ResourceManager.GetString("EnumDisplayNames_" + KonvToolbox.StringEnum.GetStringValue(TagType.Amount)), Value = TagType.Amount },
                 }
             };
 
