@@ -47,6 +47,26 @@ namespace BankAfstemning.Tests
         }
 
         [Fact]
+        public void AnAccountReconciledAgainstImportedPostings_IsMatchedInTheImportTables()
+        {
+            var bankId = Bank("2024-03-04", 100, "Husleje");
+            Execute(@"update DSBankAccount set ReconciliationType = 2
+                      insert into DSFinancialTransaction (FinSelskabNr, Art, BogforingsDato, Tekst, Belob, BilagsNr) values (10, '5810', '2024-03-04', 'Husleje', 100, '1')");
+            var calc = Params();
+            calc.ExternalTransactionTable = "DSFinancialTransaction";
+            calc.ExternalTransactionLink = "DSExternalFinancialTransaction";
+            _bank = new BankTransactionList(Db, BankAccountId, From, To, Translator.Instance, false);
+            _ledger = new ExternalTransactionList(Db, 1, From, To, false, true, calc.ExternalTransactionTable, calc.ExternalTransactionLink);
+
+            new TransactionMergeHelper(_ledger, _bank, Accounts()).MergeTransactions(User, _ledger.ToList(), _bank.ToList(), settings: new UserSettingsClass(), calcMethodParams: calc);
+
+            Assert.Equal(new[] { "1-Husleje" }, Links());
+            Assert.Equal(1, Scalar<int>("select count(*) from DSExternalFinancialTransaction where FinPosId = 1 and IsMapped = 1"));
+            Assert.Equal(-bankId, Scalar<int>("select AfstemId from DSFinancialTransaction where FinPosId = 1"));
+            Assert.Empty(new ExternalTransactionList(Db, 1, From, To, false, true, calc.ExternalTransactionTable, calc.ExternalTransactionLink));
+        }
+
+        [Fact]
         public void SeveralRowsAreMatched_OnlyWhenTheirTotalsAgree()
         {
             Bank("2024-03-04", 150, "Samlet");

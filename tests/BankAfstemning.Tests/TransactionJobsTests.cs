@@ -48,6 +48,22 @@ namespace BankAfstemning.Tests
         }
 
         [Fact]
+        public void IgnoringRows_LeavesThemOutOfTheUnhandled_AndStampsThePostingWithTheIgnoreText()
+        {
+            var bank = new BankTransactionList(Db, BankAccountId, From, To, Translator.Instance, false);
+            var ledger = new ExternalTransactionList(Db, 1, From, To, false, true, "FinPos", "DSExternalTransaction");
+            bank.Single().Ignore = true;
+            ledger.Single().Ignore = true;
+
+            bank.UpdateBankTransactions(User);
+            ledger.UpdateExternalTransactions(User, new SystemSettings(), "FinPos", "DSExternalTransaction");
+
+            Assert.Empty(new BankTransactionList(Db, BankAccountId, From, To, Translator.Instance, false));
+            Assert.Empty(new ExternalTransactionList(Db, 1, From, To, false, true, "FinPos", "DSExternalTransaction"));
+            Assert.Equal("-1|Skal ikke afstemmes|AB", Scalar<string>("select cast(AfstemId as varchar(5)) + '|' + AfstemningsNote + '|' + AfstemtAf from FinPos where FinPosId = 1"));
+        }
+
+        [Fact]
         public void EarlierUnhandledRows_AreAddedToThePeriod_FromTheBaseDateOn()
         {
             Bank("2024-02-10", 7, "February");
