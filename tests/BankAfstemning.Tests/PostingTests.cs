@@ -94,5 +94,18 @@ namespace BankAfstemning.Tests
             var note = Scalar<int>("select NoteID from Note where NoteType = 140 and BrugerInit = 'AB'");
             Assert.Equal(new[] { note, note }, Column<int>("select Nr from Kladdelindim where Dimension = 210"));
         }
+
+        [Fact]
+        public void RepostingLedgerPostings_OnOneLineEach_TakesTheCashAccountAsCounterAccount_AndTheGivenText()
+        {
+            Posting(1, "2024-03-04", 100, "Husleje");
+            Posting(2, "2024-03-05", -40, "Gebyr");
+            SystemData.Instance.UserSettings.DankladdelinIEn = true;
+            var postings = new ExternalTransactionList(Db, 1, From, To, false, true, "FinPos", "DSExternalTransaction");
+
+            new TransferKladdelin(SystemData.Instance, _account).CreateKladdelinWithComment(postings.OrderBy(p => p.TransactionId).ToList(), 1, "Omposteret", "Forkert konto");
+
+            Assert.Equal(new[] { "1|*|10-|100.00|Omposteret|10-5810", "2|*|10-|-40.00|Omposteret|10-5810" }, Lines());
+        }
     }
 }
