@@ -13,7 +13,7 @@ namespace BankAfstemning
         
         /// <summary>
         /// Adds the unreconciled postings dated from basisDate up to, but not including, fromDate,
-        /// as the bank side adds its earlier lines.
+        /// as the bank side adds its earlier lines; postings already in the list are not added again.
         /// </summary>
         public void GetOldTransactions(int accountId, DateTime fromDate, DateTime basisDate,
             bool benytValuta, string tableName, string linkTableName)
@@ -30,7 +30,9 @@ namespace BankAfstemning
                     {
                         while (reader.Read())
                         {
-                            Add(ReadTransaction(reader));
+                            var itm = ReadTransaction(reader);
+                            if (TrueForAll(i => i.TransactionId != itm.TransactionId))
+                                Add(itm);
                         }
                         conn.Close();
                     }

@@ -74,7 +74,8 @@ namespace BankAfstemning.Tests
             var ledger = new ExternalTransactionList(Db, 1, From, To, false, true, "FinPos", "DSExternalTransaction");
 
             bank.GetOldBankTransactions(BankAccountId, From);
-            ledger.GetOldTransactions(1, From, new System.DateTime(2024, 1, 1), false, "FinPos", "DSExternalTransaction");
+            for (var fetch = 0; fetch < 2; fetch++)
+                ledger.GetOldTransactions(1, From, new System.DateTime(2024, 1, 1), false, "FinPos", "DSExternalTransaction");
 
             Assert.Equal(new[] { "February", "Open" }, bank.Select(t => t.Text).OrderBy(t => t));
             Assert.Equal(new[] { "February", "Open" }, ledger.Select(t => t.Text).OrderBy(t => t));
