@@ -296,7 +296,7 @@ namespace DevExpress.XtraBars
                 : ToolStripItemDisplayStyle.ImageAndText;
             if (!link.InMenu && entry.Image != null && RibbonStyle == RibbonItemStyles.All) entry.TextImageRelation = TextImageRelation.ImageAboveText;
             var tip = SuperTip?.ToString();
-            if (ItemShortcut.IsExist && ShowItemShortcut != DefaultBoolean.False)
+            if (ItemShortcut != null && ItemShortcut.IsExist && ShowItemShortcut != DefaultBoolean.False)
             {
                 tip = string.IsNullOrEmpty(tip) ? Caption + " (" + ItemShortcut.DisplayString + ")" : tip + " (" + ItemShortcut.DisplayString + ")";
                 if (entry is ToolStripMenuItem menuItem) menuItem.ShortcutKeyDisplayString = ItemShortcut.DisplayString;
