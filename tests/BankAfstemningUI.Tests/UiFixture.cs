@@ -122,6 +122,11 @@ namespace BankAfstemningUI.Tests
         public void NewDatabase(params string[] args)
         {
             Ui(CloseForms, 60);
+            // The program's caches of its one main window (pages, start page, lists) start empty, as in a new process.
+            var cache = typeof(Cache.PersistentData);
+            foreach (var field in cache.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            cache.TypeInitializer?.Invoke(null, null);
             lock (_answers) _answers.Clear();
             lock (_uiErrors) _uiErrors.Clear();
             Dialogs.Clear();
