@@ -148,6 +148,9 @@ namespace DevExpress.XtraEditors.Controls
 
         public ImageComboBoxItem(string description, object value) : this(description, value, -1) { }
 
+        /// <summary>An item for a number that is also its image index (the index tells the project's built-in types from named ones).</summary>
+        public ImageComboBoxItem(string description, int imageIndex) : this(description, imageIndex, imageIndex) { }
+
         public ImageComboBoxItem(string description, object value, int imageIndex)
         {
             Description = description;

@@ -1,0 +1,240 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using BankAfstemning;
+using BankAfstemning.Models;
+using BankAfstemningUI.Cache;
+using BankAfstemningUI.Components;
+using BankFileParser.Enums;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTab;
+using Xunit;
+
+namespace BankAfstemningUI.Tests
+{
+    /// <summary>
+    /// The accounts page (PageAccounts) and its ribbon jobs, through the handlers its items call.
+    /// </summary>
+    [Collection("UI")]
+    public class AccountsPageTests
+    {
+        private readonly UiFixture _ui;
+
+        public AccountsPageTests(UiFixture ui)
+        {
+            _ui = ui;
+            ui.NewDatabase();
+        }
+
+        private MainForm ShowAccounts()
+        {
+            var form = _ui.ShowMainForm();
+            _ui.Click(form, "Kontifane");
+            return form;
+        }
+
+        private static GridView Accounts => PersistentData.AccountsPage.GridView;
+
+        /// <summary>A second bank account, "Opsparing", linked to no cash account.</summary>
+        private int AddUnlinkedAccount()
+        {
+            _ui.Execute(@"insert into DSBankAccount (DSUserId, Id, Name, Type, BankCode, AccountNumber, Currency)
+                          values (1, 'konto-opsparing', 'Opsparing', 'Current', '1234', '0007654321', 'DKK')");
+            return _ui.Scalar<int>("select DSBankAccountId from DSBankAccount where Name = 'Opsparing'");
+        }
+
+        /// <summary>Focuses the row of the bank account in the accounts grid.</summary>
+        private void Focus(int bankAccountId) => _ui.Ui(() =>
+        {
+            var handle = Enumerable.Range(0, Accounts.RowCount).First(h => ((BankAccount)Accounts.GetRow(h)).AccountId == bankAccountId);
+            Accounts.ClearSelection();
+            Accounts.FocusedRowHandle = handle;
+            Accounts.SelectRow(handle);
+        });
+
+        /// <summary>Answers the next file dialog of the component with the file, as the user picks it.</summary>
+        private void AnswerFile(FileDialog dialog, string path) =>
+            _ui.Answer(f => f.GetType().FullName.Contains("CommonDialog"), f =>
+            {
+                UiFixture.Field<Control>(dialog, "fileNameComboBox").Text = path;
+                UiFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
+            });
+
+        [Fact]
+        public void AccountsPage_ShowsTheBankAccountsWithTheirCashAccount()
+        {
+            var form = ShowAccounts();
+
+            _ui.Ui(() =>
+            {
+                Assert.Same(UiFixture.Field<XtraTabPage>(form, "kontitp"), UiFixture.Field<XtraTabControl>(form, "pagestc").SelectedTabPage);
+                var row = (BankAccount)Assert.Single(Enumerable.Range(0, Accounts.RowCount).Select(Accounts.GetRow));
+                Assert.Equal("Driftskonto", row.Name);
+                Assert.Equal(1, PersistentData.AccountsPage.SelectedAccountId);
+            });
+        }
+
+        [Fact]
+        public void ImportBankFile_ReadsTheStatementIntoTheManualAccount()
+        {
+            _ui.Execute($"update DSBankAccount set Type = 'Manuel', ImportType = {(int)FileBankType.SdcCsvFil}");
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, "31-01-2024;Husleje januar;-123456;1000000;DKK\r\n01-02-2024;Indbetaling;50000;1050000;DKK", Encoding.GetEncoding(1252));
+            var form = _ui.ShowMainForm();
+            _ui.Click(form, "Afstemfane");
+            AnswerFile(UiFixture.Field<OpenFileDialog>(form, "openFileDialog1"), path);
+
+            _ui.Click(form, "importbankfilbtn");
+
+            Assert.Equal(new[] { "Husleje januar", "Indbetaling" }, _ui.Column<string>("select Text from DSBankTransaction order by Date"));
+            Assert.Equal(new[] { -1234.56m, 500m }, _ui.Column<decimal>("select Amount from DSBankTransaction order by Date"));
+            Assert.Equal(10500m, _ui.Scalar<decimal>("select BookedBalance from DSBankAccount"));
+        }
+
+        [Fact]
+        public void EditAccount_StoresTheDialogsFields()
+        {
+            ShowAccounts();
+            Focus(_ui.BankAccountId);
+            _ui.Answer<EditAccountDlg>(dlg =>
+            {
+                UiFixture.Field<Control>(dlg, "memoEdit1").Text = "Husk kvartalsafstemning";
+                UiFixture.Field<Control>(dlg, "krditrammeedt").Text = "5000";
+                UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
+            });
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem13");
+
+            Assert.Equal("Husk kvartalsafstemning", _ui.Scalar<string>("select Kommentar from DSBankAccount"));
+            Assert.Equal(5000m, _ui.Scalar<decimal>("select KreditRamme from DSBankAccount"));
+            Assert.Equal("Driftskonto", _ui.Scalar<string>("select Name from DSBankAccount"));
+        }
+
+        [Fact]
+        public void EditAccounts_SeveralChosen_ChangeOnlyTheFieldsMarkedForEditing()
+        {
+            var second = AddUnlinkedAccount();
+            _ui.Execute("update DSBankAccount set KreditRamme = 100");
+            ShowAccounts();
+            _ui.Ui(() => { Accounts.SelectRow(0); Accounts.SelectRow(1); });
+            _ui.Answer<EditAccountDlg>(dlg =>
+            {
+                UiFixture.Field<CheckEdit>(dlg, "edit5chk").Checked = true;
+                UiFixture.Field<Control>(dlg, "memoEdit1").Text = "Fælles note";
+                UiFixture.Field<Control>(dlg, "krditrammeedt").Text = "5000";
+                UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
+            });
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem13");
+
+            Assert.Equal(new[] { "Fælles note Driftskonto", "Fælles note Opsparing" },
+                _ui.Column<string>("select Kommentar + ' ' + Name from DSBankAccount order by DSBankAccountId"));
+            Assert.Equal(new[] { 100m, 100m }, _ui.Column<decimal>("select KreditRamme from DSBankAccount"));
+        }
+
+        [Fact]
+        public void CreateManualAccount_AddsAManualAccountForTheChosenCashAccount()
+        {
+            _ui.Execute(@"insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (2, 10, '5820', 'Kasse')
+                          insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art, PengeInstitut, PIRegNr, PIKontoNr) values (2, 10, 'Kasse', '5820', 'Sparbank', '9070', '0001112223')");
+            ShowAccounts();
+            _ui.Answer<CreateManualAccountDlg>(dlg =>
+            {
+                var grid = UiFixture.Field<GridView>(dlg, "likvidgv");
+                grid.FocusedRowHandle = 0;
+                var importType = UiFixture.Field<ImageComboBoxEdit>(dlg, "importtypecb");
+                importType.SelectedItem = importType.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().First(i => Equals(i.Value, (int)FileBankType.SdcCsvFil));
+                UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
+            });
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem71");
+
+            Assert.Equal($"Kasse Manuel 9070 0001112223 2 {(int)FileBankType.SdcCsvFil}",
+                _ui.Scalar<string>("select Name + ' ' + Type + ' ' + BankCode + ' ' + AccountNumber + ' ' + cast(LinkedAccountId as varchar) + ' ' + cast(ImportType as varchar) from DSBankAccount where Type = 'Manuel'"));
+            _ui.Ui(() => Assert.Equal(2, Accounts.RowCount));
+        }
+
+        [Fact]
+        public void DeleteAccount_RemovesAnAccountWithNoCashAccountAndItsLines()
+        {
+            var second = AddUnlinkedAccount();
+            _ui.Execute($"insert into DSBankTransaction (DSBankAccountId, Date, Text, Amount) values ({second}, '2024-01-31', 'Rente', 12)");
+            ShowAccounts();
+            Focus(second);
+            _ui.AnswerMessage(DialogResult.Yes);
+            _ui.AnswerMessage(DialogResult.Yes);
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem68");
+
+            Assert.Equal(new[] { "Driftskonto" }, _ui.Column<string>("select Name from DSBankAccount"));
+            Assert.Equal(0, _ui.Scalar<int>("select count(*) from DSBankTransaction"));
+            _ui.Ui(() => Assert.Equal(1, Accounts.RowCount));
+        }
+
+        [Fact]
+        public void DeleteAccount_IsRefusedWhileTheAccountHasReconciliationsOrACashAccount()
+        {
+            var second = AddUnlinkedAccount();
+            _ui.Execute($@"insert into DSBankTransaction (DSBankAccountId, Date, Text, Amount) values ({second}, '2024-01-31', 'Rente', 12)
+                           insert into DSTransactionMapping (DSExternTransactionId, DSBankTransactionId) select 7, DSBankTransactionId from DSBankTransaction");
+            ShowAccounts();
+            foreach (var account in new[] { second, _ui.BankAccountId })
+            {
+                Focus(account);
+                _ui.AnswerMessage(DialogResult.Yes);
+                _ui.AnswerMessage(DialogResult.Yes);
+                _ui.AnswerMessage(DialogResult.OK);
+
+                _ui.Click(PersistentData.AccountsPage, "barButtonItem68");
+            }
+
+            Assert.Equal(2, _ui.Scalar<int>("select count(*) from DSBankAccount"));
+            Assert.Equal(1, _ui.Scalar<int>("select count(*) from DSBankTransaction"));
+        }
+
+        [Fact]
+        public void CreateLikvidAccount_AddsTheCashAccountInTheHousingSystem_ButNotTwice()
+        {
+            _ui.Execute(@"insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (2, 10, '5820', 'Kasse')
+                          insert into IdTabel (TabelNavn, SidsteId) values ('CHECKKONTO', 1)");
+            ShowAccounts();
+            for (var time = 1; time <= 2; time++)
+            {
+                _ui.Answer<LikvidDlg>(dlg =>
+                {
+                    var finance = UiFixture.Field<FinanceAccountUc>(dlg, "financeAccountUc1");
+                    finance.FinselskabNr = 10;
+                    finance.Art = "5820";
+                    UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
+                });
+                if (time == 2)
+                    _ui.AnswerMessage(DialogResult.OK);
+                _ui.Click(PersistentData.AccountsPage, "barButtonItem53");
+            }
+
+            Assert.Contains(_ui.Dialogs, d => d.Message?.Contains("5820") == true);
+            Assert.Equal(new[] { "Driftskonto 1234 0001234567" },
+                _ui.Column<string>("select CheckKontoNavn + ' ' + PIRegNr + ' ' + PIKontoNr from CheckKonto where Art = '5820'"));
+        }
+
+        [Fact]
+        public void EditLikvidAccount_StoresTheChosenStatusOnTheCashAccount()
+        {
+            _ui.Execute("insert into Kode (KodeId, KodeTabel, KodeTabelGruppe, KodeTekst) values (102, 'LikvidStatus', 1, 'Lukket')");
+            SystemData.Instance.BoligKodeList = new KonvBririZaToolbox.Kode.Koder(_ui.ConnectionString);
+            BoligKoder.Reset();
+            ShowAccounts();
+            _ui.Answer<AccountSettingsDlg>(dlg =>
+            {
+                UiFixture.Field<ImageComboBoxEdit>(dlg, "likvidstatuscbe").EditValue = 102;
+                dlg.DialogResult = DialogResult.OK;
+            });
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem55");
+
+            Assert.Equal(102, _ui.Scalar<int>("select LikvidStatus from CheckKonto where CheckKontoId = 1"));
+        }
+    }
+}
