@@ -211,6 +211,25 @@ namespace BankAfstemningUI.Tests
             return port;
         }
 
+        /// <summary>
+        /// Connects user AB's bank on the open-banking stand-in as the add-account dialog does: the consent
+        /// url, the code of its redirect, GetTokenFromCodeViia (AB's tokens are stored in DSUser).
+        /// </summary>
+        public void ConnectBank()
+        {
+            var data = SystemData.Instance;
+            var api = new ApiGateway.ViiaApi(data.ValdafenDb, data.ActiveUser, new BankAccountList(data.ValdafenDb), data.ViiaClientId,
+                data.ViiaClientSecret, data.ServiceDetaljer, data.UseTestApi, data.ProductionApiUrl, data.SandBoxApiUrl, data.RedirectUrl, data.RedirectPort);
+            var request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(api.RequestAuthenticationUrl("ab@example.dk", data.ActiveUser.ConsentId));
+            request.AllowAutoRedirect = false;
+            using (var response = request.GetResponse())
+            {
+                var location = response.Headers[System.Net.HttpResponseHeader.Location];
+                api.GetTokenFromCodeViia(location.Substring(location.IndexOf("code=", StringComparison.Ordinal) + 5));
+            }
+            Assert.False(string.IsNullOrEmpty(Scalar<string>($"select LoginToken from DSUser where DSUserId = {data.ActiveUser.UserId}")));
+        }
+
         /// <summary>sysparam's Paramdata: two integers, two skipped texts and the settings text (length and UTF-8 bytes).</summary>
         public static byte[] Paramdata(string settings)
         {
