@@ -101,9 +101,9 @@ namespace BankAfstemning.IndlaesKontoUdtog
 
                     SaveBankAccountStatus(getTransactions, ba);
 
-                    //save the results
+                    //save the results (their texts were translated as they were read)
                     var l = new BankTransactionList(SystemData.Instance.ValdafenDb,
-                        Models.Translator.Instance,
+                        null,
                         SystemData.Instance.SystemSetting
                             .HandleDoubleTransactions);
                     l.SaveManualTransactions(SystemData.Instance.ValdafenDb, getTransactions);
@@ -172,7 +172,7 @@ namespace BankAfstemning.IndlaesKontoUdtog
 
                     ba.LastSyncronizedResult = result;
                     ba.SaveBankIdStatus(SystemData.Instance.ValdafenDb, ba.LastSyncronizedOk ?? DateTime.Now, 1, result,
-                        ba.LastSyncronizedOk ?? DateTime.Now);
+                        ba.LastSyncronizedOk ?? DateTime.Now, ba.BookedBalance);
                     ba.IsDirty = true;
                 }
             }
