@@ -173,5 +173,180 @@ namespace BankAfstemningUI.Tests
             Assert.Contains(JournalLines(), l => l.Contains("|10-7300|Gebyr|"));
             Assert.DoesNotContain(JournalLines(), l => l.Contains("Vand"));
         }
+    
+        // ---------------------------------------------------------------- notes and attachments
+
+        private void AnswerText(string text) => _ui.Answer<GodkendDlg>(dlg =>
+        {
+            UiFixture.Field<MemoEdit>(dlg, "kommentaredt").Text = text;
+            dlg.DialogResult = DialogResult.OK;
+        });
+
+        [Fact]
+        public void Notes_OnABankLineAndAPosting_AreStored()
+        {
+            var bankId = _ui.Bank(100, "Husleje");
+            _ui.Posting(1, 100, "Husleje marts");
+            var form = _ui.OpenReconciliation();
+            _ui.Ui(() =>
+            {
+                Select(form, "BankTransgv", "Husleje");
+                Select(form, "ExternalTransgv", "Husleje marts");
+            });
+            AnswerText("Ring til lejer");
+            AnswerText("Se bilag");
+
+            _ui.Ui(() => UiFixture.Call(form, "EditNote", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "EditExternalNote", null, System.EventArgs.Empty));
+
+            Assert.Equal("Ring til lejer", _ui.Scalar<string>($"select UserMessage from DSBankTransaction where DSBankTransactionId = {bankId}"));
+            Assert.Equal("Se bilag", _ui.Scalar<string>("select UserMessage from DSExternalTransaction where FinPosId = 1"));
+        }
+
+        [Fact]
+        public void AttachedFile_GoesWithThePostedLineAsANote()
+        {
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "faktura-" + System.Guid.NewGuid() + ".pdf");
+            System.IO.File.WriteAllText(file, "%PDF-1.4 faktura");
+            try
+            {
+                _ui.Bank(-25, "Gebyr");
+                var form = _ui.OpenReconciliation();
+                _ui.Ui(() => Select(form, "BankTransgv", "Gebyr"));
+                _ui.Answer<AddFileForm>(dlg =>
+                {
+                    UiFixture.Call(dlg, "AddFile", file);
+                    dlg.DialogResult = DialogResult.OK;
+                });
+
+                _ui.Ui(() => UiFixture.Call(form, "AttachPdfFile", null, System.EventArgs.Empty));
+                _ui.Click(form, "BtnAfstemningOpretKladdelinje");
+
+                Assert.Equal(System.IO.Path.GetFileName(file), _ui.Scalar<string>("select Filnavn from Note"));
+                Assert.Equal(1, _ui.Scalar<int>("select count(*) from Kladdelindim d join Note n on n.NoteId = d.Nr"));
+
+                // A line on the journal takes no more files: they belong on the journal line.
+                _ui.Ui(() => Select(form, "BankTransgv", "Gebyr"));
+                _ui.AnswerMessage(DialogResult.OK);
+                _ui.Ui(() => UiFixture.Call(form, "AttachPdfFile", null, System.EventArgs.Empty));
+                Assert.Equal("MessageBoxForm", _ui.Dialogs.Last().Type);
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        // ---------------------------------------------------------------- duplicates and reversals
+
+        [Fact]
+        public void Duplicate_MarkedLineLeavesTheAccount_AndIsRestoredFromTheRemovedDuplicates()
+        {
+            var bankId = _ui.Bank(100, "Husleje");
+            _ui.Bank(100, "Husleje 2");
+            var form = _ui.OpenReconciliation();
+            _ui.Ui(() => Select(form, "BankTransgv", "Husleje 2"));
+            _ui.AnswerMessage(DialogResult.OK);
+
+            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_DubletPoster", null, System.EventArgs.Empty));
+
+            Assert.Equal(-_ui.BankAccountId, _ui.Scalar<int>($"select DSBankAccountId from DSBankTransaction where DSBankTransactionId = {bankId + 1}"));
+            Assert.Equal("AB", _ui.Scalar<string>($"select MarkedBy from DSBankTransaction where DSBankTransactionId = {bankId + 1}"));
+            _ui.Ui(() => Assert.Equal(new[] { "Husleje" }, Texts(form, "BankTransgv")));
+
+            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_VisDubletPoster", null, System.EventArgs.Empty));
+            _ui.Ui(() => Select(form, "BankTransgv", "Husleje 2"));
+            _ui.AnswerMessage(DialogResult.OK);
+            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_DubletPosterFjern", null, System.EventArgs.Empty));
+
+            Assert.Equal(_ui.BankAccountId, _ui.Scalar<int>($"select DSBankAccountId from DSBankTransaction where DSBankTransactionId = {bankId + 1}"));
+        }
+
+        [Fact]
+        public void Reversal_AutoMarksTheOppositePostings_AndFlagsThem()
+        {
+            _ui.Posting(1, 250, "Husleje");
+            _ui.Posting(2, -250, "Husleje retur");
+            _ui.Posting(3, 75, "Vand");
+            var form = _ui.OpenReconciliation();
+
+            _ui.Ui(() =>
+            {
+                Select(form, "ExternalTransgv", "Husleje");
+                UiFixture.Call(form, "MarkTilbageFoerActionEt", null, System.EventArgs.Empty);
+                UiFixture.Call(form, "TilbageFoerActionEt", null, System.EventArgs.Empty);
+            });
+
+            Assert.Equal(new[] { 1, 2 }, _ui.Column<int>("select FinPosId from DSExternalTransaction where IsTilbageFoert = 1 order by 1"));
+            _ui.Ui(() => Assert.Equal(new[] { "Vand" }, Texts(form, "ExternalTransgv")));
+        }
+
+        [Fact]
+        public void Reversal_OfBankLinesThatDoNotCancelOut_IsRefusedWhenTheSettingAsksForIt()
+        {
+            _ui.Bank(250, "Husleje");
+            _ui.Bank(-200, "Husleje retur");
+            SystemData.Instance.SystemSetting.TilbageforSkalINul = true;
+            var form = _ui.OpenReconciliation();
+            _ui.Ui(() => Select(form, "BankTransgv", "Husleje", "Husleje retur"));
+            _ui.AnswerMessage(DialogResult.OK);
+
+            _ui.Ui(() => UiFixture.Call(form, "TilbageFoerActionBt", null, System.EventArgs.Empty));
+
+            Assert.Equal(0, _ui.Scalar<int>("select count(*) from DSBankTransaction where IsTilbageFoert = 1"));
+            _ui.Execute("update DSBankTransaction set Amount = -250 where [Text] = 'Husleje retur'");
+            _ui.Click(form, "BtnAfstemningOpdater");
+            _ui.Ui(() => Select(form, "BankTransgv", "Husleje", "Husleje retur"));
+            _ui.Ui(() => UiFixture.Call(form, "TilbageFoerActionBt", null, System.EventArgs.Empty));
+            Assert.Equal(2, _ui.Scalar<int>("select count(*) from DSBankTransaction where IsTilbageFoert = 1"));
+        }
+
+        // ---------------------------------------------------------------- follow and quick search
+
+        [Fact]
+        public void FollowTransaction_ListsThePostingsOfTheSelectedPostingsTransaction()
+        {
+            _ui.Execute($@"insert into FinPos (FinPosId, FinSelskabNr, Art, BogforingsDato, Tekst, Belob, BilagsNr, TransaktionId) values
+                           (1, 10, '5810', '{Today}', 'Husleje', 100, '7', 55), (2, 10, '1100', '{Today}', 'Husleje lejer', -100, '7', 55), (3, 10, '5810', '{Today}', 'Andet', 10, '8', 56)");
+            var form = _ui.OpenReconciliation();
+            _ui.Ui(() => Select(form, "ExternalTransgv", "Husleje"));
+
+            _ui.Ui(() => UiFixture.Call(form, "FollowTrans", null, System.EventArgs.Empty));
+
+            var dialog = _ui.Ui(() => Application.OpenForms.OfType<FollowTransDlg>().Single());
+            _ui.WaitUntil(() => UiFixture.Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, "gridView1").RowCount > 0);
+            _ui.Ui(() =>
+            {
+                var view = UiFixture.Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, "gridView1");
+                Assert.Equal(new[] { "Husleje", "Husleje lejer" }, Enumerable.Range(0, view.RowCount).Select(h => ((FollowTransResult)view.GetRow(h)).Text).OrderBy(t => t));
+                dialog.Close();
+            });
+        }
+
+        [Fact]
+        public void QuickSearch_FindsALineByAmount_AndShowsItInTheGrid()
+        {
+            _ui.Bank(100, "Husleje");
+            _ui.Bank(75, "Vand");
+            _ui.Posting(1, 75, "Vand marts");
+            var form = _ui.OpenReconciliation();
+
+            _ui.Click(form, "barButtonItem124");
+
+            var search = _ui.Ui(() => PersistentData.QuickSearch);
+            _ui.Ui(() =>
+            {
+                UiFixture.Field<TextEdit>(search, "frabelobedt").Text = 75.ToString();
+                UiFixture.Call(search, "sogbtn_Click", null, System.EventArgs.Empty);
+                var hits = UiFixture.Field<DevExpress.XtraGrid.Views.Grid.GridView>(search, "gridView1");
+                Assert.Equal(2, hits.RowCount);
+                var bankHit = Enumerable.Range(0, hits.RowCount).Single(h => ((QuickSearchResult)hits.GetRow(h)).Placering.StartsWith("Bank"));
+                hits.FocusedRowHandle = bankHit;
+                UiFixture.Call(search, "gridView1_DoubleClick", null, System.EventArgs.Empty);
+                var bank = Grid(form, "BankTransgv");
+                Assert.Equal("Vand", ((BankTransaction)bank.GetRow(bank.FocusedRowHandle)).Text);
+                PersistentData.UserDialog.Close();
+            });
+        }
     }
 }

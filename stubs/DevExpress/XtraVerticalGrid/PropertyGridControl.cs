@@ -42,7 +42,7 @@ namespace DevExpress.XtraVerticalGrid
         public bool ShowRootCategories { get; set; } = true;
     }
 
-    public class PropertyGridControl : PropertyGrid
+    public class PropertyGridControl : PropertyGrid, ISupportInitialize
     {
         private readonly Dictionary<string, BaseRow> _rows = new Dictionary<string, BaseRow>();
 
@@ -51,6 +51,9 @@ namespace DevExpress.XtraVerticalGrid
             OptionsBehavior = new PropertyGridOptionsBehavior(this);
             ToolbarVisible = false;
         }
+
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public PropertyGridView ActiveViewType { get; set; }
         public IDXMenuManager MenuManager { get; set; }
