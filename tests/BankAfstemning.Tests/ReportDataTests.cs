@@ -88,5 +88,22 @@ namespace BankAfstemning.Tests
             Assert.Equal(1030m + 12m, Sum(report, 6));
             Assert.Equal(1082m - 55m, Sum(report, 13));
         }
+
+        [Fact]
+        public void TheLazyReport_ReadsTheBankLinesMatchesAsTheFullOneDoes()
+        {
+            Execute(@"insert into FinPos (FinPosId, FinSelskabNr, Art, BogforingsDato, Tekst, Belob) values (7, 10, '5810', '2024-04-05', 'Gebyr', -40)
+                      insert into DSTransactionMapping (DSExternTransactionId, DSBankTransactionId, Mapped) values (7, 2, '2024-04-05')
+                      update DSBankTransaction set IsMapped = 1 where Id = 'b2'");
+            string BankLines(bool lazy)
+            {
+                SystemData.Instance.SystemSetting = new SystemSettings { ExperimentalFeatureString = $"UseLazyLoadOnReport={lazy}|" };
+                return string.Join(",", Report(false, To).Where(r => r.HiddenSort == 12).Select(r => $"{r.ExtText} {r.IsMapped} {r.BankTransDate:yyyy-MM-dd}"));
+            }
+
+            Assert.Equal("Gebyr False 2024-04-05", BankLines(false));
+            Assert.Equal(BankLines(false), BankLines(true));
+            BankLines(false);
+        }
     }
 }
