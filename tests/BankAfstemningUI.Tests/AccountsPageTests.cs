@@ -1,11 +1,16 @@
+using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using BankAfstemning;
 using BankAfstemning.Models;
 using BankAfstemningUI.Cache;
 using BankAfstemningUI.Components;
+using BankAfstemningUI.DisplayClasses;
 using BankFileParser.Enums;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
@@ -235,6 +240,108 @@ namespace BankAfstemningUI.Tests
             _ui.Click(PersistentData.AccountsPage, "barButtonItem55");
 
             Assert.Equal(102, _ui.Scalar<int>("select LikvidStatus from CheckKonto where CheckKontoId = 1"));
+        }
+
+        // ---------------------------------------------------------------- bank connection and sync
+
+        /// <summary>
+        /// Connects the user's bank as "Forbind til nye konti" does in the internal browser. WebView2 shows
+        /// nothing under Mono, so the test does what the user does on the consent page it was given: it opens
+        /// the page (the open-banking stand-in grants the consent and redirects with a code) and the form
+        /// takes the code from the redirect, as CheckforCode does.
+        /// </summary>
+        private void ConnectBank()
+        {
+            SystemData.Instance.UserSettings.UseInternalBrowser = true;
+            SystemData.Instance.UserSettings.Save(SystemData.Instance.ValdafenDb, SystemData.Instance.ActiveUser);
+            _ui.Answer<AddAccountForm>(form =>
+            {
+                var request = (HttpWebRequest)WebRequest.Create(UiFixture.Field<Microsoft.Web.WebView2.WinForms.WebView2>(form, "_browser").Source);
+                request.AllowAutoRedirect = false;
+                using (var response = request.GetResponse())
+                {
+                    var redirect = new Uri(response.Headers[HttpResponseHeader.Location]);
+                    typeof(AddAccountForm).GetProperty("Code").SetValue(form, System.Web.HttpUtility.ParseQueryString(redirect.Query)["code"]);
+                }
+                form.DialogResult = DialogResult.OK;
+            });
+            _ui.Click(PersistentData.AccountsPage, "attachnewAccountBtn");
+        }
+
+        [Fact]
+        public void ConnectAccounts_GivesTheUserAToken_AndAddsTheBanksAccounts()
+        {
+            ShowAccounts();
+
+            ConnectBank();
+
+            Assert.NotEmpty(_ui.Scalar<string>("select AccessToken from DSUser where UserInit = 'AB'"));
+            Assert.Equal(new[] { "konto-depositum", "konto-drift" }, _ui.Column<string>("select Id from DSBankAccount order by Id"));
+            _ui.Ui(() => Assert.Equal(2, Accounts.RowCount));
+        }
+
+        [Fact]
+        public void ConnectAccounts_InTheExternalBrowser_ShowsThatNoBrowserOpens_AndFreesTheRedirectPort()
+        {
+            ShowAccounts();
+            _ui.AnswerMessage(DialogResult.OK);
+
+            _ui.Click(PersistentData.AccountsPage, "attachnewAccountBtn");
+
+            Assert.Contains(_ui.Dialogs, d => d.Type == "MessageBoxForm" && d.Answered);
+            var listener = new TcpListener(IPAddress.Loopback, SystemData.Instance.RedirectPort);
+            listener.Start();
+            listener.Stop();
+            Assert.Equal(0, _ui.Scalar<int>("select count(*) from DSBankAccount where Id <> 'konto-drift'"));
+        }
+
+        [Fact]
+        public void BankSync_FetchesTheChosenAccountsBookedLines()
+        {
+            var form = ShowAccounts();
+            ConnectBank();
+            _ui.Click(form, "Afstemfane");
+            _ui.Ui(() =>
+            {
+                UiFixture.Field<DevExpress.XtraBars.BarEditItem>(form, "fromDate").EditValue = new DateTime(2024, 1, 1);
+                UiFixture.Field<DevExpress.XtraBars.BarEditItem>(form, "toDate").EditValue = new DateTime(2024, 1, 31);
+                UiFixture.Call(form, "EAgv_DoubleClick", UiFixture.Field<GridView>(form, "EAgv"), EventArgs.Empty);
+            });
+            _ui.WaitUntil(() => PersistentData.AfstemChosenAccount != null && !UiFixture.Field<Timer>(form, "accountselecttimer").Enabled);
+
+            _ui.Click(form, "bankopdaterbtn");
+
+            _ui.WaitUntil(() => UiFixture.Field<DevExpress.XtraBars.BarItem>(form, "bankopdaterbtn").Enabled && UiFixture.Field<GridView>(form, "BankTransgv").RowCount == 2);
+            Assert.Equal(new[] { "El-regning", "Husleje januar lejemaal 12" }, _ui.Column<string>($"select Text from DSBankTransaction where DSBankAccountId = {_ui.BankAccountId} order by Text"));
+        }
+
+        // ---------------------------------------------------------------- account overview
+
+        [Fact]
+        public void AccountOverview_ShowsTheBalancesOfThePeriod_AndExportsThemToPdf()
+        {
+            var today = DateTime.Today.ToString("yyyy-MM-dd");
+            _ui.Execute($@"insert into DSBankTransaction (DSBankAccountId, Date, Text, Amount, State) values ({_ui.BankAccountId}, '{today}', 'Husleje', 100, 'Booked'), ({_ui.BankAccountId}, '{today}', 'Renter', 50, 'Booked')
+                           insert into FinPos (FinPosId, FinSelskabNr, Art, BogforingsDato, Tekst, Belob, BilagsNr) values (1, 10, '5810', '{today}', 'Husleje', 120, '1')");
+            ShowAccounts();
+            var start = DateTime.Now.AddSeconds(-1);
+            DisplayAccountoverview row = null;
+            Exception pdfError = null;
+            _ui.Answer<UcDialog>(dialog =>
+            {
+                var overview = dialog.Controls.OfType<AccountOverviewUc>().Single();
+                row = (DisplayAccountoverview)UiFixture.Field<GridView>(overview, "gridView1").GetRow(0);
+                pdfError = Record.Exception(() => UiFixture.Call(overview, "pdfbtn_Click", null, EventArgs.Empty));
+                dialog.Close();
+            });
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem12");
+
+            Assert.Equal(new decimal?[] { 150m, 120m, -30m }, new[] { row.BankBalanceUltimo, row.AccountBalanceUltimo, row.DifferenceUltimo });
+            // The pdf is opened in the machine's viewer; with none (as here) Process.Start fails after writing it.
+            Assert.True(pdfError == null || pdfError is Win32Exception, pdfError?.ToString());
+            var pdf = new DirectoryInfo(Path.GetTempPath()).GetFiles("*.pdf").Where(f => f.LastWriteTime >= start).OrderBy(f => f.LastWriteTime).Last();
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf.FullName));
         }
     }
 }
