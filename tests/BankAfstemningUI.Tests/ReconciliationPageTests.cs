@@ -27,7 +27,26 @@ namespace BankAfstemningUI.Tests
             ui.NewDatabase();
         }
 
+        /// <summary>The ledger grid's header toggle "show reconciled".</summary>
+        private void ShowReconciledPostings(MainForm form) => _ui.Ui(() => ((GroupBoxButton)UiFixture.Field<GroupControl>(form, "externalgc").CustomHeaderButtons
+            .Cast<object>().Single(b => System.Convert.ToInt32(((GroupBoxButton)b).Tag) == 1)).Checked = true);
+
         private int Mappings() => _ui.Scalar<int>("select count(*) from DSTransactionMapping");
+
+        /// <summary>The page with a bank line matched to a posting by the match button.</summary>
+        private MainForm OpenReconciled()
+        {
+            _ui.Bank(100, "Husleje");
+            _ui.Posting(1, 100, "Husleje marts");
+            var form = _ui.OpenReconciliation();
+            _ui.Ui(() =>
+            {
+                Select(form, "BankTransgv", "Husleje");
+                Select(form, "ExternalTransgv", "Husleje marts");
+            });
+            _ui.Click(form, "barButtonItem88");
+            return form;
+        }
 
         // ---------------------------------------------------------------- matching and undoing
 
@@ -78,18 +97,8 @@ namespace BankAfstemningUI.Tests
         [Fact]
         public void UndoMatch_UnlinksTheShownReconciledPostings()
         {
-            _ui.Bank(100, "Husleje");
-            _ui.Posting(1, 100, "Husleje marts");
-            var form = _ui.OpenReconciliation();
-            _ui.Ui(() =>
-            {
-                Select(form, "BankTransgv", "Husleje");
-                Select(form, "ExternalTransgv", "Husleje marts");
-            });
-            _ui.Click(form, "barButtonItem88");
-            // The header toggle "show reconciled" of the ledger grid.
-            _ui.Ui(() => ((GroupBoxButton)UiFixture.Field<GroupControl>(form, "externalgc").CustomHeaderButtons.Cast<object>()
-                .Single(b => System.Convert.ToInt32(((GroupBoxButton)b).Tag) == 1)).Checked = true);
+            var form = OpenReconciled();
+            ShowReconciledPostings(form);
             _ui.Ui(() => Assert.Equal(new[] { "Husleje marts" }, Texts(form, "ExternalTransgv")));
 
             _ui.Click(form, "barButtonItem89");
@@ -347,6 +356,73 @@ namespace BankAfstemningUI.Tests
                 Assert.Equal("Vand", ((BankTransaction)bank.GetRow(bank.FocusedRowHandle)).Text);
                 PersistentData.UserDialog.Close();
             });
+        }
+    
+        // ---------------------------------------------------------------- approval
+
+        private string Approval() => _ui.Scalar<string>("select isnull(AfstemtAf, '-') + '|' + isnull(GodkendtAf, '-') + '|' + isnull(convert(varchar(10), TilDato, 121), '-') from DSBankAccount");
+
+        [Fact]
+        public void ApproveWithNote_ApprovesTheAccountToThePeriodsEnd_WithTheReportAsAPdfNote()
+        {
+            var form = OpenReconciled();
+            _ui.AnswerMessage(DialogResult.OK);
+
+            _ui.Click(form, "barButtonItem38");
+
+            Assert.Equal("AB|AB|" + Today, Approval());
+            Assert.StartsWith("Bankafstemningsrapport", _ui.Scalar<string>("select Bemaerkning from Note"));
+            Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(_ui.Scalar<byte[]>("select NoteRTF from Note"), 0, 4));
+        }
+
+        [Fact]
+        public void ApproveWithoutNote_ApprovesWithNoNote_AndACancelledQuestionApprovesNothing()
+        {
+            var form = OpenReconciled();
+            _ui.AnswerMessage(DialogResult.Cancel);
+            _ui.Click(form, "barButtonItem40");
+            Assert.Equal("-|-|-", Approval());
+
+            _ui.AnswerMessage(DialogResult.OK);
+            _ui.Click(form, "barButtonItem40");
+
+            Assert.Equal("AB|AB|" + Today, Approval());
+            Assert.Equal(0, _ui.Scalar<int>("select count(*) from Note"));
+        }
+
+        [Fact]
+        public void DividedApproval_MarksTheAccountReconciled_AndRefusesItsApprovalByTheSameUser()
+        {
+            SystemData.Instance.SystemSetting.DividedApproval = true;
+            var form = OpenReconciled();
+
+            _ui.Click(form, "acceptrptbtn2");
+            Assert.Equal("AB|-|" + Today, Approval());
+
+            _ui.AnswerMessage(DialogResult.OK);
+            _ui.Click(form, "barButtonItem38");
+
+            Assert.Equal("MessageBoxForm", _ui.Dialogs.Last().Type);
+            Assert.Equal("AB|-|" + Today, Approval());
+            Assert.Equal(0, _ui.Scalar<int>("select count(*) from Note"));
+        }
+    
+        [Fact]
+        public void EditReconciliation_StoresThePostingsReconciliationNoteAndFlag()
+        {
+            var form = OpenReconciled();
+            ShowReconciledPostings(form);
+            _ui.Ui(() => Select(form, "ExternalTransgv", "Husleje marts"));
+            _ui.Answer<GodkendDlg>(dlg =>
+            {
+                UiFixture.Field<MemoEdit>(dlg, "kommentaredt").Text = "Kontrolleret";
+                UiFixture.Field<CheckEdit>(dlg, "togglechk").Checked = true;
+                dlg.DialogResult = DialogResult.OK;
+            });
+
+            _ui.Ui(() => UiFixture.Call(form, "RedigerAfstemning", null, System.EventArgs.Empty));
+
+            Assert.Equal("Kontrolleret|J", _ui.Scalar<string>("select AfstemningsNote + '|' + AfstemtJN from FinPos where FinPosId = 1"));
         }
     }
 }

@@ -36,18 +36,10 @@ namespace BankAfstemningUI.Tests
 
         /// <summary>
         /// MainForm started, the reconciliation page shown ("Afstemning") and the account chosen by a
-        /// double-click on it, as the user does. The page's lists live in PersistentData, which
-        /// outlives a form: they are dropped first, as a new process starts without them.
+        /// double-click on it, as the user does.
         /// </summary>
         public static MainForm OpenReconciliation(this UiFixture ui)
         {
-            PersistentData.BankTransactionList = null;
-            PersistentData.ExternalTransactionList = null;
-            PersistentData.TransactionMergeHelper = null;
-            PersistentData.AfstemChosenAccount = null;
-            PersistentData.UserDialog = null;
-            PersistentData.QuickSearch = null;
-            PersistentData.FirstShow = true;
             var form = ui.ShowMainForm();
             ui.Click(form, "Afstemfane");
             ui.Ui(() => UiFixture.Call(form, "EAgv_DoubleClick", Grid(form, "EAgv"), EventArgs.Empty));
