@@ -99,6 +99,27 @@ namespace BankAfstemningUI.Tests
         }
 
         [Fact]
+        public void ImportBankFile_OfAnotherAccount_IsRefusedUnlessTheUserTakesItForThisOne()
+        {
+            _ui.Execute($"update DSBankAccount set Type = 'Manuel', ImportType = {(int)FileBankType.BankDataCsv7Fil}");
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, "\"-----  Bankdata CSV udgave 7 -----\"\r\n\"ED010103000011\";\"x\";\"x\";\"K98760009999999\";\"31-01-2024\";\"x\";\"Husleje januar\";\"DKK\";\"-1.234,56\";\"x\";\"10.000,00\"", Encoding.GetEncoding(1252));
+            var form = _ui.ShowMainForm();
+            _ui.Click(form, "Afstemfane");
+            foreach (var answer in new[] { DialogResult.No, DialogResult.Yes })
+            {
+                AnswerFile(UiFixture.Field<OpenFileDialog>(form, "openFileDialog1"), path);
+                _ui.AnswerMessage(answer);
+                if (answer == DialogResult.No)
+                    _ui.Answer<UcDialog>(dialog => dialog.Close());
+
+                _ui.Click(form, "importbankfilbtn");
+
+                Assert.Equal(answer == DialogResult.Yes ? 1 : 0, _ui.Scalar<int>($"select count(*) from DSBankTransaction where DSBankAccountId = {_ui.BankAccountId}"));
+            }
+        }
+
+        [Fact]
         public void EditAccount_StoresTheDialogsFields()
         {
             ShowAccounts();
@@ -250,7 +271,7 @@ namespace BankAfstemningUI.Tests
         /// the page (the open-banking stand-in grants the consent and redirects with a code) and the form
         /// takes the code from the redirect, as CheckforCode does.
         /// </summary>
-        private void ConnectBank()
+        private void AnswerConsent()
         {
             SystemData.Instance.UserSettings.UseInternalBrowser = true;
             SystemData.Instance.UserSettings.Save(SystemData.Instance.ValdafenDb, SystemData.Instance.ActiveUser);
@@ -265,6 +286,11 @@ namespace BankAfstemningUI.Tests
                 }
                 form.DialogResult = DialogResult.OK;
             });
+        }
+
+        private void ConnectBank()
+        {
+            AnswerConsent();
             _ui.Click(PersistentData.AccountsPage, "attachnewAccountBtn");
         }
 
@@ -313,6 +339,34 @@ namespace BankAfstemningUI.Tests
 
             _ui.WaitUntil(() => UiFixture.Field<DevExpress.XtraBars.BarItem>(form, "bankopdaterbtn").Enabled && UiFixture.Field<GridView>(form, "BankTransgv").RowCount == 2);
             Assert.Equal(new[] { "El-regning", "Husleje januar lejemaal 12" }, _ui.Column<string>($"select Text from DSBankTransaction where DSBankAccountId = {_ui.BankAccountId} order by Text"));
+        }
+
+        [Fact]
+        public void ActivateBankSync_WithNoBankLoginYet_OffersToConnectTheBank()
+        {
+            ShowAccounts();
+            _ui.AnswerMessage(DialogResult.Yes);
+            AnswerConsent();
+
+            _ui.Click(PersistentData.AccountsPage, "activatesyncbtn");
+
+            Assert.NotEmpty(_ui.Scalar<string>("select AccessToken from DSUser where UserInit = 'AB'"));
+        }
+
+        [Fact]
+        public void UpdateBankAccountStatus_ReadsTheAccountsStatusFromTheBank()
+        {
+            var form = ShowAccounts();
+            ConnectBank();
+            _ui.Execute("update DSBankAccount set SyncStatus = null, LastBankSync = null, Status = null");
+            var status = UiFixture.Field<DevExpress.XtraBars.BarItem>(form, "statuslbl");
+            _ui.Ui(() => status.Caption = "");
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem5");
+
+            _ui.WaitUntil(() => status.Caption == Properties.Resources.MainForm_SynkMyAccount_Data_opdateret);
+            Assert.Equal("Idle", _ui.Scalar<string>("select SyncStatus from DSBankAccount where Id = 'konto-drift'"));
+            Assert.Equal(1, _ui.Scalar<int>("select Status from DSBankAccount where Id = 'konto-drift'"));
         }
 
         // ---------------------------------------------------------------- account overview

@@ -348,6 +348,8 @@ namespace BankAfstemningUI.Tests
 
         private void AnswerDialogs()
         {
+            // A dialog component shows the same form again (a file dialog, for one): it is a new dialog then.
+            _seen.RemoveWhere(f => !f.Visible);
             foreach (var form in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (!form.Modal || !form.Visible || !_seen.Add(form))
