@@ -169,6 +169,13 @@ namespace DevExpress.XtraGrid
         /// <summary>Reads the data source again (its rows may have been added or removed).</summary>
         public void RefreshDataSource() => MainView?.RefreshData();
 
+        /// <summary>The real grid reads its data source when it is initialized, as its handle is created: rows that a list got after it was bound show then.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            _mainView?.RefreshData();
+        }
+
         internal void RaiseDoubleClick(EventArgs e) => OnDoubleClick(e);
 
         // ---- master/detail ----
