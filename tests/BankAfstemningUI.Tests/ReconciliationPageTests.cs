@@ -27,9 +27,9 @@ namespace BankAfstemningUI.Tests
             ui.NewDatabase();
         }
 
-        /// <summary>The ledger grid's header toggle "show reconciled".</summary>
-        private void ShowReconciledPostings(MainForm form) => _ui.Ui(() => ((GroupBoxButton)UiFixture.Field<GroupControl>(form, "externalgc").CustomHeaderButtons
-            .Cast<object>().Single(b => System.Convert.ToInt32(((GroupBoxButton)b).Tag) == 1)).Checked = true);
+        /// <summary>The ledger grid's header toggles: 1 shows reconciled lines, 2 ignored lines (on both sides).</summary>
+        private void ShowLines(MainForm form, int toggle) => _ui.Ui(() => ((GroupBoxButton)UiFixture.Field<GroupControl>(form, "externalgc").CustomHeaderButtons
+            .Cast<object>().Single(b => System.Convert.ToInt32(((GroupBoxButton)b).Tag) == toggle)).Checked = true);
 
         private int Mappings() => _ui.Scalar<int>("select count(*) from DSTransactionMapping");
 
@@ -46,6 +46,24 @@ namespace BankAfstemningUI.Tests
             });
             _ui.Click(form, "barButtonItem88");
             return form;
+        }
+
+        [Fact]
+        public void ChoosingTheAccount_ShowsItsOpenLinesAndClosingBalances()
+        {
+            _ui.Bank(100, "Husleje");
+            _ui.Bank(20, "Renter", "i");
+            _ui.Posting(1, -30, "Gebyr");
+
+            var form = _ui.OpenReconciliation();
+
+            _ui.Ui(() =>
+            {
+                Assert.Equal(new[] { "Husleje" }, Texts(form, "BankTransgv"));
+                Assert.Equal(new[] { "Gebyr" }, Texts(form, "ExternalTransgv"));
+                Assert.Equal(120m, UiFixture.Field<LabelControl>(form, "Ultimobanklbl").Tag);
+                Assert.Equal(-30m, UiFixture.Field<LabelControl>(form, "Ultimolbl").Tag);
+            });
         }
 
         // ---------------------------------------------------------------- matching and undoing
@@ -75,9 +93,10 @@ namespace BankAfstemningUI.Tests
         }
 
         [Fact]
-        public void Match_RefusesRowsWhoseSumsDiffer()
+        public void Match_RefusesRowsWhoseSumsDiffer_OrThatAreIgnored()
         {
             _ui.Bank(100, "Husleje");
+            _ui.Bank(99.5m, "Vand", "i");
             _ui.Posting(1, 99.5m, "Husleje marts");
             var form = _ui.OpenReconciliation();
             _ui.Ui(() =>
@@ -86,19 +105,24 @@ namespace BankAfstemningUI.Tests
                 Select(form, "ExternalTransgv", "Husleje marts");
             });
             _ui.AnswerMessage(DialogResult.OK);
-
             _ui.Click(form, "barButtonItem88");
-
             Assert.StartsWith("De valgte poster kan ikke afstemmes", _ui.Dialogs.Last().Message);
+
+            ShowLines(form, 2);
+            _ui.Ui(() => Select(form, "BankTransgv", "Vand"));
+            _ui.Ui(() => Select(form, "ExternalTransgv", "Husleje marts"));
+            _ui.AnswerMessage(DialogResult.OK);
+            _ui.Click(form, "barButtonItem88");
+            Assert.StartsWith("Ignorerede eller tilbageførte poster", _ui.Dialogs.Last().Message);
+
             Assert.Equal(0, Mappings());
-            _ui.Ui(() => Assert.Equal(new[] { "Husleje" }, Texts(form, "BankTransgv")));
         }
 
         [Fact]
         public void UndoMatch_UnlinksTheShownReconciledPostings()
         {
             var form = OpenReconciled();
-            ShowReconciledPostings(form);
+            ShowLines(form, 1);
             _ui.Ui(() => Assert.Equal(new[] { "Husleje marts" }, Texts(form, "ExternalTransgv")));
 
             _ui.Click(form, "barButtonItem89");
@@ -411,7 +435,7 @@ namespace BankAfstemningUI.Tests
         public void EditReconciliation_StoresThePostingsReconciliationNoteAndFlag()
         {
             var form = OpenReconciled();
-            ShowReconciledPostings(form);
+            ShowLines(form, 1);
             _ui.Ui(() => Select(form, "ExternalTransgv", "Husleje marts"));
             _ui.Answer<GodkendDlg>(dlg =>
             {

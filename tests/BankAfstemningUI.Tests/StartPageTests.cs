@@ -5,6 +5,7 @@ using BankAfstemningUI.Cache;
 using BankAfstemningUI.Components;
 using BankAfstemningUI.DisplayClasses;
 using DevExpress.XtraGrid.Views.Grid;
+using KonvToolbox;
 using Xunit;
 using static BankAfstemningUI.Tests.ReconciliationTestData;
 
@@ -59,6 +60,8 @@ namespace BankAfstemningUI.Tests
                 Assert.Equal(new[] { "Boligselskabet 1/0/1", "Andelsforeningen 0/1/1" }, Enumerable.Range(0, 2).Select(h => (FinansenhedsData)companies.GetRow(h))
                     .OrderBy(c => c.Finselskabnr).Select(c => $"{c.Finselskabnavn} {c.Afstemte}/{c.Uafstemte}/{c.Total}"));
                 Assert.Equal("50 % ", stats.Controls.OfType<AccountGraphUc>().Single(g => g.Title == "Afstemte konti").Subtitle);
+                // No alarm rules: no alarm list.
+                Assert.False(UiFixture.Field<GridUc>(PersistentData.StartPage, "gridUc2").Visible);
             });
         }
 
@@ -82,6 +85,29 @@ namespace BankAfstemningUI.Tests
                 Assert.Same(UiFixture.Field<DevExpress.XtraTab.XtraTabPage>(form, "afstemtp"), UiFixture.Field<DevExpress.XtraTab.XtraTabControl>(form, "pagestc").SelectedTabPage);
                 var accounts = Grid(form, "EAgv");
                 Assert.Equal("Anlæg", ((ExternalAccount)accounts.GetRow(accounts.FocusedRowHandle)).Name);
+            });
+        }
+    
+        [Fact]
+        public void AlarmRules_ListTheAccountsTheyFlag()
+        {
+            _ui.Execute($"update DSBankAccount set TilDato = '{Today}' where Id = 'konto-drift'");
+            SystemData.Instance.SystemSetting.AlarmRegler = new System.Collections.Generic.List<AlarmRegel>
+            {
+                new AlarmRegel { Navn = new KonvToolbox.CData("Ikke afstemt"), Pattern = "IsNull([Afstemt til dato])" }
+            }.SaveToXmlString();
+            SystemData.Instance.SaveSettings(SystemData.Instance.SystemSetting);
+
+            ShowCompanies();
+
+            var alarms = _ui.Ui(() => UiFixture.Field<GridUc>(PersistentData.StartPage, "gridUc2"));
+            var view = _ui.Ui(() => UiFixture.Field<GridView>(alarms, "gridView1"));
+            _ui.WaitUntil(() => view.RowCount > 0);
+            _ui.Ui(() =>
+            {
+                Assert.True(alarms.Visible);
+                var alarm = (AlarmData)Assert.Single(Enumerable.Range(0, view.RowCount).Select(view.GetRow));
+                Assert.Equal("Anlæg: Ikke afstemt", alarm.Name + ": " + alarm.Navn);
             });
         }
     }
