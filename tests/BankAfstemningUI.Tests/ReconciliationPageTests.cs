@@ -146,6 +146,27 @@ namespace BankAfstemningUI.Tests
             _ui.Ui(() => Assert.Equal(new[] { "Vand" }, Texts(form, "BankTransgv")));
         }
 
+        /// <summary>Clicks the item in the drop-down menu, where the handler tells the menus apart.</summary>
+        private void ClickIn(MainForm form, string item, string menu) => _ui.Ui(() =>
+        {
+            var barItem = UiFixture.Field<DevExpress.XtraBars.BarItem>(form, item);
+            barItem.PerformClick(UiFixture.Field<DevExpress.XtraBars.PopupMenu>(form, menu).ItemLinks.Single(l => l.Item == barItem));
+        });
+
+        [Fact]
+        public void AutoMatch_FromTheDropDownForAllAccounts_MatchesEveryAccount()
+        {
+            _ui.SecondAccount();
+            _ui.Bank(100, "Husleje");
+            _ui.Posting(1, 100, "Husleje marts");
+            _ui.Posting(2, 50, "Åben marts", 20);
+            var form = _ui.OpenReconciliation();
+
+            ClickIn(form, "allbankupdatepmi", "afstempm");
+
+            Assert.Equal(new[] { 1, 2 }, _ui.Column<int>("select DSExternTransactionId from DSTransactionMapping order by 1"));
+        }
+
         // ---------------------------------------------------------------- posting
 
         private List<string> JournalLines() => _ui.Column<string>("select cast(LinieNr as varchar(5)) + '|' + KontoStreng + '|' + Tekst + '|' + ModKontoStreng from Kladdelin order by LinieNr");
@@ -447,6 +468,22 @@ namespace BankAfstemningUI.Tests
             _ui.Ui(() => UiFixture.Call(form, "RedigerAfstemning", null, System.EventArgs.Empty));
 
             Assert.Equal("Kontrolleret|J", _ui.Scalar<string>("select AfstemningsNote + '|' + AfstemtJN from FinPos where FinPosId = 1"));
+        }
+    
+        [Fact]
+        public void AutoPost_FromTheDropDownForAllAccounts_PostsEveryAccountsLines()
+        {
+            _ui.SecondAccount();
+            _ui.Bank(-25, "Gebyr");
+            SystemData.Instance.SystemSetting.BogforAutoRegler = new List<BogfoerRegel>
+            {
+                new BogfoerRegel { Navn = new CData("Alle"), Prioritet = 1, Pattern = "[Beløb] <> 0", Art = new CData("7300") }
+            }.SaveToXmlString();
+            var form = _ui.OpenReconciliation();
+
+            ClickIn(form, "allbankupdatepmi", "autoreglerpm");
+
+            Assert.Equal(new[] { "10-7300|Gebyr", "20-7300|Åben" }, _ui.Column<string>("select KontoStreng + '|' + Tekst from Kladdelin order by KontoStreng"));
         }
     }
 }

@@ -25,12 +25,31 @@ namespace BankAfstemningUI.Tests
             return ui.Scalar<int>("select max(DSBankTransactionId) from DSBankTransaction");
         }
 
-        /// <summary>A ledger posting on cash account 1.</summary>
-        public static void Posting(this UiFixture ui, int id, decimal amount, string text)
+        /// <summary>A ledger posting on the cash account (art 5810) of the company, 10 unless given.</summary>
+        public static void Posting(this UiFixture ui, int id, decimal amount, string text, int company = 10)
         {
             ui.Execute($@"insert into FinPos (FinPosId, FinSelskabNr, Art, BogforingsDato, Tekst, Belob, BilagsNr)
-                          values ({id}, 10, '5810', '{Today}', '{text}', {amount.ToString(CultureInfo.InvariantCulture)}, '{id}')");
+                          values ({id}, {company}, '5810', '{Today}', '{text}', {amount.ToString(CultureInfo.InvariantCulture)}, '{id}')");
         }
+
+        /// <summary>The bank line and the posting stored as matched, as a match leaves them.</summary>
+        public static void Matched(this UiFixture ui, int bankId, int finPosId) => ui.Execute($@"
+            insert into DSTransactionMapping (DSBankTransactionId, DSExternTransactionId) values ({bankId}, {finPosId})
+            update DSBankTransaction set IsMapped = 1 where DSBankTransactionId = {bankId}
+            insert into DSExternalTransaction (FinPosId, IsMapped, [Ignore], IsTilbageFoert) values ({finPosId}, 1, 0, 0)");
+
+        /// <summary>
+        /// A second account: company 20 "Andelsforeningen" with cash account 2 "Anlæg" (art 5810),
+        /// linked to bank account "Anlægskonto", with a bank line of 50 "Åben".
+        /// </summary>
+        public static void SecondAccount(this UiFixture ui) => ui.Execute($@"
+            insert into Finselskab (FinSelskabId, FinSelskabNr, FinSelskabNavn) values (2, 20, 'Andelsforeningen')
+            insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (2, 20, '5810', 'Bank')
+            insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art, LikvidStatus) values (2, 20, 'Anlæg', '5810', 101)
+            insert into DSBankAccount (DSUserId, Id, Name, Type, BankCode, AccountNumber, LinkedAccountId, Currency)
+            select DSUserId, 'konto-anlaeg', 'Anlægskonto', 'Current', '1234', '0007654321', 2, 'DKK' from DSBankAccount where Id = 'konto-drift'
+            insert into DSBankTransaction (DSBankAccountId, Id, [Date], [Text], Amount, State, IsMapped, [Ignore], IsTilbageFoert)
+            select DSBankAccountId, 'b2', '{Today}', 'Åben', 50, 'Booked', 0, 0, 0 from DSBankAccount where Id = 'konto-anlaeg'");
 
         private static int Flag(string flags, char flag) => flags.IndexOf(flag) >= 0 ? 1 : 0;
 

@@ -27,9 +27,7 @@ namespace BankAfstemningUI.Tests
             _ui.Bank(75, "Vand");
             _ui.Posting(1, 100, "Husleje marts");
             _ui.Posting(2, -30, "Gebyr");
-            _ui.Execute($@"insert into DSTransactionMapping (DSBankTransactionId, DSExternTransactionId) values ({bankId}, 1)
-                           update DSBankTransaction set IsMapped = 1 where DSBankTransactionId = {bankId}
-                           insert into DSExternalTransaction (FinPosId, IsMapped, [Ignore], IsTilbageFoert) values (1, 1, 0, 0)");
+            _ui.Matched(bankId, 1);
         }
 
         /// <summary>MainForm on the report page, the account chosen and "Vis rapport" clicked.</summary>

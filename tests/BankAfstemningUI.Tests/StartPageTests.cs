@@ -27,16 +27,8 @@ namespace BankAfstemningUI.Tests
             // Company 10's Driftskonto is reconciled (its line matched); company 20's account has an open line.
             var bankId = _ui.Bank(100, "Husleje");
             _ui.Posting(1, 100, "Husleje marts");
-            _ui.Execute($@"insert into DSTransactionMapping (DSBankTransactionId, DSExternTransactionId) values ({bankId}, 1)
-                           update DSBankTransaction set IsMapped = 1
-                           insert into DSExternalTransaction (FinPosId, IsMapped, [Ignore], IsTilbageFoert) values (1, 1, 0, 0)
-                           insert into Finselskab (FinSelskabId, FinSelskabNr, FinSelskabNavn) values (2, 20, 'Andelsforeningen')
-                           insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (2, 20, '5810', 'Bank')
-                           insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art, LikvidStatus) values (2, 20, 'Anlæg', '5810', 101)
-                           insert into DSBankAccount (DSUserId, Id, Name, Type, BankCode, AccountNumber, LinkedAccountId, Currency)
-                           values ({SystemData.Instance.ActiveUser.UserId}, 'konto-anlaeg', 'Anlægskonto', 'Current', '1234', '0007654321', 2, 'DKK')
-                           insert into DSBankTransaction (DSBankAccountId, Id, [Date], [Text], Amount, State, IsMapped, [Ignore], IsTilbageFoert)
-                           select DSBankAccountId, 'b2', '{Today}', 'Åben', 50, 'Booked', 0, 0, 0 from DSBankAccount where Id = 'konto-anlaeg'");
+            _ui.Matched(bankId, 1);
+            _ui.SecondAccount();
         }
 
         /// <summary>MainForm started, once the start page's company overview has its rows.</summary>
