@@ -1,12 +1,16 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using BankAfstemning;
 using BankAfstemning.Models;
-using KonvToolbox;
-using System.Windows.Forms;
 using BankAfstemningUI.Cache;
+using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.ButtonsPanelControl;
+using DevExpress.XtraGrid.Views.Grid;
+using KonvToolbox;
 using Xunit;
 using static BankAfstemningUI.Tests.ReconciliationTestData;
 
@@ -29,7 +33,7 @@ namespace BankAfstemningUI.Tests
 
         /// <summary>The ledger grid's header toggles: 1 shows reconciled lines, 2 ignored lines (on both sides).</summary>
         private void ShowLines(MainForm form, int toggle) => _ui.Ui(() => ((GroupBoxButton)UiFixture.Field<GroupControl>(form, "externalgc").CustomHeaderButtons
-            .Cast<object>().Single(b => System.Convert.ToInt32(((GroupBoxButton)b).Tag) == toggle)).Checked = true);
+            .Cast<object>().Single(b => Convert.ToInt32(((GroupBoxButton)b).Tag) == toggle)).Checked = true);
 
         private int Mappings() => _ui.Scalar<int>("select count(*) from DSTransactionMapping");
 
@@ -149,8 +153,8 @@ namespace BankAfstemningUI.Tests
         /// <summary>Clicks the item in the drop-down menu, where the handler tells the menus apart.</summary>
         private void ClickIn(MainForm form, string item, string menu) => _ui.Ui(() =>
         {
-            var barItem = UiFixture.Field<DevExpress.XtraBars.BarItem>(form, item);
-            barItem.PerformClick(UiFixture.Field<DevExpress.XtraBars.PopupMenu>(form, menu).ItemLinks.Single(l => l.Item == barItem));
+            var barItem = UiFixture.Field<BarItem>(form, item);
+            barItem.PerformClick(UiFixture.Field<PopupMenu>(form, menu).ItemLinks.Single(l => l.Item == barItem));
         });
 
         [Fact]
@@ -198,7 +202,7 @@ namespace BankAfstemningUI.Tests
             var form = _ui.OpenReconciliation();
             _ui.Ui(() => Select(form, "BankTransgv", "Gebyr"));
             _ui.Answer<GodkendDlg>(dlg => dlg.DialogResult = DialogResult.Cancel);
-            _ui.Ui(() => UiFixture.Call(form, "AddKladdelinTekst", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "AddKladdelinTekst", null, EventArgs.Empty));
             Assert.Empty(JournalLines());
 
             _ui.Answer<GodkendDlg>(dlg =>
@@ -206,7 +210,7 @@ namespace BankAfstemningUI.Tests
                 UiFixture.Field<MemoEdit>(dlg, "kommentaredt").Text = "Gebyr for marts";
                 dlg.DialogResult = DialogResult.OK;
             });
-            _ui.Ui(() => UiFixture.Call(form, "AddKladdelinTekst", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "AddKladdelinTekst", null, EventArgs.Empty));
 
             Assert.All(JournalLines(), l => Assert.Contains("|Gebyr for marts|", l));
         }
@@ -250,8 +254,8 @@ namespace BankAfstemningUI.Tests
             AnswerText("Ring til lejer");
             AnswerText("Se bilag");
 
-            _ui.Ui(() => UiFixture.Call(form, "EditNote", null, System.EventArgs.Empty));
-            _ui.Ui(() => UiFixture.Call(form, "EditExternalNote", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "EditNote", null, EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "EditExternalNote", null, EventArgs.Empty));
 
             Assert.Equal("Ring til lejer", _ui.Scalar<string>($"select UserMessage from DSBankTransaction where DSBankTransactionId = {bankId}"));
             Assert.Equal("Se bilag", _ui.Scalar<string>("select UserMessage from DSExternalTransaction where FinPosId = 1"));
@@ -260,8 +264,8 @@ namespace BankAfstemningUI.Tests
         [Fact]
         public void AttachedFile_GoesWithThePostedLineAsANote()
         {
-            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "faktura-" + System.Guid.NewGuid() + ".pdf");
-            System.IO.File.WriteAllText(file, "%PDF-1.4 faktura");
+            var file = Path.Combine(Path.GetTempPath(), "faktura-" + Guid.NewGuid() + ".pdf");
+            File.WriteAllText(file, "%PDF-1.4 faktura");
             try
             {
                 _ui.Bank(-25, "Gebyr");
@@ -273,21 +277,21 @@ namespace BankAfstemningUI.Tests
                     dlg.DialogResult = DialogResult.OK;
                 });
 
-                _ui.Ui(() => UiFixture.Call(form, "AttachPdfFile", null, System.EventArgs.Empty));
+                _ui.Ui(() => UiFixture.Call(form, "AttachPdfFile", null, EventArgs.Empty));
                 _ui.Click(form, "BtnAfstemningOpretKladdelinje");
 
-                Assert.Equal(System.IO.Path.GetFileName(file), _ui.Scalar<string>("select Filnavn from Note"));
+                Assert.Equal(Path.GetFileName(file), _ui.Scalar<string>("select Filnavn from Note"));
                 Assert.Equal(1, _ui.Scalar<int>("select count(*) from Kladdelindim d join Note n on n.NoteId = d.Nr"));
 
                 // A line on the journal takes no more files: they belong on the journal line.
                 _ui.Ui(() => Select(form, "BankTransgv", "Gebyr"));
                 _ui.AnswerMessage(DialogResult.OK);
-                _ui.Ui(() => UiFixture.Call(form, "AttachPdfFile", null, System.EventArgs.Empty));
+                _ui.Ui(() => UiFixture.Call(form, "AttachPdfFile", null, EventArgs.Empty));
                 Assert.Equal("MessageBoxForm", _ui.Dialogs.Last().Type);
             }
             finally
             {
-                System.IO.File.Delete(file);
+                File.Delete(file);
             }
         }
 
@@ -302,16 +306,16 @@ namespace BankAfstemningUI.Tests
             _ui.Ui(() => Select(form, "BankTransgv", "Husleje 2"));
             _ui.AnswerMessage(DialogResult.OK);
 
-            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_DubletPoster", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_DubletPoster", null, EventArgs.Empty));
 
             Assert.Equal(-_ui.BankAccountId, _ui.Scalar<int>($"select DSBankAccountId from DSBankTransaction where DSBankTransactionId = {bankId + 1}"));
             Assert.Equal("AB", _ui.Scalar<string>($"select MarkedBy from DSBankTransaction where DSBankTransactionId = {bankId + 1}"));
             _ui.Ui(() => Assert.Equal(new[] { "Husleje" }, Texts(form, "BankTransgv")));
 
-            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_VisDubletPoster", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_VisDubletPoster", null, EventArgs.Empty));
             _ui.Ui(() => Select(form, "BankTransgv", "Husleje 2"));
             _ui.AnswerMessage(DialogResult.OK);
-            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_DubletPosterFjern", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "BankTransgv_DubletPosterFjern", null, EventArgs.Empty));
 
             Assert.Equal(_ui.BankAccountId, _ui.Scalar<int>($"select DSBankAccountId from DSBankTransaction where DSBankTransactionId = {bankId + 1}"));
         }
@@ -327,8 +331,8 @@ namespace BankAfstemningUI.Tests
             _ui.Ui(() =>
             {
                 Select(form, "ExternalTransgv", "Husleje");
-                UiFixture.Call(form, "MarkTilbageFoerActionEt", null, System.EventArgs.Empty);
-                UiFixture.Call(form, "TilbageFoerActionEt", null, System.EventArgs.Empty);
+                UiFixture.Call(form, "MarkTilbageFoerActionEt", null, EventArgs.Empty);
+                UiFixture.Call(form, "TilbageFoerActionEt", null, EventArgs.Empty);
             });
 
             Assert.Equal(new[] { 1, 2 }, _ui.Column<int>("select FinPosId from DSExternalTransaction where IsTilbageFoert = 1 order by 1"));
@@ -345,13 +349,13 @@ namespace BankAfstemningUI.Tests
             _ui.Ui(() => Select(form, "BankTransgv", "Husleje", "Husleje retur"));
             _ui.AnswerMessage(DialogResult.OK);
 
-            _ui.Ui(() => UiFixture.Call(form, "TilbageFoerActionBt", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "TilbageFoerActionBt", null, EventArgs.Empty));
 
             Assert.Equal(0, _ui.Scalar<int>("select count(*) from DSBankTransaction where IsTilbageFoert = 1"));
             _ui.Execute("update DSBankTransaction set Amount = -250 where [Text] = 'Husleje retur'");
             _ui.Click(form, "BtnAfstemningOpdater");
             _ui.Ui(() => Select(form, "BankTransgv", "Husleje", "Husleje retur"));
-            _ui.Ui(() => UiFixture.Call(form, "TilbageFoerActionBt", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "TilbageFoerActionBt", null, EventArgs.Empty));
             Assert.Equal(2, _ui.Scalar<int>("select count(*) from DSBankTransaction where IsTilbageFoert = 1"));
         }
 
@@ -365,13 +369,13 @@ namespace BankAfstemningUI.Tests
             var form = _ui.OpenReconciliation();
             _ui.Ui(() => Select(form, "ExternalTransgv", "Husleje"));
 
-            _ui.Ui(() => UiFixture.Call(form, "FollowTrans", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "FollowTrans", null, EventArgs.Empty));
 
             var dialog = _ui.Ui(() => Application.OpenForms.OfType<FollowTransDlg>().Single());
-            _ui.WaitUntil(() => UiFixture.Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, "gridView1").RowCount > 0);
+            _ui.WaitUntil(() => UiFixture.Field<GridView>(dialog, "gridView1").RowCount > 0);
             _ui.Ui(() =>
             {
-                var view = UiFixture.Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, "gridView1");
+                var view = UiFixture.Field<GridView>(dialog, "gridView1");
                 Assert.Equal(new[] { "Husleje", "Husleje lejer" }, Enumerable.Range(0, view.RowCount).Select(h => ((FollowTransResult)view.GetRow(h)).Text).OrderBy(t => t));
                 dialog.Close();
             });
@@ -391,12 +395,12 @@ namespace BankAfstemningUI.Tests
             _ui.Ui(() =>
             {
                 UiFixture.Field<TextEdit>(search, "frabelobedt").Text = 75.ToString();
-                UiFixture.Call(search, "sogbtn_Click", null, System.EventArgs.Empty);
-                var hits = UiFixture.Field<DevExpress.XtraGrid.Views.Grid.GridView>(search, "gridView1");
+                UiFixture.Call(search, "sogbtn_Click", null, EventArgs.Empty);
+                var hits = UiFixture.Field<GridView>(search, "gridView1");
                 Assert.Equal(2, hits.RowCount);
                 var bankHit = Enumerable.Range(0, hits.RowCount).Single(h => ((QuickSearchResult)hits.GetRow(h)).Placering.StartsWith("Bank"));
                 hits.FocusedRowHandle = bankHit;
-                UiFixture.Call(search, "gridView1_DoubleClick", null, System.EventArgs.Empty);
+                UiFixture.Call(search, "gridView1_DoubleClick", null, EventArgs.Empty);
                 var bank = Grid(form, "BankTransgv");
                 Assert.Equal("Vand", ((BankTransaction)bank.GetRow(bank.FocusedRowHandle)).Text);
                 PersistentData.UserDialog.Close();
@@ -465,7 +469,7 @@ namespace BankAfstemningUI.Tests
                 dlg.DialogResult = DialogResult.OK;
             });
 
-            _ui.Ui(() => UiFixture.Call(form, "RedigerAfstemning", null, System.EventArgs.Empty));
+            _ui.Ui(() => UiFixture.Call(form, "RedigerAfstemning", null, EventArgs.Empty));
 
             Assert.Equal("Kontrolleret|J", _ui.Scalar<string>("select AfstemningsNote + '|' + AfstemtJN from FinPos where FinPosId = 1"));
         }
