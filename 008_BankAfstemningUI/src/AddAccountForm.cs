@@ -54,7 +54,12 @@ namespace BankAfstemningUI
             // set before the core exists; the WebView2 control starts navigation once
             // initialization completes.
             InitializeBrowserAsync();
-            webbrowserpnl.Controls.Add(_browser);
+            // Without the WebView2 runtime the control cannot paint (under Mono it throws on every
+            // paint), so it is left out of the form, as the other browser views are.
+            if (UiHelper.WebView2Helper.WebViewIsInstalled())
+            {
+                webbrowserpnl.Controls.Add(_browser);
+            }
             _browser.Dock = DockStyle.Fill;
 
 

@@ -82,6 +82,39 @@ namespace BankAfstemningUI.Tests
         }
 
         [Fact]
+        public void AutoMatchAccounts_LinksABankAccountToTheCashAccountWithItsNumbers()
+        {
+            var second = AddUnlinkedAccount();
+            _ui.Execute(@"insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (2, 10, '5820', 'Opsparing')
+                          insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art, PIRegNr, PIKontoNr) values (2, 10, 'Opsparing', '5820', '1234', '7654321')");
+            ShowAccounts();
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem39");
+
+            Assert.Equal(2, _ui.Scalar<int>($"select LinkedAccountId from DSBankAccount where DSBankAccountId = {second}"));
+        }
+
+        [Fact]
+        public void SaveChanges_StoresTheLinksSetInTheGrid_ButNotTwoBankAccountsOnOneCashAccount()
+        {
+            var second = AddUnlinkedAccount();
+            _ui.Execute(@"insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (2, 10, '5820', 'Opsparing')
+                          insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art) values (2, 10, 'Opsparing', '5820')");
+            ShowAccounts();
+            foreach (var cashAccount in new[] { 1, 2 })
+            {
+                Focus(second);
+                _ui.Ui(() => Accounts.SetRowCellValue(Accounts.FocusedRowHandle, Accounts.Columns["LinkedAccountId"], cashAccount));
+                if (cashAccount == 1)
+                    _ui.Answer<UcDialog>(dialog => dialog.Close());
+
+                _ui.Click(PersistentData.AccountsPage, "BtnKontiGemAendringer");
+
+                Assert.Equal(cashAccount == 1 ? 0 : 2, _ui.Scalar<int>($"select coalesce(LinkedAccountId, 0) from DSBankAccount where DSBankAccountId = {second}"));
+            }
+        }
+
+        [Fact]
         public void ImportBankFile_ReadsTheStatementIntoTheManualAccount()
         {
             _ui.Execute($"update DSBankAccount set Type = 'Manuel', ImportType = {(int)FileBankType.SdcCsvFil}");

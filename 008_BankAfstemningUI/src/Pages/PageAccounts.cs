@@ -231,7 +231,8 @@ namespace BankAfstemningUI.Pages
                     {
                         if (selected != null)
                         {
-                            defaultLayout = selected;
+                            // The listed entry holds the stored id; a layout just saved comes without it.
+                            defaultLayout = layoutList.Find(c => c.Name.Equals(selected.Name, StringComparison.CurrentCultureIgnoreCase)) ?? selected;
                         }
 
                         if (!string.IsNullOrWhiteSpace(SystemData.Instance.UserSettings.Layout))
