@@ -138,6 +138,55 @@ namespace BankAfstemningUI.Tests
         }
 
         [Fact]
+        public void PostingRules_ASavedRuleIsStored_ButOnlyWithItsFormula()
+        {
+            var settings = ShowSystemSettings();
+            KonteringUc rules = null;
+            _ui.Ui(() =>
+            {
+                rules = Panel<KonteringUc>(settings, "konteringbtn");
+                Press(rules, "nybtn");
+                UiFixture.Field<Control>(rules, "navnedt").Text = "Husleje";
+                UiFixture.Field<Control>(rules, "kontoedt").Text = "5810";
+            });
+            _ui.AnswerMessage(DialogResult.OK);
+
+            _ui.Ui(() => Press(rules, "gembtn"));
+
+            Assert.Null(StoredSystemSettings().BogforRegler);
+            _ui.Ui(() =>
+            {
+                UiFixture.Field<Control>(rules, "regeledt").Text = "Contains([Tekst], 'Husleje')";
+                Press(rules, "gembtn");
+            });
+
+            var rule = Assert.Single(KonvToolbox.SerializerHelper.LoadXmlString<System.Collections.Generic.List<BogfoerRegel>>(StoredSystemSettings().BogforRegler));
+            Assert.Equal(new[] { "Husleje", "Contains([Tekst], 'Husleje')", "5810" }, new[] { (string)rule.Navn, rule.Pattern, (string)rule.Art });
+        }
+
+        [Fact]
+        public void Groups_CreatedAndDeleted()
+        {
+            var settings = ShowSystemSettings();
+            GruppeSetupUc groups = null;
+            _ui.Ui(() => groups = Panel<GruppeSetupUc>(settings, "gruppebtn"));
+            _ui.Answer(f => f.Controls.OfType<TextBox>().Any(), f =>
+            {
+                f.Controls.OfType<TextBox>().Single().Text = "Nord";
+                f.DialogResult = DialogResult.OK;
+            });
+
+            _ui.Ui(() => Press(groups, "opretbtn"));
+
+            Assert.Equal(new[] { "NORD" }, _ui.Column<string>("select Navn from DsGruppe"));
+            _ui.AnswerMessage(DialogResult.Yes);
+
+            _ui.Ui(() => Press(groups, "sletbtn"));
+
+            Assert.Equal(0, _ui.Scalar<int>("select count(*) from DsGruppe"));
+        }
+
+        [Fact]
         public void Tags_CreatedWithTheirFormula_AreStored()
         {
             var settings = ShowSystemSettings();
