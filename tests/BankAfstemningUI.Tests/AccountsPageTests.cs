@@ -59,10 +59,14 @@ namespace BankAfstemningUI.Tests
             Accounts.SelectRow(handle);
         });
 
-        /// <summary>Answers the next file dialog of the component with the file, as the user picks it.</summary>
+        /// <summary>
+        /// Answers the next file dialog of the component with the file, as the user types it and presses Open
+        /// (Mono's dialog opens a folder that is selected in its list instead, so nothing is selected).
+        /// </summary>
         private void AnswerFile(FileDialog dialog, string path) =>
             _ui.Answer(f => f.GetType().FullName.Contains("CommonDialog"), f =>
             {
+                UiFixture.Field<ListView>(dialog, "mwfFileView").SelectedItems.Clear();
                 UiFixture.Field<Control>(dialog, "fileNameComboBox").Text = path;
                 UiFixture.Field<Button>(dialog, "openSaveButton").PerformClick();
             });
@@ -299,10 +303,10 @@ namespace BankAfstemningUI.Tests
         // ---------------------------------------------------------------- bank connection and sync
 
         /// <summary>
-        /// Connects the user's bank as "Forbind til nye konti" does in the internal browser. WebView2 shows
-        /// nothing under Mono, so the test does what the user does on the consent page it was given: it opens
-        /// the page (the open-banking stand-in grants the consent and redirects with a code) and the form
-        /// takes the code from the redirect, as CheckforCode does.
+        /// Answers the consent form of "Forbind til nye konti" in the internal browser. WebView2 shows nothing
+        /// under Mono, so the test does what the user does on the consent page the form was given: it opens the
+        /// page (the open-banking stand-in grants the consent and redirects with a code) and the form takes the
+        /// code from the redirect, as CheckforCode does.
         /// </summary>
         private void AnswerConsent()
         {
@@ -321,18 +325,13 @@ namespace BankAfstemningUI.Tests
             });
         }
 
-        private void ConnectBank()
-        {
-            AnswerConsent();
-            _ui.Click(PersistentData.AccountsPage, "attachnewAccountBtn");
-        }
-
         [Fact]
         public void ConnectAccounts_GivesTheUserAToken_AndAddsTheBanksAccounts()
         {
             ShowAccounts();
+            AnswerConsent();
 
-            ConnectBank();
+            _ui.Click(PersistentData.AccountsPage, "attachnewAccountBtn");
 
             Assert.NotEmpty(_ui.Scalar<string>("select AccessToken from DSUser where UserInit = 'AB'"));
             Assert.Equal(new[] { "konto-depositum", "konto-drift" }, _ui.Column<string>("select Id from DSBankAccount order by Id"));
@@ -357,8 +356,8 @@ namespace BankAfstemningUI.Tests
         [Fact]
         public void BankSync_FetchesTheChosenAccountsBookedLines()
         {
-            var form = ShowAccounts();
-            ConnectBank();
+            _ui.ConnectBank();
+            var form = _ui.ShowMainForm();
             _ui.Click(form, "Afstemfane");
             _ui.Ui(() =>
             {
@@ -389,8 +388,8 @@ namespace BankAfstemningUI.Tests
         [Fact]
         public void UpdateBankAccountStatus_ReadsTheAccountsStatusFromTheBank()
         {
+            _ui.ConnectBank();
             var form = ShowAccounts();
-            ConnectBank();
             _ui.Execute("update DSBankAccount set SyncStatus = null, LastBankSync = null, Status = null");
             var status = UiFixture.Field<DevExpress.XtraBars.BarItem>(form, "statuslbl");
             _ui.Ui(() => status.Caption = "");
