@@ -127,6 +127,9 @@ namespace BankAfstemningUI.Tests
             foreach (var field in cache.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
                 field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
             cache.TypeInitializer?.Invoke(null, null);
+            // So do SystemData's layout events, to which every main window and start page subscribes.
+            SystemData.Instance.OnSaveLayout = (a, b) => { };
+            SystemData.Instance.OnLoadLayout = (a, b) => { };
             lock (_answers) _answers.Clear();
             lock (_uiErrors) _uiErrors.Clear();
             Dialogs.Clear();
