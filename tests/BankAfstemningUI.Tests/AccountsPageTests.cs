@@ -50,7 +50,7 @@ namespace BankAfstemningUI.Tests
             return _ui.Scalar<int>("select DSBankAccountId from DSBankAccount where Name = 'Opsparing'");
         }
 
-        /// <summary>Focuses the row of the bank account in the accounts grid.</summary>
+        /// <summary>Focuses and selects the row of the bank account in the accounts grid, as a click on it does.</summary>
         private void Focus(int bankAccountId) => _ui.Ui(() =>
         {
             var handle = Enumerable.Range(0, Accounts.RowCount).First(h => ((BankAccount)Accounts.GetRow(h)).AccountId == bankAccountId);
