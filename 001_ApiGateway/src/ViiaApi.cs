@@ -864,7 +864,7 @@ namespace ApiGateway
             {
 #if !DEBUG
                 if (SystemData.Instance.Pars.ValueExists("prerelease") == false)
-                    LogUsageToCloud(accountSha256Hash);
+                    LogUsageToCloud(accountSha256Hash, user);
 #endif
             }
 
@@ -951,7 +951,7 @@ namespace ApiGateway
             return maxDate;
         }
 
-        private void LogUsageToCloud(string logKey)
+        private void LogUsageToCloud(string logKey, User user)
         {
             if (AdHelper.IsValdafenDomain())
                 return;
@@ -960,7 +960,7 @@ namespace ApiGateway
                 return;
 
             new PluginUsageService(Apikey, ClientKey, ClientSecret, Convert.ToInt32(_serviceDetaljer.ServiceNr), _serviceDetaljer.Debitor)
-                .LogUsageAsync(ProgramCode, LogType, logKey, _user.UserInit, DateTime.Now);
+                .LogUsageAsync(ProgramCode, LogType, logKey, user.UserInit, DateTime.Now);
         }
 
         private Boolean LockKonto(BankAccount ba, User user, bool lockKonto)

@@ -84,7 +84,7 @@ namespace BankAfstemning.Tests
         private static void ReadFolderAsTheProgram()
         {
             var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("da-DK");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             try
             {
                 var db = new BririZaDatabase(false) { Connectionstring = (string)AppDomain.CurrentDomain.GetData("db") };

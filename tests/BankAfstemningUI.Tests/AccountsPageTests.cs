@@ -133,6 +133,7 @@ namespace BankAfstemningUI.Tests
             Assert.Equal(new[] { "Husleje januar", "Indbetaling" }, _ui.Column<string>("select Text from DSBankTransaction order by Date"));
             Assert.Equal(new[] { -1234.56m, 500m }, _ui.Column<decimal>("select Amount from DSBankTransaction order by Date"));
             Assert.Equal(10500m, _ui.Scalar<decimal>("select BookedBalance from DSBankAccount"));
+            Assert.Equal($"Filen {path} er indlæst", PersistentData.AccInfoMessageGroupList.Items[0].Title);
         }
 
         [Fact]
@@ -203,17 +204,22 @@ namespace BankAfstemningUI.Tests
             _ui.Execute(@"insert into FinKtoPlanArter (FinKtoPlanArterId, FinSelskabNr, Art, KontoTekst) values (2, 10, '5820', 'Kasse')
                           insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art, PengeInstitut, PIRegNr, PIKontoNr) values (2, 10, 'Kasse', '5820', 'Sparbank', '9070', '0001112223')");
             ShowAccounts();
+            string[] types = null;
             _ui.Answer<CreateManualAccountDlg>(dlg =>
             {
                 var grid = UiFixture.Field<GridView>(dlg, "likvidgv");
                 grid.FocusedRowHandle = 0;
                 var importType = UiFixture.Field<ImageComboBoxEdit>(dlg, "importtypecb");
+                types = importType.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(i => i.Description).ToArray();
                 importType.SelectedItem = importType.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().First(i => Equals(i.Value, (int)FileBankType.SdcCsvFil));
                 UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
             });
 
             _ui.Click(PersistentData.AccountsPage, "barButtonItem71");
 
+            // Each import type once, and the built-in XSLT format kept though the licence's properties name none.
+            Assert.Equal(types.Distinct(), types);
+            Assert.Contains("Camt 53 v2", types);
             Assert.Equal($"Kasse Manuel 9070 0001112223 2 {(int)FileBankType.SdcCsvFil}",
                 _ui.Scalar<string>("select Name + ' ' + Type + ' ' + BankCode + ' ' + AccountNumber + ' ' + cast(LinkedAccountId as varchar) + ' ' + cast(ImportType as varchar) from DSBankAccount where Type = 'Manuel'"));
             _ui.Ui(() => Assert.Equal(2, Accounts.RowCount));

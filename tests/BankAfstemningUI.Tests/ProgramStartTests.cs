@@ -68,6 +68,7 @@ namespace BankAfstemningUI.Tests
 
             Assert.Equal("Hjælp til commandline", Assert.Single(_ui.Dialogs).Caption);
             Assert.Contains("-UpdateDb", text);
+            Assert.Contains("-NoUI", text);
         }
 
         [Fact]

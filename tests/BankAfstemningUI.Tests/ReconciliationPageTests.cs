@@ -123,17 +123,18 @@ namespace BankAfstemningUI.Tests
         }
 
         [Fact]
-        public void UndoMatch_UnlinksTheShownReconciledPostings()
+        public void UndoMatch_UnlinksTheSelectedReconciledPostingOnly()
         {
+            _ui.Matched(_ui.Bank(75, "Vand", "m"), 2);
+            _ui.Posting(2, 75, "Vand marts");
             var form = OpenReconciled();
             ShowLines(form, 1);
-            _ui.Ui(() => Assert.Equal(new[] { "Husleje marts" }, Texts(form, "ExternalTransgv")));
+            _ui.Ui(() => Select(form, "ExternalTransgv", "Husleje marts"));
 
             _ui.Click(form, "barButtonItem89");
 
-            Assert.Equal(0, Mappings());
-            Assert.Equal(0, _ui.Scalar<int>("select count(*) from DSBankTransaction where IsMapped = 1"));
-            _ui.Ui(() => Assert.Equal(new[] { "Husleje" }, Texts(form, "BankTransgv")));
+            Assert.Equal(new[] { 2 }, _ui.Column<int>("select DSExternTransactionId from DSTransactionMapping"));
+            Assert.Equal(1, _ui.Scalar<int>("select count(*) from DSBankTransaction where IsMapped = 1"));
         }
     
         [Fact]

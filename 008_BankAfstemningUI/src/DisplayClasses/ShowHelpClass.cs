@@ -18,7 +18,7 @@ namespace BankAfstemningUI.DisplayClasses
                 "-AutoKonter   :\tAutoopret kladdelinjer (Plus version)\r\n" +
                 "-syncfromdate : Auto... fra dato (Plus version)\r\n" +
                 "-synctodate   : Auto... to dato (Plus version)\r\n" +
-                "-NoAutoUI     :\tIngen progressbar til auto-funktioner (Plus version)\r\n" +
+                "-NoUI         :\tIngen progressbar til auto-funktioner (Plus version)\r\n" +
                 "-NoMain       : Start ikke hovedprogram\r\n" +
                 "-Username     :\tBrugernavn\r\n" +
                 "-UpdateDb     : Kører databse opdateringen\r\n" +

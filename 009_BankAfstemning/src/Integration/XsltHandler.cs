@@ -16,12 +16,14 @@ namespace BankAfstemning.Integration
                 _bankXmlXsltFormater = value;
                 try
                 {
-                    BankXmlXsltFormatList.Clear();
                     var formats = JsonConvert.DeserializeObject<XsltFormats>(value);
+                    var list = new List<XmlXslType>();
                     foreach (var f in formats.FormatList)
                     {
-                        BankXmlXsltFormatList.Add(new XmlXslType { DisplayName = f.DisplayName, DetectString = f.DetectString, Name = f.Name, XsltVersion = new Version(f.Version) });
+                        list.Add(new XmlXslType { DisplayName = f.DisplayName, DetectString = f.DetectString, Name = f.Name, XsltVersion = new Version(f.Version) });
                     }
+                    BankXmlXsltFormatList.Clear();
+                    BankXmlXsltFormatList.AddRange(list);
                 }
                 catch
                 {

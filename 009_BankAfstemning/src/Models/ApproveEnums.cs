@@ -13,7 +13,7 @@ namespace BankAfstemning.Models
       Single = Selected,
       Soft = Selected,
       Current = FilteretItems,
-      Group = FilteretItems,
+      Group = Selected,
       AllVisible = All
    }
    /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -19,6 +20,7 @@ namespace BankFileParser.BankFileFormats
     public class GeneralXmlV1Fil : BankFile, IBankFileType
     {
         private const string FormatString = "GeneralXml V1";
+        private const string DatoFormat = "dd-MM-yyyy HH:mm:ss";
         public GeneralXmlV1Fil() { SortOrder = Sort.Normal; }
 
         public override string GetCaption()
@@ -79,11 +81,10 @@ namespace BankFileParser.BankFileFormats
                         sbt.Append('|');
                         sbt.Append(transaction.Id);
                         sbt.Append('|');
-                        // Dates go through the default ToString, so they follow the current
-                        // culture. Map expects "dd-MM-yyyy hh:mm:ss", so the two must agree.
-                        sbt.Append(transaction.Date.ToString());
+                        // Dates are written in DatoFormat with the invariant culture, as Map reads them.
+                        sbt.Append(transaction.Date.ToString(DatoFormat, CultureInfo.InvariantCulture));
                         sbt.Append('|');
-                        sbt.Append(transaction.CreationDate.ToString());
+                        sbt.Append(transaction.CreationDate.ToString(DatoFormat, CultureInfo.InvariantCulture));
                         sbt.Append('|');
                         sbt.Append(transaction.Text);
                         sbt.Append('|');
@@ -124,8 +125,8 @@ namespace BankFileParser.BankFileFormats
                 trans.BankRegNr = felter[1];
                 trans.BankkontoNr = felter[2];
                 trans.KtoPstLbNr = felter[3];
-                trans.BogfDato = felter[4].ToDateTime("dd-MM-yyyy hh:mm:ss");
-                trans.ValorDato = felter[5].ToDateTime("dd-MM-yyyy hh:mm:ss");
+                trans.BogfDato = DateTime.ParseExact(felter[4], DatoFormat, CultureInfo.InvariantCulture);
+                trans.ValorDato = DateTime.ParseExact(felter[5], DatoFormat, CultureInfo.InvariantCulture);
                 trans.Tekst = felter[6];
                 var belob = felter[7].ToDecimal(1);
                 trans.Belob = belob;
