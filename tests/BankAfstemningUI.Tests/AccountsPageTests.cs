@@ -177,6 +177,40 @@ namespace BankAfstemningUI.Tests
         }
 
         [Fact]
+        public void EditAccount_DateFormulaEditor_ShowsTheScheduleTabs_AndTheLastMondayFiresAndReopensAsMonday()
+        {
+            ShowAccounts();
+            Focus(_ui.BankAccountId);
+            string[] tabs = null;
+            _ui.Answer<Cron.CronEditor>(editor =>
+            {
+                var pages = UiFixture.Field<XtraTabControl>(editor, "FrequenceTabControl");
+                tabs = pages.TabPages.Cast<XtraTabPage>().Where(p => p.PageVisible).Select(p => p.Name).ToArray();
+                pages.SelectedTabPage = UiFixture.Field<XtraTabPage>(editor, "MonthsXtraTabPage");
+                UiFixture.Field<ComboBoxEdit>(editor, "WeeklyPeriodicityMonthComboBox").SelectedItem = "Mandag";
+                UiFixture.Field<ComboBoxEdit>(editor, "MonthlyPeriodicityMonthComboBox").SelectedItem = "Sidste";
+                UiFixture.Field<SimpleButton>(editor, "savebtn").PerformClick();
+            });
+            // The editor is opened from the dialog's own message loop, as a click on the formula's button does.
+            _ui.Answer<EditAccountDlg>(dlg => dlg.BeginInvoke((MethodInvoker)(() =>
+            {
+                UiFixture.Call(dlg, "multilineButtonEdit1_ButtonClick", null, null);
+                UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
+            })));
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem13");
+
+            Assert.Contains("MonthsXtraTabPage", tabs);
+            Assert.Contains("WeeksXtraTabPage", tabs);
+            var stored = _ui.Scalar<string>("select DatoFml from DSBankAccount");
+            var next = BankAfstemning.Cron.CronUtility.GetNextFireDate(stored);
+            Assert.Equal(System.DayOfWeek.Monday, next.DayOfWeek);
+            Assert.NotEqual(next.Month, next.AddDays(7).Month);
+            var expression = stored.Split('|')[0];
+            _ui.Ui(() => Assert.Equal("Mandag", UiFixture.Field<ComboBoxEdit>(new Cron.CronEditor(expression), "WeeklyPeriodicityMonthComboBox").EditValue));
+        }
+
+        [Fact]
         public void EditAccounts_SeveralChosen_ChangeOnlyTheFieldsMarkedForEditing()
         {
             var second = AddUnlinkedAccount();

@@ -793,9 +793,9 @@ namespace BankAfstemningUI.Cron
 
             if (dayOfMonthPeriodicity == DayOfMonthPeriodicity.Last)
             {
-                // The enum index is shifted by one for the "L" form. For example, index 1 gives
-                // "2L".
-                return (int)dayOfWeekPeriodicity + 1 + "L";
+                // The "L" form takes Quartz's weekday number, Sunday = 1. For example, Monday
+                // (index 0) gives "2L".
+                return ((int)dayOfWeekPeriodicity + 1) % 7 + 1 + "L";
             }
 
             var shortWeekDayName = DayOfWeek.GetShortWeekDayName(dayOfWeekPeriodicity);

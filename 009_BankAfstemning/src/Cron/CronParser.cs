@@ -226,10 +226,10 @@ namespace BankAfstemning.Cron
             if (dayOfMonthString.Equals("L"))
                 return new List<DayOfWeekPeriodicity> { DayOfWeekPeriodicity.Day };
 
-            // Only the first character is taken as the weekday number, as in "5L".
+            // Only the first character is taken as the weekday number, as in "5L" (Quartz's Sunday = 1).
             if (dayOfWeekString.Contains("L") &&
                 int.TryParse(dayOfWeekString.FirstOrDefault().ToString(), out int lastDayInMonthInt))
-                return new List<DayOfWeekPeriodicity> { (DayOfWeekPeriodicity)lastDayInMonthInt };
+                return new List<DayOfWeekPeriodicity> { (DayOfWeekPeriodicity)((lastDayInMonthInt + 5) % 7) };
 
             if (Enum.TryParse<DayOfWeekPeriodicity>(dayOfWeekString, true, out var day))
                 return new List<DayOfWeekPeriodicity> { day };
