@@ -403,10 +403,32 @@ namespace DevExpress.XtraBars.Ribbon
                 foreach (var group in page.Groups.Where(g => g.Visible))
                     _groupsPanel.Controls.Add(CreateGroupPanel(group));
             _groupsPanel.ResumeLayout(true);
-            var groupsHeight = _groupsPanel.Controls.Count == 0 ? 0
-                : _groupsPanel.Controls.Cast<Control>().Max(c => c.Height) + _groupsPanel.Padding.Vertical + 4;
-            _groupsPanel.Visible = !Minimized && groupsHeight > 0;
-            Height = (_header.Visible ? _header.GetPreferredSize(Size.Empty).Height : 0) + (_groupsPanel.Visible ? groupsHeight : 0);
+            FitHeight();
+        }
+
+        /// <summary>
+        /// Sizes the ribbon to its header and its tallest group (and the scroll bar of groups wider than the ribbon);
+        /// again when it is resized (by its form's scaling too) and when a group's tool strip lays out anew.
+        /// </summary>
+        private void FitHeight()
+        {
+            var groups = _groupsPanel.Controls.Cast<Control>().ToList();
+            var groupsHeight = groups.Count == 0 ? 0
+                : groups.Max(c => c.Height) + _groupsPanel.Padding.Vertical + 4
+                  + (groups.Sum(c => c.Width + c.Margin.Horizontal) + _groupsPanel.Padding.Horizontal > Width ? SystemInformation.HorizontalScrollBarHeight : 0);
+            var showGroups = !Minimized && groupsHeight > 0;
+            _groupsPanel.Visible = showGroups;
+            // Not _header.Visible, which reads false while the ribbon's page or form is hidden.
+            Height = (_header.Items.Count > 0 ? _header.GetPreferredSize(Size.Empty).Height : 0) + (showGroups ? groupsHeight : 0);
+        }
+
+        /// <summary>The ribbon sizes its groups itself: the scaling of its form or page leaves them as they are.</summary>
+        protected override bool ScaleChildren => false;
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            if (_header != null) FitHeight();
         }
 
         private static Control CreateGroupPanel(RibbonPageGroup group)
@@ -446,7 +468,9 @@ namespace DevExpress.XtraBars.Ribbon
             {
                 var before = panel.Size;
                 Fit();
-                if (panel.Size != before) panel.Parent?.PerformLayout();
+                if (panel.Size == before) return;
+                panel.Parent?.PerformLayout();
+                group.Page?.Ribbon?.FitHeight();
             };
             panel.Paint += (s, e) => e.Graphics.DrawLine(SystemPens.ControlDark, panel.Width - 1, 2, panel.Width - 1, panel.Height - 2);
             group.Panel = panel;
