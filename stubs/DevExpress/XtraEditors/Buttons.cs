@@ -63,6 +63,7 @@ namespace DevExpress.XtraEditors
     public class SimpleButton : Button
     {
         private string _toolTip;
+        private bool _lowPaint;
 
         public SimpleButton()
         {
@@ -83,6 +84,27 @@ namespace DevExpress.XtraEditors
         {
             get => _toolTip;
             set { _toolTip = value; ControlLook.SetToolTip(this, value); }
+        }
+
+        /// <summary>Empty while Mono paints a button too low for its caption (see OnPaint).</summary>
+        public override string Text
+        {
+            get => _lowPaint ? string.Empty : base.Text;
+            set => base.Text = value;
+        }
+
+        /// <summary>
+        /// Mono leaves out (or, by font, clips) the caption of a button less than 9 pixels higher than its font,
+        /// such as one 20 pixels high: the caption is drawn here then, in the middle of the button.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs pevent)
+        {
+            var low = ClientSize.Height - 8 <= Font.Height;
+            _lowPaint = low;
+            try { base.OnPaint(pevent); }
+            finally { _lowPaint = false; }
+            if (low)
+                TextRenderer.DrawText(pevent.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
 
         private void ApplyImage()
