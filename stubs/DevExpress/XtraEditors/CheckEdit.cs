@@ -243,6 +243,13 @@ namespace DevExpress.XtraEditors
 
         public IStyleController StyleController { get; set; }
 
+        /// <summary>WinForms' CheckedListBox refuses multi-selection: one item is selected at most then.</summary>
+        public new SelectionMode SelectionMode
+        {
+            get => base.SelectionMode;
+            set => base.SelectionMode = value == SelectionMode.None ? value : SelectionMode.One;
+        }
+
         /// <summary>Raised after an item's check state changed.</summary>
         public new event DxItemCheckEventHandler ItemCheck;
 
