@@ -294,7 +294,8 @@ namespace DevExpress.XtraEditors
                 buttons = new[] { _defaultButton ?? (_defaultButton = new EditorButton(DefaultButtonKind)) };
             foreach (var editorButton in buttons)
             {
-                var b = new Button
+                // A SimpleButton, which draws its caption at the editor's height under Mono.
+                var b = new SimpleButton
                 {
                     Text = editorButton.DisplayText,
                     Enabled = editorButton.Enabled,
