@@ -69,7 +69,7 @@ public class CreateManualAccountDlg : DevExpress.XtraEditors.XtraForm
     private void InitControls()
     {
         // Fyld ImageComboBoxEdit med hardcodede importtyper og suppler med Xml formater
-        foreach (FileBankType sysType in Enum.GetValues(typeof(FileBankType)).Cast<FileBankType>().Distinct())
+        foreach (FileBankType sysType in BankafstemningEnum.EnumHelper.GetValues<FileBankType>().Distinct())
         {
             // XmlXslType is left out because the individual Xml formats are listed below instead.
             if (sysType == FileBankType.XmlXslType)

@@ -136,7 +136,7 @@ namespace BankAfstemningUI
             this.ShowColumns(show);
             this.ShowTags();
 
-            foreach (global::BankFileParser.Enums.FileBankType importType in Enum.GetValues(typeof(global::BankFileParser.Enums.FileBankType)).Cast<global::BankFileParser.Enums.FileBankType>().Distinct())
+            foreach (global::BankFileParser.Enums.FileBankType importType in BankafstemningEnum.EnumHelper.GetValues<global::BankFileParser.Enums.FileBankType>().Distinct())
             {
                 if (importType == global::BankFileParser.Enums.FileBankType.ExtendedXml)
                 {
@@ -144,7 +144,7 @@ namespace BankAfstemningUI
                 }
                 this.importtypecb.Properties.Items.Add(new ImageComboBoxItem(importType.GetStringValue(), (int)importType));
             }
-            foreach (global::BankFileParser.Enums.FileBankType importType in Enum.GetValues(typeof(global::BankFileParser.Enums.FileBankType)).Cast<global::BankFileParser.Enums.FileBankType>().Distinct())
+            foreach (global::BankFileParser.Enums.FileBankType importType in BankafstemningEnum.EnumHelper.GetValues<global::BankFileParser.Enums.FileBankType>().Distinct())
             {
                 if (importType == global::BankFileParser.Enums.FileBankType.InternAccount)
                 {
@@ -899,7 +899,7 @@ namespace BankAfstemningUI
         {
             var frm = new BankAfstemningUI.Cron.CronEditor(cronedit.EditValue?.ToString() ?? string.Empty);
             var remove = new System.Collections.Generic.List<global::BankAfstemning.Cron.CronType>() { global::BankAfstemning.Cron.CronType.identifier, global::BankAfstemning.Cron.CronType.Time, global::BankAfstemning.Cron.CronType.webheader, global::BankAfstemning.Cron.CronType.ftpheader };
-            frm.SetVisibleTabs(((global::BankAfstemning.Cron.CronType[])Enum.GetValues(typeof(global::BankAfstemning.Cron.CronType))).Except(remove).ToList(), false);
+            frm.SetVisibleTabs(BankafstemningEnum.EnumHelper.GetValues<global::BankAfstemning.Cron.CronType>().Except(remove).ToList(), false);
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 cronedit.EditValue = frm.CronString;
