@@ -182,32 +182,47 @@ namespace BankAfstemningUI.Tests
             ShowAccounts();
             Focus(_ui.BankAccountId);
             string[] tabs = null;
+            string description = null;
             _ui.Answer<Cron.CronEditor>(editor =>
             {
                 var pages = UiFixture.Field<XtraTabControl>(editor, "FrequenceTabControl");
                 tabs = pages.TabPages.Cast<XtraTabPage>().Where(p => p.PageVisible).Select(p => p.Name).ToArray();
+                description = UiFixture.Field<Control>(editor, "HumanReadableRichEdit").Text;
                 pages.SelectedTabPage = UiFixture.Field<XtraTabPage>(editor, "MonthsXtraTabPage");
                 UiFixture.Field<ComboBoxEdit>(editor, "WeeklyPeriodicityMonthComboBox").SelectedItem = "Mandag";
                 UiFixture.Field<ComboBoxEdit>(editor, "MonthlyPeriodicityMonthComboBox").SelectedItem = "Sidste";
                 UiFixture.Field<SimpleButton>(editor, "savebtn").PerformClick();
             });
             // The editor is opened from the dialog's own message loop, as a click on the formula's button does.
-            _ui.Answer<EditAccountDlg>(dlg => dlg.BeginInvoke((MethodInvoker)(() =>
+            void OpenEditorAndSave() => _ui.Answer<EditAccountDlg>(dlg => dlg.BeginInvoke((MethodInvoker)(() =>
             {
                 UiFixture.Call(dlg, "multilineButtonEdit1_ButtonClick", null, null);
                 UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
             })));
+            OpenEditorAndSave();
 
             _ui.Click(PersistentData.AccountsPage, "barButtonItem13");
 
             Assert.Contains("MonthsXtraTabPage", tabs);
             Assert.Contains("WeeksXtraTabPage", tabs);
+            Assert.StartsWith($"Den {DateTime.Today:dd-MM-yyyy}", description);
             var stored = _ui.Scalar<string>("select DatoFml from DSBankAccount");
             var next = BankAfstemning.Cron.CronUtility.GetNextFireDate(stored);
             Assert.Equal(System.DayOfWeek.Monday, next.DayOfWeek);
             Assert.NotEqual(next.Month, next.AddDays(7).Month);
-            var expression = stored.Split('|')[0];
-            _ui.Ui(() => Assert.Equal("Mandag", UiFixture.Field<ComboBoxEdit>(new Cron.CronEditor(expression), "WeeklyPeriodicityMonthComboBox").EditValue));
+            string[] reopened = null;
+            _ui.Answer<Cron.CronEditor>(editor =>
+            {
+                reopened = new[] { UiFixture.Field<XtraTabControl>(editor, "FrequenceTabControl").SelectedTabPage.Name, editor.CronString,
+                    (string)UiFixture.Field<ComboBoxEdit>(editor, "WeeklyPeriodicityMonthComboBox").EditValue };
+                editor.Close();
+            });
+            OpenEditorAndSave();
+
+            _ui.Click(PersistentData.AccountsPage, "barButtonItem13");
+
+            Assert.Equal(new[] { "MonthsXtraTabPage", stored, "Mandag" }, reopened);
+            Assert.Equal(3, stored.Split('|').Length);
         }
 
         [Fact]

@@ -40,6 +40,7 @@ namespace BankAfstemningUI.Cron
             InitializeComponent();
             SetupControlValues();
             var selectedTabPage = OnceXtraTabPage;
+            int? weekIndex = null;
             // The stored text has three shapes: "expression|formula|weekIndex", a bare expression
             // (more than one space), or a bare date formula. For example "0 0 8 ? * MON
             // *|formula|1" gives the expression, the formula and radio index 1.
@@ -60,7 +61,7 @@ namespace BankAfstemningUI.Cron
                     if (parts.Length > 2)
                     {
                         int.TryParse(parts[2], out int dayIndex);
-                        weekrg.EditValue = dayIndex;
+                        weekIndex = dayIndex;
                     }
                 }
                 else if (cronString.Count(c => c == ' ') > 1)
@@ -85,6 +86,9 @@ namespace BankAfstemningUI.Cron
             // With no usable input the Once tab stays selected. Setting the page here can raise
             // SelectedPageChanged, which rebuilds inputtext from the controls.
             FrequenceTabControl.SelectedTabPage = selectedTabPage;
+            // The stored radio index is selected once the tab and the controls are loaded, so its
+            // refresh rebuilds the loaded schedule.
+            if (weekIndex.HasValue) weekrg.EditValue = weekIndex.Value;
         }
 
         string inputtext { get; set; }

@@ -102,6 +102,8 @@ namespace DevExpress.XtraTab
                     return;
                 }
                 SelectedTab = value;
+                // TabControl raises no SelectedIndexChanged before its handle exists; the page change is raised all the same.
+                if (_current != SelectedTab) OnSelectedIndexChanged(EventArgs.Empty);
             }
         }
 
