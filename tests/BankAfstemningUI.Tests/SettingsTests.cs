@@ -252,15 +252,20 @@ namespace BankAfstemningUI.Tests
             Assert.Equal("Overførsel fra lejer", Translator.Instance.Translate("OVF fra lejer"));
         }
 
+        /// <summary>Shows the users panel and returns the click on its header button with the tag.</summary>
+        private Action<int> ShowUsers(out UserSetupUc users)
+        {
+            var settings = ShowSystemSettings();
+            var panel = users = _ui.Ui(() => Panel<UserSetupUc>(settings, "brugerbtn"));
+            var header = _ui.Ui(() => UiFixture.Field<GroupControl>(panel, "groupControl3"));
+            return tag => _ui.Ui(() => header.PerformClick(header.CustomHeaderButtons.Cast<DevExpress.XtraEditors.ButtonPanel.IBaseButton>().Single(b => Convert.ToInt32(b.Properties.Tag) == tag)));
+        }
+
         [Fact]
         public void Users_AddedFromTheHousingSystem_AndDeleted()
         {
             _ui.Execute("insert into Bruger (BrugerId, BrugerInit, BrugerNavn) values (1, 'AB', 'Anna'), (2, 'CD', 'Carl')");
-            var settings = ShowSystemSettings();
-            UserSetupUc users = null;
-            _ui.Ui(() => users = Panel<UserSetupUc>(settings, "brugerbtn"));
-            var header = _ui.Ui(() => UiFixture.Field<GroupControl>(users, "groupControl3"));
-            void PressHeader(int tag) => _ui.Ui(() => header.PerformClick(header.CustomHeaderButtons.Cast<DevExpress.XtraEditors.ButtonPanel.IBaseButton>().Single(b => Convert.ToInt32(b.Properties.Tag) == tag)));
+            var pressHeader = ShowUsers(out var users);
             void AnswerInitials(string initials) => _ui.Answer(f => f.Controls.OfType<TextBox>().Any(), f =>
             {
                 f.Controls.OfType<TextBox>().Single().Text = initials;
@@ -269,17 +274,35 @@ namespace BankAfstemningUI.Tests
 
             AnswerInitials("XY");
             _ui.AnswerMessage(DialogResult.OK);
-            PressHeader(1);
+            pressHeader(1);
             AnswerInitials("CD");
-            PressHeader(1);
+            pressHeader(1);
 
             Assert.Equal(new[] { "AB", "CD" }, _ui.Column<string>("select UserInit from DSUser order by UserInit"));
             _ui.Ui(() => Assert.Equal(_ui.Scalar<int>("select DSUserId from DSUser where UserInit = 'CD'"), UiFixture.Field<ImageComboBoxEdit>(users, "brugervalg").EditValue));
 
             _ui.AnswerMessage(DialogResult.Yes);
-            PressHeader(2);
+            pressHeader(2);
 
             Assert.Equal(new[] { "AB" }, _ui.Column<string>("select UserInit from DSUser"));
+        }
+
+        [Fact]
+        public void Users_Overview_NamesAnAdministratorAdministrator()
+        {
+            _ui.Execute("update DSUser set UserType = 1");
+            var pressHeader = ShowUsers(out _);
+            string userType = null;
+            _ui.Answer<UcDialog>(dlg =>
+            {
+                var grid = UiFixture.Field<GridView>(dlg.Controls.OfType<UserOverviewUc>().Single(), "usergv");
+                userType = grid.GetRowCellDisplayText(0, grid.Columns["UserTypeString"]);
+                dlg.Close();
+            });
+
+            pressHeader(4);
+
+            Assert.Equal("Administrator", userType);
         }
 
         // ---------------------------------------------------------------- grid layouts

@@ -46,9 +46,8 @@ namespace BankAfstemning.Models
                     return userTypeStr.ToString();    
                 }
 
-                // The flags are passed combined, so whether "Bruger" appears depends on how
-                // HasUserSecurityType treats a multi-flag argument.
-                if (!UserType.HasUserSecurityType(UserSecurityType.Administrator | UserSecurityType.ReadOnly))
+                // "Bruger" only for a user who is neither administrator nor read-only.
+                if (!UserType.HasUserSecurityType(UserSecurityType.Administrator) && !UserType.HasUserSecurityType(UserSecurityType.ReadOnly))
                 {
                     userTypeStr.Append("Bruger");
                 }
