@@ -252,20 +252,24 @@ namespace BankAfstemningUI.Tests
             Assert.Equal("Overførsel fra lejer", Translator.Instance.Translate("OVF fra lejer"));
         }
 
-        /// <summary>Shows the users panel and returns the click on its header button with the tag.</summary>
-        private Action<int> ShowUsers(out UserSetupUc users)
+        private UserSetupUc ShowUsers()
         {
             var settings = ShowSystemSettings();
-            var panel = users = _ui.Ui(() => Panel<UserSetupUc>(settings, "brugerbtn"));
-            var header = _ui.Ui(() => UiFixture.Field<GroupControl>(panel, "groupControl3"));
-            return tag => _ui.Ui(() => header.PerformClick(header.CustomHeaderButtons.Cast<DevExpress.XtraEditors.ButtonPanel.IBaseButton>().Single(b => Convert.ToInt32(b.Properties.Tag) == tag)));
+            return _ui.Ui(() => Panel<UserSetupUc>(settings, "brugerbtn"));
         }
+
+        /// <summary>Presses the users panel's header button with the tag, as a click on it does.</summary>
+        private void PressHeader(UserSetupUc users, int tag) => _ui.Ui(() =>
+        {
+            var header = UiFixture.Field<GroupControl>(users, "groupControl3");
+            header.PerformClick(header.CustomHeaderButtons.Cast<DevExpress.XtraEditors.ButtonPanel.IBaseButton>().Single(b => Convert.ToInt32(b.Properties.Tag) == tag));
+        });
 
         [Fact]
         public void Users_AddedFromTheHousingSystem_AndDeleted()
         {
             _ui.Execute("insert into Bruger (BrugerId, BrugerInit, BrugerNavn) values (1, 'AB', 'Anna'), (2, 'CD', 'Carl')");
-            var pressHeader = ShowUsers(out var users);
+            var users = ShowUsers();
             void AnswerInitials(string initials) => _ui.Answer(f => f.Controls.OfType<TextBox>().Any(), f =>
             {
                 f.Controls.OfType<TextBox>().Single().Text = initials;
@@ -274,15 +278,15 @@ namespace BankAfstemningUI.Tests
 
             AnswerInitials("XY");
             _ui.AnswerMessage(DialogResult.OK);
-            pressHeader(1);
+            PressHeader(users, 1);
             AnswerInitials("CD");
-            pressHeader(1);
+            PressHeader(users, 1);
 
             Assert.Equal(new[] { "AB", "CD" }, _ui.Column<string>("select UserInit from DSUser order by UserInit"));
             _ui.Ui(() => Assert.Equal(_ui.Scalar<int>("select DSUserId from DSUser where UserInit = 'CD'"), UiFixture.Field<ImageComboBoxEdit>(users, "brugervalg").EditValue));
 
             _ui.AnswerMessage(DialogResult.Yes);
-            pressHeader(2);
+            PressHeader(users, 2);
 
             Assert.Equal(new[] { "AB" }, _ui.Column<string>("select UserInit from DSUser"));
         }
@@ -291,7 +295,7 @@ namespace BankAfstemningUI.Tests
         public void Users_Overview_NamesAnAdministratorAdministrator()
         {
             _ui.Execute("update DSUser set UserType = 1");
-            var pressHeader = ShowUsers(out _);
+            var users = ShowUsers();
             string userType = null;
             _ui.Answer<UcDialog>(dlg =>
             {
@@ -300,7 +304,7 @@ namespace BankAfstemningUI.Tests
                 dlg.Close();
             });
 
-            pressHeader(4);
+            PressHeader(users, 4);
 
             Assert.Equal("Administrator", userType);
         }
