@@ -376,12 +376,14 @@ namespace ApiGateway
             {
                 var users = _userHandler.GetAccessUsers(null);
                 var accountsList = accounts.Where(x => x.IsManual == false).ToList();
+                var result = SyncResult.Ok;
 
                 foreach (var accessUser in users)
                 {
                     if (String.IsNullOrEmpty(accessUser.LoginToken))
                     {
-                        return SyncResult.NotConnected;
+                        result = SyncResult.NotConnected;
+                        continue;
                     }
 
                     foreach (var ba in accountsList.Where(b => b.BankLoginOwnerId == accessUser.UserId))
@@ -393,7 +395,7 @@ namespace ApiGateway
                     }
                 }
 
-                return SyncResult.Ok;
+                return result;
             }
             catch
             {
@@ -569,6 +571,11 @@ namespace ApiGateway
                     if (!String.IsNullOrEmpty(accRes.ErrorCode) || accRes.HttpStatusCode != 0)
                     {
                         BankAccount.SaveBankIdStatus(_valdafenDb, DateTime.Now, 0, 2, accRes.ErrorCode + ": " + accRes.ErrorDescription, DateTime.Today);
+                    }
+
+                    if (accRes.ReturnValue == null)
+                    {
+                        continue;
                     }
 
                     foreach (var account in accRes.ReturnValue.ToList())
