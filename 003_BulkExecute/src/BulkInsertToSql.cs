@@ -249,8 +249,7 @@ namespace BulkExecute {
                         using (var bulkcopy = new SqlBulkCopy(conn)) {
                             bulkcopy.BulkCopyTimeout = 0;
                             bulkcopy.DestinationTableName = Temptablename;
-                            // Mappings must not be null here, or this loop throws.
-                            foreach (FieldMap map in Mappings) {
+                            foreach (FieldMap map in Mappings ?? new FieldMappings()) {
                                 bulkcopy.ColumnMappings.Add(map.ClassFieldname, map.DbFieldName);
                             }
 

@@ -46,16 +46,16 @@ namespace BulkExecute {
 
         /// <summary>
         /// Builds a definition such as "[Amount] decimal(18,2)" or "[Name] nvarchar(50) COLLATE x".
-        /// Only decimal gets precision and scale. Other types get a size whenever a character
-        /// length is present.
+        /// Only decimal and numeric get precision and scale. Other types, except xml, text and
+        /// ntext, get a size whenever a character length is present.
         /// </summary>
         public override string ToString() {
             var field = new System.Text.StringBuilder();
             field.Append("[" + Name + "]");
             field.Append(" " + DataType);
-            if (DataType.Equals("decimal", StringComparison.InvariantCultureIgnoreCase)) {
+            if (DataType.Equals("decimal", StringComparison.InvariantCultureIgnoreCase) || DataType.Equals("numeric", StringComparison.InvariantCultureIgnoreCase)) {
                 field.Append("(" + Length + "," + Scale + ")");
-            } else if (!string.IsNullOrWhiteSpace(MaxLength)) {
+            } else if (!string.IsNullOrWhiteSpace(MaxLength) && !new[] { "xml", "text", "ntext" }.Contains(DataType, StringComparer.InvariantCultureIgnoreCase)) {
                 field.Append("(" + MaxLengthFormatted + ")");
             }
 
@@ -229,9 +229,13 @@ namespace BulkExecute {
             return strings;
         }
 
+        private string _tempTableKey;
+
         public void DoTableMapping() {
-            if (_tempTableString == null) {
+            string key = TableName + "\n" + string.Join(",", KeyFields);
+            if (_tempTableString == null || _tempTableKey != key) {
                 _tempTableString = GetTempTable();
+                _tempTableKey = key;
             }
         }
 
@@ -255,7 +259,7 @@ namespace BulkExecute {
                         using (var bulkcopy = new SqlBulkCopy(conn)) {
                             bulkcopy.BulkCopyTimeout = 0;
                             bulkcopy.DestinationTableName = Temptablename;
-                            foreach (FieldMap map in Mappings) {
+                            foreach (FieldMap map in Mappings ?? new FieldMappings()) {
                                 bulkcopy.ColumnMappings.Add(map.ClassFieldname, map.DbFieldName);
                             }
 
@@ -424,7 +428,7 @@ namespace BulkExecute {
                         using (var bulkcopy = new SqlBulkCopy(conn)) {
                             bulkcopy.BulkCopyTimeout = 0;
                             bulkcopy.DestinationTableName = Temptablename;
-                            foreach (FieldMap map in Mappings) {
+                            foreach (FieldMap map in Mappings ?? new FieldMappings()) {
                                 bulkcopy.ColumnMappings.Add(map.ClassFieldname, map.DbFieldName);
                             }
 
@@ -462,7 +466,7 @@ namespace BulkExecute {
                         using (var bulkcopy = new SqlBulkCopy(conn)) {
                             bulkcopy.BulkCopyTimeout = 0;
                             bulkcopy.DestinationTableName = Temptablename;
-                            foreach (FieldMap map in Mappings) {
+                            foreach (FieldMap map in Mappings ?? new FieldMappings()) {
                                 bulkcopy.ColumnMappings.Add(map.ClassFieldname, map.DbFieldName);
                             }
 
@@ -482,14 +486,15 @@ namespace BulkExecute {
     }
 
     /// <summary>
-    /// Hands out consecutive ids starting at NextId. The offset is never reset, so after several
-    /// batches the ids continue past the range reserved for the current batch.
+    /// Hands out consecutive ids starting at NextId. Setting NextId restarts the offset, so each
+    /// batch starts at the start of its reserved range.
     /// </summary>
     public class Numratorfield {
         private int _curadd = 0;
+        private int _nextId;
         public string FieldName { get; set; }
         public string NumratorName { get; set; }
-        public int NextId { get; set; }
+        public int NextId { get => _nextId; set { _nextId = value; _curadd = 0; } }
 
         public int GetNextId() {
             return NextId + ( _curadd++ );
