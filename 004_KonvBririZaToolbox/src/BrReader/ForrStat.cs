@@ -600,7 +600,7 @@ namespace KonvBririZaToolbox.BrReader
                         // ForretningsGang, ForrStatArkiv and ForrDefId are all taken from the
                         // source ForrStat. If that id matches no row, all three are inserted as
                         // NULL.
-                        createForrstatCommand.Parameters.AddWithValue("forrstatcopyfromid", forrstatcopyfromid);
+                        createForrstatCommand.Parameters.AddWithValue("forrstatcopyfromid", (object)forrstatcopyfromid ?? DBNull.Value);
                         // sp_GetNextId hands out the ForrStatId, so ForrStat has no identity
                         // column to read back. The id is returned by the final SELECT. TabelNavn
                         // 'LEJER' together with RecordId = LejerId links the workflow to the
@@ -743,7 +743,7 @@ namespace KonvBririZaToolbox.BrReader
                             createForrstatCommand.Parameters.AddWithValue("LejerId", lejerId);
 
                         createForrstatCommand.Parameters.AddWithValue("Dato", DateTime.Now);
-                        createForrstatCommand.Parameters.AddWithValue("forrstatcopyfromid", forrstatcopyfromid);
+                        createForrstatCommand.Parameters.AddWithValue("forrstatcopyfromid", (object)forrstatcopyfromid ?? DBNull.Value);
                         // Identical to the move-in ForrStat copy. The source row's workflow fields
                         // are copied, and the record is attached to the tenant chosen above.
                         createForrstatCommand.CommandText = @"
@@ -871,9 +871,8 @@ namespace KonvBririZaToolbox.BrReader
                         createForrstatCommand.Parameters.AddWithValue("Bruger", bruger);
                         createForrstatCommand.Parameters.AddWithValue("LejerId", lejerId);
                         createForrstatCommand.Parameters.AddWithValue("Dato", DateTime.Now);
-                        // A null arkiv is passed to AddWithValue as a null value. It is not
-                        // converted to DBNull here.
-                        createForrstatCommand.Parameters.AddWithValue("Arkiv", arkiv);
+                        // A null arkiv is sent as a typed binary DBNull.
+                        createForrstatCommand.Parameters.Add("Arkiv", System.Data.SqlDbType.VarBinary, -1).Value = (object)arkiv ?? DBNull.Value;
                         createForrstatCommand.CommandText = @"
                             DECLARE @ForrStatId ForrStatId;
                             EXEC sp_GetNextId 'FORRSTAT', 1, @ForrStatId OUT;
