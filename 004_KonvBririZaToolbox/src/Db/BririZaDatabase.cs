@@ -806,13 +806,18 @@ END";
             using (var cmd = new SqlCommand(sql, conn))
             {
                 conn.Open();
-                cmd.CommandTimeout = 480;
-                cmd.CommandType = System.Data.CommandType.Text;
-                int result = cmd.ExecuteNonQuery();
-                // Close is not in a finally block, so when ExecuteNonQuery throws the shared
-                // connection stays open and the next Open call fails.
-                conn.Close();
-                return result;
+                try
+                {
+                    cmd.CommandTimeout = 480;
+                    cmd.CommandType = System.Data.CommandType.Text;
+                    int result = cmd.ExecuteNonQuery();
+                    return result;
+                }
+                finally
+                {
+                    // The shared connection is closed even when ExecuteNonQuery throws.
+                    conn.Close();
+                }
             }
         }
     }
