@@ -85,6 +85,10 @@ namespace KonvBririZaToolbox.Db
                 OnDone(0);
                 OnDSDone?.Invoke(0, _dataSet);
             }
+            catch (ThreadAbortException)
+            {
+                // Stop reports this case with code 2.
+            }
             catch(Exception e)
             {
                 Message = e.Message;
