@@ -29,7 +29,7 @@ namespace KonvBririZaToolbox.Db
             {
                 return FloatToSqlString(value);
             }
-            return value.ToString();
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
         private static string FloatToSqlString(object value)
         {
