@@ -128,6 +128,7 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                             ForrDefId = reader.GetInt32(1);
                             RecordId = reader.GetInt32(2);
 
+                            Clear();
                             LoadFromStream(reader.GetStream(0));
                         }
                     }
