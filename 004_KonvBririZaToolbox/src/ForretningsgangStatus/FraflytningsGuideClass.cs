@@ -127,9 +127,8 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                         new ForretningsgangStatus(db.Server, db.Database, db.UserName, db.Password);
                     forretningsgangStatus.LoadById(forrStatId);
 
-                    // This overload opens its own default database and ignores the server settings
-                    // passed to the constructor.
-                    UpdateData(forretningsgangStatus, data, false);
+                    // This uses the server settings passed to the constructor.
+                    UpdateData(db, forretningsgangStatus, data, false);
 
                     forretningsgangStatus.Save();
                     infomessages.AddSucces("Update fraflytningsguide", "", forrStatId);
@@ -165,9 +164,8 @@ namespace KonvBririZaToolbox.ForretningsgangStatus
                     return false;
                 // A null date writes SQL NULL and so clears the stored send date.
                 var strDate = date == null ? "null" : SqlHelper.ConvertToSqlString(date);
-                // This uses the default database, not the server settings passed to the
-                // constructor.
-                BririZaDatabase database = new BririZaDatabase();
+                // This uses the server settings passed to the constructor.
+                BririZaDatabase database = new BririZaDatabase(_server, _database, _username, _password, _integrated);
                 using (var conn = database.DbConnection)
                 {
                     var strsql = string.Format(LejerUpdateDateSql, lejerid, strDate, letterno);
