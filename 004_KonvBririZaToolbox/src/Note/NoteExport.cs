@@ -68,13 +68,12 @@ namespace KonvBririZaToolbox.Note
               using (var uddbconn = new SqlConnection(string.Format("Persist Security Info={0};User ID={1};Password={2};Initial Catalog={3};Data Source={4}", false, uddbuser, uddbpsw, uddb, uddbserver)))
               {
                 uddbconn.Open();
-                // The query reads the image row from the external database, but the data and
-                // extension below still come from the note reader.
+                // The query reads the image row and its extension from the external database.
                 var images = new SqlCommand(string.Format("select imagetext, format as filExt from IMAGES (nolock) where doc_id = {0}", externId), uddbconn);
                 var sqlreaderImage = images.ExecuteReader();
                 if (sqlreaderImage.Read())
                 {
-                  if (!Convert.IsDBNull(sqlReader["data"])) File.WriteAllBytes(filename + sqlReader.SafeGet<string>("filExt"), (byte[])sqlReader["data"]);
+                  if (!Convert.IsDBNull(sqlreaderImage["imagetext"])) File.WriteAllBytes(filename + sqlreaderImage.SafeGet<string>("filExt"), (byte[])sqlreaderImage["imagetext"]);
                 }
               }
             }
@@ -156,10 +155,10 @@ namespace KonvBririZaToolbox.Note
                 var sqlreaderImage = images.ExecuteReader();
                 if (sqlreaderImage.Read())
                 {
-                  if (!Convert.IsDBNull(sqlReader["data"]))
+                  if (!Convert.IsDBNull(sqlreaderImage["imagetext"]))
                   {
-                    byte[] imageData = (byte[])sqlReader["data"];
-                    filename += sqlReader.SafeGet<string>("filExt");
+                    byte[] imageData = (byte[])sqlreaderImage["imagetext"];
+                    filename += sqlreaderImage.SafeGet<string>("filExt");
                     stream = new MemoryStream(imageData);
                   }
                 }
