@@ -75,8 +75,7 @@ namespace KonvBririZaToolbox.NrNumrator
           {
             using (SqlDataReader dr = command.ExecuteReader())
             {
-              dr.Read();
-              if (!Convert.IsDBNull(dr[0]))
+              if (dr.Read() && !Convert.IsDBNull(dr[0]))
                 interval = dr.GetInt32(0);
             }
           }
