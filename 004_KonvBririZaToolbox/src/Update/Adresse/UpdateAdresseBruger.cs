@@ -133,6 +133,8 @@ select @Rettet =
 
                                    IF @Rettet = 1
                                    BEGIN
+                                   SET XACT_ABORT ON
+                                   BEGIN TRANSACTION
 
                                    UPDATE Adresse--Luk oprindelig adresse
                                    SET TilDato = CASE
@@ -145,6 +147,11 @@ select @Rettet =
 
                                    Select @FraDato = (SELECT DATEADD(""d"", 1, TilDato) FROM Adresse WHERE AdresseId = @OldAdrID)
                                    EXEC @ErrorNo = sp_GetNextId 'AdresseId',1, @Id OUTPUT
+                                   IF @ErrorNo <> 0
+                                   BEGIN
+                                   ROLLBACK TRANSACTION
+                                   RETURN
+                                   END
 
                                    INSERT INTO[dbo].[Adresse]
                                    ([AdresseIdent]
@@ -284,6 +291,7 @@ select @Rettet =
                                                   -- OR COALESCE(@CprNrValideret,-1)              <> COALESCE(CprNrValideret,-1)
                                                   -- OR COALESCE(@TelefonInternHemmelig,'')       <> COALESCE(TelefonInternHemmelig,'')
                                                   -- OR COALESCE(@AdresseAnonymiseretJN,'')       <> COALESCE(AdresseAnonymiseretJN,''))
+                                   COMMIT TRANSACTION
                                
                                                     END
                                                      ";
