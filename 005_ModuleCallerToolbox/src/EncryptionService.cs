@@ -14,11 +14,13 @@ namespace ModuleCallerToolbox
     public class EncryptionService : HttpCaller
     {
         private readonly SecureValues _secureValues;
+        private readonly string _baseAddress;
 
         public EncryptionService(SecureValues secureValues, string baseAddress = null)
             : base(secureValues, baseAddress)
         {
             _secureValues = secureValues;
+            _baseAddress = baseAddress;
         }
 
         /// <param name="apiKey">Apikey. This is fetched from Moduleservice endpoint</param>
@@ -89,7 +91,7 @@ namespace ModuleCallerToolbox
 
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post,
-                new Uri($"{Constants.WebsiteUri}/Encryption/EncryptData") ??
+                new Uri($"{(_baseAddress ?? Constants.WebsiteUri.ToString()).TrimEnd('/')}/Encryption/EncryptData") ??
                 throw new Exception("Moduleservice couldn't process your request"))
             {
                 Content = new StringContent(input),
@@ -118,7 +120,7 @@ namespace ModuleCallerToolbox
             var client = new HttpClient();
 
             var request = new HttpRequestMessage(HttpMethod.Post,
-                new Uri($"{Constants.WebsiteUri}/Encryption/DecryptData") ??
+                new Uri($"{(_baseAddress ?? Constants.WebsiteUri.ToString()).TrimEnd('/')}/Encryption/DecryptData") ??
                 throw new Exception("Moduleservice couldn't process your request"))
             {
                 Content = new StringContent(input),
