@@ -4,6 +4,7 @@ using ModuleCallerToolbox.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -51,7 +52,9 @@ namespace ModuleCallerToolbox
             };
 
             return await GetAsync<IEnumerable<PluginLogResultMessage>>(
-                       "/PluginLog/Get?customerNo=" + _secureValues.CustomerNo + $"&fromDate={fromDate}&toDate={toDate}") ??
+                       "/PluginLog/Get?customerNo=" + _secureValues.CustomerNo +
+                       $"&fromDate={HttpUtility.UrlEncode(fromDate.ToString("s", CultureInfo.InvariantCulture))}" +
+                       $"&toDate={HttpUtility.UrlEncode(toDate.ToString("s", CultureInfo.InvariantCulture))}") ??
                    new List<PluginLogResultMessage>();
         }
 
