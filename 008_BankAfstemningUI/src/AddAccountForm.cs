@@ -219,10 +219,9 @@ namespace BankAfstemningUI
             if (currentUrl.StartsWith(_redirectUrl))
             {
 
-                // Only "/?code=" is tested; a code placed after a different path or after another
-                // query parameter counts as a plain return and closes the dialog with Code still
-                // null.
-                if (!currentUrl.Contains("/?code="))
+                // Only "?code=" is tested; a code placed after another query parameter counts as
+                // a plain return and closes the dialog with Code still null.
+                if (!currentUrl.Contains("?code="))
                 {
 
                     DialogResult = DialogResult.OK;
@@ -242,9 +241,8 @@ namespace BankAfstemningUI
             }
             var currentUrl = _browser.Source.AbsoluteUri;
 
-            // The match needs the redirect address followed directly by "/?code=", so an address
-            // given with a trailing slash yields "//?code=" and never matches.
-            if (currentUrl.Contains(_redirectUrl + "/?code="))
+            // The match needs the redirect address followed directly by "/?code=" or "?code=".
+            if (currentUrl.Contains(_redirectUrl + "/?code=") || currentUrl.Contains(_redirectUrl + "?code="))
             {
                 var uri = new Uri(currentUrl);
                 // Get returns null when the query has no "code" key; for "?code=abc&state=x" it
