@@ -271,7 +271,7 @@ namespace BankAfstemningUI.BackgroundWorkers
 
         /// <summary>
         /// Example: function 4, company 120, account 33 gives "4-120-33". Both lookup methods share
-        /// this key format and cache.
+        /// the cache; the initials lookup prefixes this key so its entries stay separate.
         /// </summary>
         private static string GetKey(int adrfunk, int finselskabNr, int likvidKontoId)
         {
@@ -283,8 +283,8 @@ namespace BankAfstemningUI.BackgroundWorkers
         /// </summary>
         private static string GetAddressFromFunction(int adrfunk, int finselskabNr, int likvidKontoId)
         {
-            // Because both lookups share the cache, an entry stored by GetBankAddressFromFunction
-            // with the same three numbers is returned here too, and the reverse.
+            // Both lookups share the cache, but GetBankAddressFromFunction uses a prefixed key,
+            // so its entries are never returned here.
             var foundAddress = AddressCache.Get(GetKey(adrfunk, finselskabNr, likvidKontoId));
             if (!string.IsNullOrWhiteSpace(foundAddress))
             {
@@ -324,7 +324,7 @@ namespace BankAfstemningUI.BackgroundWorkers
         /// </summary>
         private static string GetBankAddressFromFunction(int adrfunk, int finselskabNr, int likvidKontoId)
         {
-            var foundAddress = AddressCache.Get(GetKey(adrfunk, finselskabNr, likvidKontoId));
+            var foundAddress = AddressCache.Get("B" + GetKey(adrfunk, finselskabNr, likvidKontoId));
             if (!string.IsNullOrWhiteSpace(foundAddress))
             {
                 return foundAddress;
@@ -369,7 +369,7 @@ order by orden ", db);
                     }
 
                     var result = dr["Navn"].ToString();
-                    AddressCache.AddOrUpdate(GetKey(adrfunk, finselskabNr, likvidKontoId), result);
+                    AddressCache.AddOrUpdate("B" + GetKey(adrfunk, finselskabNr, likvidKontoId), result);
 
                     return result;
                 }
