@@ -42,13 +42,14 @@ namespace BankAfstemningUI.BackgroundWorkers
             };
             _adressWorker1.RunWorkerCompleted += Adress_RunWorkerCompleted;
             _adressWorker1.DoWork += Adress_DoBankWork;
+            var worker1 = _adressWorker1;
             // RunWorkerAsync is started from a thread-pool thread, so there is no UI
             // synchronization context to capture and the completed event is not marshalled back to
             // the UI thread.
             Task.Run(() =>
             {
                 
-                _adressWorker1.RunWorkerAsync(bankAccountList);
+                worker1.RunWorkerAsync(bankAccountList);
             });
         }
 
@@ -279,12 +280,12 @@ namespace BankAfstemningUI.BackgroundWorkers
         }
         private string GetBankAdressFromFunction(int adrfunk, int finselskabNr, int likvidKontoId)
         {
-            var key = AddressCache.Get(GetKey(adrfunk, finselskabNr, likvidKontoId));
+            var cacheKey = "Ansvarlig-" + GetKey(adrfunk, finselskabNr, likvidKontoId);
+            var key = AddressCache.Get(cacheKey);
             if (!string.IsNullOrWhiteSpace(key))
                 return key;
-            // Both lookups share one cache and key format, so an adrfunk equal to a negated
-            // responsible id returns the name cached by GetAdressFromFunction for the same key,
-            // and vice versa.
+            // Both lookups share one cache, but these keys carry their own prefix, so names
+            // cached by GetAdressFromFunction are never returned here, and vice versa.
             using (var conn = new SqlConnection(SystemData.Instance.ValdafenDb.Connectionstring))
             {
                 var cmd = BaSqlCommand.GetSqlCommand(@"
@@ -317,7 +318,7 @@ order by orden ", conn);
                     if (reader.Read())
                     {
                         var name = reader["Navn"].ToString();
-                        AddressCache.AddOrUpdate(GetKey(adrfunk, finselskabNr, likvidKontoId), name);
+                        AddressCache.AddOrUpdate(cacheKey, name);
                         return name;
                     }
                 }
