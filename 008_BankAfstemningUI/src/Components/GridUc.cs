@@ -160,25 +160,24 @@ namespace BankAfstemningUI.Components
                 }
                 else
                 {
-                    this.BeginInvoke(new MethodInvoker(() =>
+                    // Waits until the handle exists, then finishes as not cancelled.
+                    int finished = 0;
+                    EventHandler onHandleCreated = null;
+                    onHandleCreated = (s, e1) =>
                     {
-                        // Checks every 100 ms until the handle exists, then finishes as not
-                        // cancelled.
-                        System.Windows.Forms.Timer retryTimer = new System.Windows.Forms.Timer();
-                        retryTimer.Interval = 100;
-                        retryTimer.Tick += (s, e1) =>
+                        if (System.Threading.Interlocked.Exchange(ref finished, 1) != 0)
                         {
-                            if (!this.IsHandleCreated)
-                            {
-                                return; // Vent til håndtag er klar
-                            }
+                            return;
+                        }
 
-                            retryTimer.Stop();
-                            retryTimer.Dispose();
-                            DoneWorking(false);
-                        };
-                        retryTimer.Start();
-                    }));
+                        this.HandleCreated -= onHandleCreated;
+                        DoneWorking(false);
+                    };
+                    this.HandleCreated += onHandleCreated;
+                    if (this.IsHandleCreated)
+                    {
+                        onHandleCreated(this, EventArgs.Empty);
+                    }
                 }
             }
             catch
