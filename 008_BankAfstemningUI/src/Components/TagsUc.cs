@@ -163,7 +163,15 @@ namespace BankAfstemningUI.Components
                 {
                     // Deletion is a sign flip: a negated id falls outside the ShowData filter, so
                     // the tag vanishes from the grid while staying in DsRecordTags.Instance.
-                    record.DsRecordTagId = -record.DsRecordTagId;
+                    // A tag not yet stored has id 0, which a sign flip cannot hide, so it is removed.
+                    if (record.DsRecordTagId == 0)
+                    {
+                        DsRecordTags.Instance.Remove(record);
+                    }
+                    else
+                    {
+                        record.DsRecordTagId = -record.DsRecordTagId;
+                    }
                 }
             }
             ShowData();
