@@ -776,6 +776,7 @@ namespace BankAfstemningUI.Components
             if (Dialogs.QuestionBox(string.Format(Properties.Resources.UserSetupUc_DeleteUser_Skal_bruger___0___slettes__, brugervalg.Text), Properties.Resources.UserSetupUc_DeleteUser_Slet_bruger___, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
             {
                 _userHandler.DeleteUser(_selectedUser.UserId);
+                _selectedUser = null;
                 // The selection is cleared before the list is rebuilt so that the deleted id is
                 // not left selected.
                 brugervalg.EditValue = null;
