@@ -419,13 +419,13 @@ namespace BankAfstemningUI.Cron
             if (int.TryParse(cron.DayFrom, out int dayFrom))
             {
                 // Only the day part matters, and CreateCronFromDays reads back .Day. Today's year
-                // and month just make a valid date.
-                StartDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, dayFrom, 0, 0, 0, DateTimeKind.Local);
+                // and January, which has 31 days, just make a valid date.
+                StartDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, 1, dayFrom, 0, 0, 0, DateTimeKind.Local);
             }
 
             if (int.TryParse(cron.DayTo, out int dayTo))
             {
-                EndDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, dayTo, 0, 0, 0, DateTimeKind.Local);
+                EndDayDateEdit.DateTime = new DateTime(DateTime.Today.Year, 1, dayTo, 0, 0, 0, DateTimeKind.Local);
             }
 
             //month options
@@ -444,13 +444,13 @@ namespace BankAfstemningUI.Cron
 
             if (int.TryParse(cron.MonthFrom, out int monthFrom))
             {
-                // Only the month part matters. Today's year and day fill the rest of the date.
-                StartMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthFrom, DateTime.Today.Day, 0, 0, 0, DateTimeKind.Local);
+                // Only the month part matters. Today's year and the first day fill the rest of the date.
+                StartMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthFrom, 1, 0, 0, 0, DateTimeKind.Local);
             }
 
             if (int.TryParse(cron.MonthTo, out int monthTo))
             {
-                EndMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthTo, DateTime.Today.Day, 0, 0, 0, DateTimeKind.Local);
+                EndMonthDateEdit.DateTime = new DateTime(DateTime.Today.Year, monthTo, 1, 0, 0, 0, DateTimeKind.Local);
             }
 
             //year options
@@ -462,12 +462,12 @@ namespace BankAfstemningUI.Cron
             if (int.TryParse(cron.YearFrom, out int yearFrom))
             {
                 // Only the year part matters. CreateCronFromYears reads back .Year.
-                StartYearDateEdit.DateTime = new DateTime(yearFrom, DateTime.Today.Month, DateTime.Today.Day, 0, 0, 0, DateTimeKind.Local);
+                StartYearDateEdit.DateTime = new DateTime(yearFrom, 1, 1, 0, 0, 0, DateTimeKind.Local);
             }
 
             if (int.TryParse(cron.YearTo, out int yearTo))
             {
-                EndYearDateEdit.DateTime = new DateTime(yearTo, DateTime.Today.Month, DateTime.Today.Day, 0, 0, 0, DateTimeKind.Local);
+                EndYearDateEdit.DateTime = new DateTime(yearTo, 1, 1, 0, 0, 0, DateTimeKind.Local);
             }
 
             // Day of week options
