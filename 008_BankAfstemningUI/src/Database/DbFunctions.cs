@@ -83,7 +83,7 @@ order by orden ";
                     // Only a CurrentMainVersion of at least 2020.8 (for example 2021.1) returns 1.
                     // A missing procedure, an empty result, an unparsable value or any error
                     // returns 0.
-                    if (double.TryParse(reader.SafeGet<string>("CurrentMainVersion"), out var v) && v >= 2020.8)
+                    if (Version.TryParse(reader.SafeGet<string>("CurrentMainVersion"), out var v) && v >= new Version(2020, 8))
                     {
                         return 1;
                     }
@@ -153,7 +153,7 @@ order by orden ";
                 // The address function is looked up under the negated AnsvarligId, so an id of 5
                 // queries Funktion -5; a null id passes a null parameter and then no row can
                 // match.
-                cmd.Parameters.AddWithValue("@adrfunk", bankaccount.AnsvarligId == null ? (int?) null : -bankaccount.AnsvarligId);
+                cmd.Parameters.AddWithValue("@adrfunk", bankaccount.AnsvarligId == null ? (object) DBNull.Value : -bankaccount.AnsvarligId);
                 cmd.Parameters.AddWithValue("@CheckKontoId", bankaccount.LinkedAccountId);
                 using (var r = cmd.ExecuteReader())
                 {
