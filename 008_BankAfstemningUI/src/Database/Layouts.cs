@@ -324,7 +324,7 @@ public class Layouts
                 var r = command.ExecuteReader();
                 while (r.Read())
                 {
-                    var name = r.GetFieldValue<string>(0);
+                    var name = Convert.IsDBNull(r[0]) ? null : r.GetFieldValue<string>(0);
                     string brugernavn = null;
                     if (!Convert.IsDBNull(r[1]))
                     {
