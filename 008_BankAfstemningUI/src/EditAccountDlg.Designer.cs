@@ -110,8 +110,8 @@ namespace BankAfstemningUI
             this.edit6chk.Enabled = editTags;
             this.HandleEditType(editType);
             this.navnedt.Text = BankAfstemningUI.Properties.Resources.EditAccountDlg_EditAccountDlg_flere;
-            this.navnedt.Enabled = false;
             this.HandleAllManual(accounts);
+            this.navnedt.Enabled = false;
 
             this.banknameedt.Enabled = false;
             this.banknameedt.Visible = false;
@@ -362,7 +362,8 @@ namespace BankAfstemningUI
 
         private bool AnyEdits()
         {
-            return edit1chk.Checked || edit2chk.Checked || trangc.CustomHeaderButtons[0].IsChecked == true || edit4chk.Checked || edit5chk.Checked || edit6chk.Checked || this._editType > 0;
+            return edit1chk.Checked || edit2chk.Checked || trangc.CustomHeaderButtons[0].IsChecked == true || edit4chk.Checked || edit5chk.Checked || edit6chk.Checked || this._editType > 0
+                || opfolggc.CustomHeaderButtons[0].IsChecked == true || reportgc.CustomHeaderButtons[0].IsChecked == true || bewhaviorgc.CustomHeaderButtons[0].IsChecked == true;
         }
 
         private void UpdateTags1(BankAfstemning.Models.BankAccount bankAccount)
@@ -541,21 +542,36 @@ namespace BankAfstemningUI
 
                     connection.Close();
 
-                    if (this.ansvarligcb.EditValue == null)
+                    if (!validateFields || (this.edit1chk.Checked && (this.Clear1chk.Checked || !string.IsNullOrWhiteSpace(this.ansvarligcb.EditValue?.ToString()))))
                     {
-                        bankAccount.AnsvarligId = null;
-                    }
-                    else
-                    {
-                        bankAccount.AnsvarligId = Convert.ToInt32(this.ansvarligcb.EditValue);
+                        if (this.ansvarligcb.EditValue == null || (validateFields && this.Clear1chk.Checked))
+                        {
+                            bankAccount.AnsvarligId = null;
+                        }
+                        else
+                        {
+                            bankAccount.AnsvarligId = Convert.ToInt32(this.ansvarligcb.EditValue);
+                        }
                     }
 
-                    bankAccount.Type = this.kontotypeedt.Text;
-                    bankAccount.Kommentar = this.memoEdit1.Text;
-                    bankAccount.BenytValuta = this.valutachk.Checked;
-                    bankAccount.IsCashPool = this.cashpoolchk.Checked;
-                    bankAccount.BenytTilGaengeligSaldo = this.tilgaenchk.Checked;
-                    bankAccount.ValiderDubletter = this.Validerdubletterchk.Checked;
+                    if (!validateFields || (this.kontotypeedt.Enabled && !string.IsNullOrWhiteSpace(this.kontotypeedt.Text)))
+                    {
+                        bankAccount.Type = this.kontotypeedt.Text;
+                    }
+                    if (!validateFields || (this.edit5chk.Checked && (this.clear3chk.Checked || !string.IsNullOrWhiteSpace(this.memoEdit1.Text))))
+                    {
+                        bankAccount.Kommentar = validateFields && this.clear3chk.Checked ? null : this.memoEdit1.Text;
+                    }
+                    if (!validateFields)
+                    {
+                        bankAccount.BenytValuta = this.valutachk.Checked;
+                        bankAccount.IsCashPool = this.cashpoolchk.Checked;
+                        bankAccount.BenytTilGaengeligSaldo = this.tilgaenchk.Checked;
+                    }
+                    if (!validateFields || bewhaviorgc.CustomHeaderButtons[0].IsChecked == true)
+                    {
+                        bankAccount.ValiderDubletter = this.Validerdubletterchk.Checked;
+                    }
 
                 }
             }
@@ -608,7 +624,12 @@ namespace BankAfstemningUI
             cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@primoSaldoDate", string.IsNullOrWhiteSpace(this.primopredt.Text) ? Convert.DBNull : Convert.ToDateTime(this.primopredt.Text)));
 
             int importType = this.GetSelectedItem();
-            if (importType < 0)
+            if (this.importtypecb.SelectedItem == null)
+            {
+                cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@importType", (object)this._bankAccount.ImportType ?? Convert.DBNull));
+                cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@importTypeId", (object)this._bankAccount.ImportTypeId ?? Convert.DBNull));
+            }
+            else if (importType < 0)
             {
                 cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@importType", global::BankFileParser.Enums.FileBankType.ExtendedXml));
                 cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@importTypeId", this.importtypecb.EditValue.ToString()));
@@ -618,8 +639,8 @@ namespace BankAfstemningUI
                 cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@importType", importType));
                 cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@importTypeId", ""));
             }
-            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@reconciliationType", this.oprindelsecb.EditValue));
-            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@reconciliationFileBankType", this.oprindelseimportcb.EditValue));
+            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@reconciliationType", this.oprindelsecb.EditValue ?? Convert.DBNull));
+            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@reconciliationFileBankType", this.oprindelseimportcb.EditValue ?? Convert.DBNull));
             cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@name", this.navnedt.Text));
             cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@providername", this.banknameedt.Text));
         }
