@@ -165,7 +165,7 @@ namespace BankAfstemningUI {
         /// block, even if the query throws.
         /// </summary>
         private void ShowData() {
-            if(!finchk.Checked && !boligchk.Checked && !debchk.Checked && !krechk.Checked)
+            if(!finchk.Checked && !boligchk.Checked && !debchk.Checked && !krechk.Checked && !varechk.Checked && !aktivchk.Checked && !laanchk.Checked)
                 return;
 
             SetInfo(Properties.Resources.FollowTransDlg_ShowData_Henter_data___,false);
