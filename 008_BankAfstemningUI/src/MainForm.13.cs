@@ -329,14 +329,14 @@ namespace BankAfstemningUI
         }
 
         /// <summary>
-        /// Every account in the file is compared with the sync date of the selected bank account,
-        /// not of the account the postings belong to.
+        /// Every account in the file is compared with the sync date of the bank account the
+        /// postings belong to.
         /// </summary>
-        private static bool ShouldAccountSaveQuestion(ReadFileResult ku, BankAccount bank)
+        private bool ShouldAccountSaveQuestion(ReadFileResult ku, BankAccount bank)
         {
             foreach (var bankAccount in ku.Accounts)
             {
-                if (!HasExternalId(bankAccount.ExternalId))
+                if (!ValidateAccountIsManual(bankAccount, out var accountBank))
                 {
                     continue;
                 }
@@ -362,14 +362,14 @@ namespace BankAfstemningUI
 
                 // An account never synchronized cannot overlap an earlier import, so it never
                 // triggers the question.
-                if (!bank.LastSyncronized.HasValue)
+                if (!accountBank.LastSyncronized.HasValue)
                 {
                     continue;
                 }
 
                 // Any posting dated on or before the last sync in any account means the period may
                 // already be imported, so the user is asked once for the whole file.
-                if (saveTransactions.Exists(g => g.Date <= bank.LastSyncronized))
+                if (saveTransactions.Exists(g => g.Date <= accountBank.LastSyncronized))
                 {
                     return true;
                 }
