@@ -681,8 +681,9 @@ namespace BankAfstemningUI
                 RefreshAccountInList(externalAccount);
                 UpdateData(new UpdateBehavior());
             }
-            catch
+            catch (Exception ex)
             {
+                PersistentData.ShowError(ex.Message, true, Properties.Resources.MainForm_UpdatePrimoSaldotitle);
             }
         }
 
