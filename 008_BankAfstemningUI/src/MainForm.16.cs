@@ -97,7 +97,7 @@ namespace BankAfstemningUI
                 return;
             }
 
-            var ea = (ExternalAccount)view.GetRow(e.ListSourceRow);
+            var ea = (ExternalAccount)view.DataController.GetListSourceRow(e.ListSourceRow);
             // A visible account stays visible only while it is not attuned. Setting Handled makes
             // the grid use this result.
             e.Visible = !ea.IsAttuned;

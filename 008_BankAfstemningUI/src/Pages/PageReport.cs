@@ -515,7 +515,7 @@ namespace BankAfstemningUI.Pages
         /// </summary>
         private static void HideAfstemte(RowFilterEventArgs e, GridView view)
         {
-            var row = (RapportTransaction) view.GetRow(e.ListSourceRow);
+            var row = (RapportTransaction) view.DataController.GetListSourceRow(e.ListSourceRow);
             if (RapportTransaction.IsAlwaysVisible(row.HiddenSort))
             {
                 e.Visible = true;
@@ -682,7 +682,7 @@ namespace BankAfstemningUI.Pages
                 return;
             }
 
-            var row = (RapportTransaction) view.GetRow(e.ListSourceRow);
+            var row = (RapportTransaction) view.DataController.GetListSourceRow(e.ListSourceRow);
             if (PersistentData.ShowSkalIkkeAfstemmesTransactionsReport || PersistentData.ShowTilbageForteTransactionReport)
             {
                 ShowRowsReconciledAndReturned(e, row);

@@ -35,6 +35,8 @@ namespace DevExpress.Data
         public int ListSourceRowCount => _view.ListSourceRowCount;
 
         public object DataSource => _view.DataSource;
+
+        public object GetListSourceRow(int listSourceRow) => _view.GetListSourceRow(listSourceRow);
     }
 }
 
@@ -170,6 +172,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public object DataSource => _dataSource;
 
         internal int ListSourceRowCount => _list.Count;
+
+        internal object GetListSourceRow(int listSourceRowIndex) => listSourceRowIndex >= 0 && listSourceRowIndex < _list.Count ? _list[listSourceRowIndex] : null;
 
         /// <summary>The number of rows that pass the filter.</summary>
         public int RowCount => _rows.Count;
