@@ -226,9 +226,9 @@ namespace BankAfstemningUI
                     Cache.PersistentData.ShowError(string.Format(Properties.Resources.MainForm_MergeTransactions_De_valgte_poster_kan_ikke_afstemmes__summen_stemmer_ikke__0___Bogført___1___2___Bank___3_, Environment.NewLine, extSum, Environment.NewLine, bankSum));
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // ignored
+                Cache.PersistentData.ShowError(ex.Message);
             }
         }
 
