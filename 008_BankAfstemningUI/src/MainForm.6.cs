@@ -277,7 +277,7 @@ namespace BankAfstemningUI
             e.Menu.Items.Add(item);
 
             // Deleting postings is offered only for accounts of the Vsd reconciliation type.
-            if (account.ReconciliationType == ReconType.Vsd)
+            if (account != null && account.ReconciliationType == ReconType.Vsd)
             {
                 item = new DevExpress.Utils.Menu.DXMenuItem(
                     Properties.Resources.MainForm_BankTransgv_PopupMenuShowing_Slet_post_er_,
