@@ -452,7 +452,7 @@ namespace BankAfstemningUI
         {
             var bankTransactionList = new BankAfstemning.BankTransactionList(SystemData.Instance.ValdafenDb, account.LinkedAccountId ?? 0, PersistentData.AfstemFromDate,
                 PersistentData.AfstemToDate, BankAfstemning.Models.Translator.Instance, SystemData.Instance.SystemSetting.HandleDoubleTransactions);
-            var externalTransactionList = new ExternalTransactionList(SystemData.Instance.ValdafenDb, account.AccountId, PersistentData.AfstemFromDate, PersistentData.AfstemToDate, account.BenytValuta, true, PersistentData.AfstemChosenAccount.ExternalTableName, PersistentData.AfstemChosenAccount.ExternalLinkTableName);
+            var externalTransactionList = new ExternalTransactionList(SystemData.Instance.ValdafenDb, account.AccountId, PersistentData.AfstemFromDate, PersistentData.AfstemToDate, account.BenytValuta, true, account.ExternalTableName, account.ExternalLinkTableName);
 
             var localMergeHelper = new BankAfstemning.TransactionMergeHelper(externalTransactionList, bankTransactionList, accountList);
             localMergeHelper.AutoMergeTransactionsOnAccount(SystemData.Instance.ActiveUser,
