@@ -1156,8 +1156,9 @@ namespace BankAfstemningUI.Pages
                     this.DoKonti(-1, true);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                PersistentData.ShowError(ex.Message, true);
             }
         }
 
