@@ -1207,7 +1207,7 @@ namespace BankAfstemningUI.Pages
         /// </summary>
         public void ShowReport()
         {
-            var currentLanguage = GetCurrentLanguage();
+            var currentLanguage = GetCurrentLanguage() ?? "da";
             var originalCultureInfo = System.Threading.Thread.CurrentThread.CurrentUICulture;
             try
             {
@@ -2027,7 +2027,7 @@ namespace BankAfstemningUI.Pages
             var msg = string.Format(Properties.Resources.MainForm_barButtonItem10_ItemClick_Onsker_du_at_oprette_Pdf_note_paa__0___, lokalitet);
             if (Dialogs.QuestionBox(msg, Properties.Resources.MainForm_barButtonItem10_ItemClick_Opret_Pdf_note, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.OK)
             {
-                CreateNote(PersistentData.AfstemChosenRapAccount, SystemData.Instance.SystemSetting.LikvidNoteType,
+                CreateNote(raptitlelbl.Tag as ExternalAccount, SystemData.Instance.SystemSetting.LikvidNoteType,
                     string.Format(Properties.Resources.MainForm_barButtonItem10_ItemClick_Bankafstemningrapport_pr___0_, PersistentData.ReportToDate.ToShortDateString()));
             }
         }
@@ -2050,12 +2050,16 @@ namespace BankAfstemningUI.Pages
                 Properties.Resources.MainForm_barButtonItem16_ItemClick_1_Bogfor_afstemning, 
                     MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.OK)
             {
+                if (!(raptitlelbl.Tag is ExternalAccount chosenAccount))
+                {
+                    return;
+                }
                 BankAfstemningUI.Utility.BookKeeping.CreateBogforing(
-                    CreateNote(PersistentData.AfstemChosenRapAccount, SystemData.Instance.SystemSetting.LikvidNoteType,
+                    CreateNote(chosenAccount, SystemData.Instance.SystemSetting.LikvidNoteType,
                         string.Format(Properties.Resources.MainForm_barButtonItem10_ItemClick_Bankafstemningrapport_pr___0_, 
                             PersistentData.ReportToDate.ToShortDateString())));
-                RefreshRapAccounts(PersistentData.AfstemChosenRapAccount.AccountId, false, true);
-                _eventHandles.ApproveBankId(PersistentData.AfstemChosenRapAccount, true, PersistentData.ReportToDate, ApproveLevel.BankReport);
+                RefreshRapAccounts(chosenAccount.AccountId, false, true);
+                _eventHandles.ApproveBankId(chosenAccount, true, PersistentData.ReportToDate, ApproveLevel.BankReport);
                 _eventHandles.SetStatusLbl(Properties.Resources.MainForm_CreateNote_Afstemmelse_godkendt__note_importeret_til_likvidkonto, true);
             }
         }
@@ -2138,14 +2142,14 @@ namespace BankAfstemningUI.Pages
 
         private void GodkendRapportMedNote_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            _eventHandles.Godkend(GodkendelseType.MedNote, PersistentData.AfstemChosenRapAccount, new UserMessages(),
+            _eventHandles.Godkend(GodkendelseType.MedNote, raptitlelbl.Tag as ExternalAccount, new UserMessages(),
                 PersistentData.ReportToDate, ApproveLevel.BankReport, false);
             RefreshAccountData();
         }
 
         private void GodkendRapportUdenNote_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            _eventHandles.Godkend(GodkendelseType.UdenNote, PersistentData.AfstemChosenRapAccount, new UserMessages(),
+            _eventHandles.Godkend(GodkendelseType.UdenNote, raptitlelbl.Tag as ExternalAccount, new UserMessages(),
                 PersistentData.ReportToDate, ApproveLevel.BankReport, false);
             RefreshAccountData();
         }
@@ -2174,7 +2178,7 @@ namespace BankAfstemningUI.Pages
             _eventHandles.Godkend(SystemData.Instance.UserSettings.GodkendUdenNote
                 ? GodkendelseType.UdenNote
                 : GodkendelseType.MedNote,
-                PersistentData.AfstemChosenRapAccount, new UserMessages(),
+                raptitlelbl.Tag as ExternalAccount, new UserMessages(),
                 PersistentData.ReportToDate, approveLevel, false);
             RefreshAccountData();
         }
