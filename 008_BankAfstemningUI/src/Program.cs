@@ -61,7 +61,7 @@ namespace BankAfstemningUI
 
                 SystemData.Instance.LogHandler.Log(EventLogEntryType.Information, Properties.Resources.Program_Main_Start);
 
-                // A failed connection already shows its own dialog in TestConnection, so Main just
+                // A failed connection is already reported in TestConnection, so Main just
                 // stops here.
                 if (!TestConnection())
                     return;
@@ -317,8 +317,7 @@ namespace BankAfstemningUI
                         no++;
                     }
                     // The settings found for one account are passed into the call for the next
-                    // one. If the responsible user does not change, the previous account's
-                    // settings are reused.
+                    // one. They are looked up again for each account's responsible user.
                     foundUserSettings = FetchBankAccountUserId(bankaccount, userClasses, foundUserSettings);
 
                     HandleAutoMatch(fromDate, toDate, externalAfstemList, bankaccount);
@@ -356,11 +355,11 @@ namespace BankAfstemningUI
             {
                 SystemData.Instance.ActiveUser = SystemData.Instance.UserHandler.GetUserById(ansvarligId);
                 SystemData.Instance.UserSettings = new UserSettingsLoader(SystemData.Instance.ValdafenDb).Load(SystemData.Instance.ActiveUser);
+            }
 
-                if (SystemData.Instance.Pars.ValueExists("AutoKonter"))
-                {
-                    userClasses?.TryGetValue(ansvarligId, out foundUserSettings);
-                }
+            if (SystemData.Instance.Pars.ValueExists("AutoKonter"))
+            {
+                userClasses?.TryGetValue(ansvarligId, out foundUserSettings);
             }
 
             // This is a fallback: when there are still no settings, the bank login owner's
@@ -649,9 +648,11 @@ namespace BankAfstemningUI
                 SystemData.Instance.ValdafenDb.DbConnection.Close();
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
-                Dialogs.ErrorBox(Properties.Resources.Program_TestConnection_Kunne_ikke_forbinde_til_valgt_database, Properties.Resources.Program_Main_Fejl);
+                SystemData.Instance.LogHandler.Log(EventLogEntryType.Error, Properties.Resources.Program_TestConnection_Kunne_ikke_forbinde_til_valgt_database + ": " + WinApiHelper.FlattenException(ex));
+                if (!SystemData.Instance.Pars.ValueExists("NoUI"))
+                    Dialogs.ErrorBox(Properties.Resources.Program_TestConnection_Kunne_ikke_forbinde_til_valgt_database, Properties.Resources.Program_Main_Fejl);
             }
             return false;
         }
