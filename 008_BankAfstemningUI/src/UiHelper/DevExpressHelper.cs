@@ -31,9 +31,9 @@ namespace BankAfstemningUI.UiHelper
             int[] rows = view.GetSelectedRows();
             foreach (int t in rows)
             {
-                // Selected handles are returned in ascending order, so the first negative (group
-                // row) handle ends the scan; data rows after it are not collected.
-                if (t < 0) return list;
+                // Negative (group row) handles carry no data and are skipped; the scan goes on
+                // to collect the remaining data rows.
+                if (t < 0) continue;
                 T data;
                 var row = view.GetRow(t);
                 // Rows whose object is not a T are skipped, so the list can be shorter than the
