@@ -49,6 +49,7 @@ namespace BankAfstemningUI.UiHelper {
                     if (exactMatch != null) {
                         exactList.Add(amount);
                         items.Add(exactMatch);
+                        transList2.Remove(exactMatch);
                     }
                 }
 
