@@ -160,7 +160,7 @@ namespace BankAfstemning
 		                    cmd.Parameters.AddWithValue("@Iban", ba.Iban ?? (object) DBNull.Value);
 		                    cmd.Parameters.AddWithValue("@BankCode", ba.BankCode ?? (object) DBNull.Value);
 		                    cmd.Parameters.AddWithValue("@AccountNumber", ba.AccountNumber ?? (object) DBNull.Value);
-		                    cmd.Parameters.AddWithValue("@LinkedId", (object) ba.LinkedAccountId);
+		                    cmd.Parameters.AddWithValue("@LinkedId", ba.LinkedAccountId ?? (object) DBNull.Value);
 		                    cmd.Parameters.AddWithValue("@ImportType", (object)ba.ImportType);
 		                    cmd.Parameters.AddWithValue("@ImportTypeId", (object)ba.ImportTypeId);
 							cmd.Parameters.AddWithValue("@baAccountId", (object)ba.AccountId);
@@ -592,7 +592,7 @@ namespace BankAfstemning
                             {
                                 cmd.Parameters.Add(new SqlParameter("@CustomerId", bankAccount.CustomerId));
                                 cmd.Parameters.Add(new SqlParameter("@Id", bankAccount.Id ?? (object) DBNull.Value));
-                                cmd.Parameters.Add(new SqlParameter("@SyncStatus", bankAccount.SyncStatus));
+                                cmd.Parameters.Add(new SqlParameter("@SyncStatus", bankAccount.SyncStatus ?? (object) DBNull.Value));
                                 cmd.Parameters.Add(new SqlParameter("@Status", bankAccount.Status ?? (object) DBNull.Value));
                                 cmd.Parameters.Add(new SqlParameter("@LastBankSync", bankAccount.LastBankSync));
                                 cmd.Parameters.Add(new SqlParameter("@ReservedAmount", bankAccount.ReservedAmount));
