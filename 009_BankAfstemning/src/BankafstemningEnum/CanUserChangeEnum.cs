@@ -103,8 +103,15 @@ namespace BankAfstemning.BankafstemningEnum
             foreach (FieldInfo fi in type.GetFields())
             {
                 // Check for our custom attribute
-                if (fi.GetCustomAttributes(typeof(CanUserChangeValueAttribute), false) is CanUserChangeValueAttribute[] attrs && attrs.Length > 0) { enumBoolVal = attrs[0].Value; }
-                returnValue = enumBoolVal;
+                if (fi.GetCustomAttributes(typeof(CanUserChangeValueAttribute), false) is CanUserChangeValueAttribute[] attrs && attrs.Length > 0)
+                {
+                    enumBoolVal = attrs[0].Value;
+                    if (enumBoolVal == boolValue)
+                    {
+                        returnValue = Enum.Parse(type, fi.Name);
+                        break;
+                    }
+                }
             }
 
             return returnValue;
