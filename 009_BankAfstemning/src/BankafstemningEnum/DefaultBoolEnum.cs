@@ -169,8 +169,12 @@ namespace BankAfstemning.BankafstemningEnum
                 if (fi.GetCustomAttributes(typeof(DefaultBoolValueAttribute), false) is DefaultBoolValueAttribute[] attrs && attrs.Length > 0)
                 {
                     valueBool = attrs[0].Value;
+                    if (valueBool == boolValue)
+                    {
+                        rtn = Enum.Parse(type, fi.Name, ignoreCase);
+                        break;
+                    }
                 }
-                rtn = valueBool;
             }
                                     
             return rtn;
