@@ -231,7 +231,7 @@ namespace BankAfstemning.Cron
                 int.TryParse(dayOfWeekString.FirstOrDefault().ToString(), out int lastDayInMonthInt))
                 return new List<DayOfWeekPeriodicity> { (DayOfWeekPeriodicity)((lastDayInMonthInt + 5) % 7) };
 
-            if (Enum.TryParse<DayOfWeekPeriodicity>(dayOfWeekString, true, out var day))
+            if (!dayOfWeekString.Contains(",") && Enum.TryParse<DayOfWeekPeriodicity>(dayOfWeekString, true, out var day))
                 return new List<DayOfWeekPeriodicity> { day };
 
             if (DayOfWeek.GetLongWeekDayName(dayOfWeekString) is DayOfWeekPeriodicity longDay)
@@ -320,21 +320,21 @@ namespace BankAfstemning.Cron
 
         /// <summary>
         /// The result starts from today and replaces day, month and year only when each one parses.
-        /// A day that is not valid for the resulting month makes the DateTime constructor throw,
-        /// and the caller swallows that.
+        /// A day past the end of the resulting month is cut to the month's last day.
         /// </summary>
         private static DateTime GetOnceDateOfMonthFromCronString(string dayOfMonthString, string monthString,
             string yearString)
         {
             var dateTime = DateTime.Today;
+            var targetYear = int.TryParse(yearString.Split('/').FirstOrDefault(), out int startYear) && 0 < startYear ? startYear : dateTime.Year;
 
 
-            if (int.TryParse(dayOfMonthString, out int day) && 0 < day)
-                dateTime = new DateTime(dateTime.Year, dateTime.Month, day, 0, 0, 0, DateTimeKind.Local);
+            if (int.TryParse(dayOfMonthString, out int day) && 0 < day && day <= DateTime.DaysInMonth(targetYear, dateTime.Month))
+                dateTime = new DateTime(targetYear, dateTime.Month, day, 0, 0, 0, DateTimeKind.Local);
 
             if (int.TryParse(monthString.Split('/').LastOrDefault(), out int month))
             {
-                dateTime = new DateTime(dateTime.Year, month, dateTime.Day, 0, 0, 0, DateTimeKind.Local);
+                dateTime = new DateTime(targetYear, month, Math.Min(0 < day ? day : dateTime.Day, DateTime.DaysInMonth(targetYear, month)), 0, 0, 0, DateTimeKind.Local);
             }
             else
             {
@@ -345,7 +345,8 @@ namespace BankAfstemning.Cron
                     DateTime.TryParseExact(monthString, "MMM"
                         , CultureInfo.CurrentCulture, DateTimeStyles.None, out monthDateTime))
 
-                    dateTime = new DateTime(dateTime.Year, monthDateTime.Month, dateTime.Day, 0, 0, 0,
+                    dateTime = new DateTime(targetYear, monthDateTime.Month,
+                        Math.Min(0 < day ? day : dateTime.Day, DateTime.DaysInMonth(targetYear, monthDateTime.Month)), 0, 0, 0,
                         DateTimeKind.Local);
             }
 
