@@ -7,7 +7,7 @@ namespace BankAfstemning.Extensions
     {
         public static string LikeToRegExStr(this string likePattern)
         {
-            return "^" + Regex.Replace(likePattern, @"[%_]|\[[^]]*\]|[^%_[]+", match =>
+            return "^" + Regex.Replace(likePattern, @"[%_]|\[[^]]*\]|[^%_[]+|\[", match =>
             {
                 if (match.Value == "%")
                 {
