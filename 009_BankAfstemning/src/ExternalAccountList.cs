@@ -811,11 +811,11 @@ public class ExternalAccountList : List<ExternalAccount>
             try
             {
                 using (var sqlCmd = BaSqlCommand.GetSqlCommand(
-                    @"update Finpos
+                    @"update " + tableName + @"
 	                      Set AfstemtJN = 'J'  
                      , AfstemningsNote = @afstemnote
 	                      where finposid = (
-	                      select top 1 finposid  from finpos FP
+	                      select top 1 finposid  from " + tableName + @" FP
 	                         join Checkkonto  CK (NOLOCK) on (ck.FinSelskabNr = fp.FinSelskabNr and ck.Art = fp.Art)
 		                     where ck.CheckKontoId = @AccountId
 		                     and fp.BogforingsDato <= @tildato
