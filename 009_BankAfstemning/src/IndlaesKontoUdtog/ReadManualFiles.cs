@@ -119,9 +119,10 @@ namespace BankAfstemning.IndlaesKontoUdtog
                     HandleDouples(translator, ba, getTransactions);
                 }
             }
-            catch
+            catch (Exception exception)
             {
-                // ignored
+                SystemData.Instance.LogHandler.Log(EventLogEntryType.Error,
+                    "Reading manual files {0}", WinApiHelper.FlattenException(exception));
             }
 
             // Clears the status text on every exit after the folder check, including after an
@@ -304,23 +305,34 @@ namespace BankAfstemning.IndlaesKontoUdtog
             foreach (var file in files)
             {
                 BankFileReader reader;
+                BankFileParser.Models.ReadFileResult getFileRead;
 
-                if (XmlXslImportTypeHelper.IsXmlFileFormat(file))
+                try
                 {
-                    //convert from xml to xsl
-                    var convertHelper = new XmlXslConvert(SystemData.Instance.ValdafenDb.Connectionstring);
+                    if (XmlXslImportTypeHelper.IsXmlFileFormat(file))
+                    {
+                        //convert from xml to xsl
+                        var convertHelper = new XmlXslConvert(SystemData.Instance.ValdafenDb.Connectionstring);
 
-                    //find transform file for xml
-                    var xslFile = convertHelper.ConvertXmlToXsl(file, XmlXslImportTypeHelper.GetXmlFileFormatName(file));
+                        //find transform file for xml
+                        var xslFile = convertHelper.ConvertXmlToXsl(file, XmlXslImportTypeHelper.GetXmlFileFormatName(file));
 
-                    reader = new BankFileReader(FileBankType.XmlConvertedByXsl, xslFile);
+                        reader = new BankFileReader(FileBankType.XmlConvertedByXsl, xslFile);
+                    }
+                    else
+                    {
+                        reader = new BankFileReader(file);
+                    }
+
+                    getFileRead = reader.Execute(true);
                 }
-                else
+                catch (Exception exception)
                 {
-                    reader = new BankFileReader(file);
+                    SystemData.Instance.LogHandler.Log(EventLogEntryType.Error,
+                        "Reading manual file {0}", WinApiHelper.FlattenException(exception));
+                    HandleArchiving(file, true);
+                    continue;
                 }
-
-                var getFileRead = reader.Execute(true);
 
                 HandleFileResults(getFileRead, fileResult);
 
@@ -337,8 +349,8 @@ namespace BankAfstemning.IndlaesKontoUdtog
                 {
                     // Accounts from several files are merged by bank code and account number, so
                     // postings for one account spread across files end up in one list; nulls count
-                    // as empty strings on the stored side only.
-                    var acc = result.Accounts.Find(c => (c.BankCode ?? string.Empty).Equals(account.BankCode) && (c.AccountNumber ?? string.Empty).Equals(account.AccountNumber));
+                    // as empty strings on both sides.
+                    var acc = result.Accounts.Find(c => (c.BankCode ?? string.Empty).Equals(account.BankCode ?? string.Empty) && (c.AccountNumber ?? string.Empty).Equals(account.AccountNumber ?? string.Empty));
                     if (acc == null)
                     {
                         acc = new BankFileParser.Models.FileBankAccount
