@@ -217,12 +217,12 @@ namespace BankAfstemning.Integration
             sb.AppendLine("where KodeTabel = 'NOTETYPE'");
             sb.AppendLine("and kodetekst = 'Diverse'");
             sb.AppendLine("union");
-            sb.AppendLine("select top 1 999 as orden, kodeid from kode (NOLOCK)");
+            sb.AppendLine("select * from (select top 1 999 as orden, kodeid from kode (NOLOCK)");
             sb.AppendLine("where KodeTabel = 'NOTETYPE'");
             sb.AppendLine("and KodeTabelGruppe is null ");
             // This order by belongs only to the last branch and decides which row its top 1 takes;
             // the outer order by orden then ranks the branches.
-            sb.AppendLine("order by coalesce(KodeOrden,99999) ) tmp order by orden");
+            sb.AppendLine("order by coalesce(KodeOrden,99999) ) t999 ) tmp order by orden");
 
             return BririZaDatabase.DoSql<int>(SystemData.Instance.ValdafenDb.DbConnection, sb.ToString());
         }
