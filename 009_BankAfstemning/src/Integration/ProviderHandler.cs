@@ -23,7 +23,9 @@ namespace BankAfstemning.Integration
                 {
                     // A valid list replaces the whole built-in map, so codes left out of it fall
                     // back to a search link.
-                    HomePageList = JsonConvert.DeserializeObject<Dictionary<string, string>>(value);
+                    var list = JsonConvert.DeserializeObject<Dictionary<string, string>>(value);
+                    if (list != null)
+                        HomePageList = list;
                 }
                 catch { }
 
