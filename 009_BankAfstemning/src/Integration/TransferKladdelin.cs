@@ -352,6 +352,7 @@ namespace BankAfstemning.Integration
         public bool CreateKladdelin(List<BankTransaction> bankTransactions, int kladdehovedId, bool bookKeepAll, int noteType, string kladdetekst, bool force, bool daniEnLinje, bool bankAccountfirst, bool ekstraDataAsNote)
         {
             if (bankTransactions.Count == 0) return false;
+            var booked = new List<BankTransaction>();
             try
             {
 
@@ -382,18 +383,22 @@ namespace BankAfstemning.Integration
                     {
                         // i carries the running line count, so line numbers stay consecutive
                         // across transactions.
+                        booked.Add(bankTransaction);
                         i = HandleBogforLine(noteType, kladdetekst, kh, bankTransaction, i, nextLine, regel, rgl, allAttachments, daniEnLinje, bankAccountfirst, ekstraDataAsNote);
                     }
                 }
 
                 kh.Save(); //Gem kladden
+                booked.Clear();
                 // Ids are written back only after the save, so the database never points at draft
                 // lines that were not stored.
                 UpdateKladdeLinId(bankTransactions);
                 return true;
             }
-            catch
+            catch (Exception e)
             {
+                Console.WriteLine(e);
+                booked.ForEach(bt => bt.KladdeLinId = 0);
                 return false;
             }
         }
