@@ -140,7 +140,7 @@ namespace BankAfstemning.Models
             }
             catch
             {
-                // ignored
+                throw;
             }
         }
 
@@ -174,7 +174,7 @@ namespace BankAfstemning.Models
             }
             catch
             {
-               
+                throw;
             }
         }
     }
