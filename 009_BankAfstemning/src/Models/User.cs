@@ -46,7 +46,7 @@ namespace BankAfstemning.Models
 
             if (loginTokenSplit.Length > 2)
             {
-                string txt = loginTokenSplit[1].Replace(" ", "+");
+                string txt = loginTokenSplit[1].Replace(" ", "+").Replace('-', '+').Replace('_', '/');
                 int mod4 = txt.Length % 4;
                 if (mod4 > 0)
                 {
