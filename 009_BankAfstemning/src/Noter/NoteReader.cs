@@ -327,7 +327,10 @@ namespace BankAfstemning.Noter
                                     // The "a" prefix is kept here as well, and only the file name
                                     // part of the stored name is used.
                                     var newFileName2 = System.IO.Path.Combine(filePath,"a" + System.IO.Path.GetFileName(returnfileName));
-                                    WriteStreamToFile(FetchCorrectStream(data), newFileName2);
+                                    var noteStream = FetchCorrectStream(data);
+                                    if (noteStream == null)
+                                        return "";
+                                    WriteStreamToFile(noteStream, newFileName2);
                                     return newFileName2;
                             }
 
