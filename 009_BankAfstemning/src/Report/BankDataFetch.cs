@@ -58,7 +58,7 @@ namespace BankAfstemning.Report
             sb.AppendLine("           COALESCE(FP.ignore, 0) AS Ignore,");
             sb.AppendLine("           COALESCE(FP.ismapped, 0) AS IsMapped,");
             sb.AppendLine("           COALESCE(FP.IsTilbageFoert, 0) AS IsTilbageFoert");
-            if (ExperimentalFeatures.Instance.IsExperimentalTypeActive(BankafstemningEnum.Experimental.UseLazyLoadOnReport))
+            if (ExperimentalFeatures.Instance.IsExperimentalTypeActive(BankafstemningEnum.Experimental.UseLazyLoadOnReport) && !loadall)
             {
                 sb.AppendLine("  , null AS Date");
             }
@@ -85,16 +85,16 @@ namespace BankAfstemning.Report
             if (ExperimentalFeatures.Instance.IsExperimentalTypeActive(BankafstemningEnum.Experimental.UseLazyLoadOnReport) && !loadall)
             {
                 var sbMapp = new StringBuilder();
-                // Type 1 rows carry the first mapped posting before the start date, and type 2
+                // Type 1 rows carry the first mapped posting before the end date, and type 2
                 // rows carry the latest one after the end date. The min and max values keep only
                 // the matching type's value.
                 sbMapp.AppendLine("select dsbanktransactionId, case min(Type) when 1 then min(FinPosId) else null end as FinposId, case max(Type) when 2 then max(MaxDate) else null end as Date from (");
                 sbMapp.AppendLine("\t\t SELECT 1 as Type , fp.dsbanktransactionId,  Min(f.FinposId) as FinPosId , null as MaxDate");
                 sbMapp.AppendLine("    FROM DSBankTransaction FP (NOLOCK)");
                 sbMapp.AppendLine("\t join dstransactionmapping dsm (NOLOCK) on (fp.dsbanktransactionId = dsm.dsbanktransactionId)");
-                // This uses fra, while the eager subquery uses til, so the two modes can disagree
-                // about postings dated inside the period.
-                sbMapp.AppendLine("\t join " + account.ExternalTableName + " f (NOLOCK) on (f.Finposid = dsm.DSExternTransactionId AND F.Bogforingsdato < " + fra.ConvertToSqlString() + " )");
+                // This uses til, as the eager subquery does, so both modes agree about postings
+                // dated inside the period.
+                sbMapp.AppendLine("\t join " + account.ExternalTableName + " f (NOLOCK) on (f.Finposid = dsm.DSExternTransactionId AND F.Bogforingsdato < " + til.ConvertToSqlString() + " )");
                 sbMapp.AppendLine($"   WHERE FP.DSBankAccountId = {account.LinkedAccountId ?? 0}");
                 sbMapp.AppendLine("\t\t AND FP.Date BETWEEN " + fra.ConvertToSqlString() + " and " + til.ConvertToSqlString());
                 sbMapp.AppendLine("group by fp.dsbanktransactionId");
