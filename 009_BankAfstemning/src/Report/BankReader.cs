@@ -48,7 +48,7 @@ namespace BankAfstemning.Report
                 BankAmount = reader.SafeGet<decimal>("Amount"),
                 Date = reader.SafeGet<DateTime>("Date"),
                 BankNote = reader.SafeGet<string>("UserMessage"),
-                BankTransDate = reader.SafeGet<DateTime>("BankTransDate"),
+                BankTransDate = reader.SafeGet<DateTime?>("BankTransDate"),
                 Id = reader.SafeGet<int>("DSBankTransactionId"),
                 HiddenSort = 12,
                 Ignored = reader.SafeGet<int>("Ignore") == 1,
