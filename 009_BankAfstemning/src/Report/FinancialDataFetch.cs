@@ -130,7 +130,7 @@ namespace BankAfstemning.Report
 			// Row_Number per amount numbers equal amounts in id order, so each positive amount
 			// pairs with at most one negative of the same size, e.g. two +100 and one -100 leave
 			// one +100 unpaired.
-			sb.AppendLine("select f.Finposid, f.Belob" + (account.BenytValuta? "Val": "") +" as belob, Row_Number() over (partition by belob order by f.Finposid) as rn from DSExternalTransaction d (NOLOCK)");
+			sb.AppendLine("select f.Finposid, f.Belob" + (account.BenytValuta? "Val": "") +" as belob, Row_Number() over (partition by f.Belob" + (account.BenytValuta? "Val": "") + " order by f.Finposid) as rn from DSExternalTransaction d (NOLOCK)");
 			sb.AppendLine("   join finpos f (NOLOCK) on (f.FinPosId = d.Finposid)");
 			sb.AppendLine("where d.IsTilbageFoert = 1");
 			sb.AppendLine($"and f.finselskabnr = {account.FinSelskabNr}");
