@@ -370,9 +370,9 @@ namespace BankAfstemning.Report
 
 			if (find != null)
 			{
-				// Each found link overwrites BankAmount instead of adding, so with several loaded
-				// links only the last amount stays, while the texts add up.
-				finanstrans.BankAmount = (find.BankAmount ?? 0);
+				// Each found link adds its amount to BankAmount, so with several loaded links
+				// both the amounts and the texts add up.
+				finanstrans.BankAmount = (finanstrans.BankAmount ?? 0) + (find.BankAmount ?? 0);
 				finanstrans.BankText = finanstrans.BankText + (find.BankText ?? " ");
 				foundIds.Add(id);
 			}
