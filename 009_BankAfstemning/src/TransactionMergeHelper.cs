@@ -715,7 +715,7 @@ namespace BankAfstemning
                 // The StartsWith comparison is ordinal and case-sensitive, unlike the
                 // case-insensitive text rules above.
                 foreach (var banktrans in GetLeftOverBankTransaction(_bankTransactionList)
-                                            .Where(b => b.Text.StartsWith(transaction.Text))
+                                            .Where(b => b.Text != null && transaction.Text != null && b.Text.StartsWith(transaction.Text))
                                             .GroupBy(d => d.Date))
                 {
                     var value = banktrans.Sum(v => v.Amount);
