@@ -66,11 +66,11 @@ namespace BankAfstemning
 
         /// <summary>
         /// Returns the DSUser row for these initials and creates it first if it is absent. Throws
-        /// on null or empty input. Returns null if no row can be read after the insert.
+        /// on null, empty or whitespace-only input. Returns null if no row can be read after the insert.
         /// </summary>
         public User GetUser(string usernameText)
         {
-            if (string.IsNullOrEmpty(usernameText))
+            if (string.IsNullOrWhiteSpace(usernameText))
             {
                 throw new Exception("Brugernavn er ikke korrekt");
             }
