@@ -19,8 +19,8 @@ namespace BankAfstemning.Utility
         public static Encoding GetEncoding(int codePage)
         {
             EnsureEncoding(codePage);
-            // Always returns code page 1252, whatever codePage was passed in.
-            return Encoding.GetEncoding(1252);
+            // Returns the encoding for the code page that was passed in.
+            return Encoding.GetEncoding(codePage);
         }
     }
 }
