@@ -56,7 +56,7 @@ namespace BankAfstemning.Utility
             }
             catch
             {
-                return summension;
+                throw;
             }
 
 
@@ -102,7 +102,7 @@ namespace BankAfstemning.Utility
             }
             catch
             {
-                return summension;
+                throw;
             }
 
             return summension;
