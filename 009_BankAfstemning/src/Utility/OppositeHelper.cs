@@ -49,7 +49,7 @@ namespace BankAfstemning.Utility
 
             foreach (var bt in workList)
             {
-                if (bt.IsTilbageForChecked || bt.ComparedTransactionId != 0)
+                if (bt.IsTilbageForChecked || bt.ComparedTransactionId != 0 || bt.IsTilbageFoert || bt.Ignore)
                 {
                     continue;
                 }
