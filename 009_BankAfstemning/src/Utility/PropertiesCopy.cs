@@ -69,7 +69,7 @@ namespace BankAfstemning.Utility
 
             //check for static set method
             // ReSharper disable once ComplexConditionExpression
-            if ((targetProperty.GetSetMethod().Attributes & MethodAttributes.Static) != 0)
+            if (targetProperty.GetSetMethod() == null || (targetProperty.GetSetMethod().Attributes & MethodAttributes.Static) != 0)
             {
                 return false;
             }
