@@ -144,6 +144,7 @@ namespace BankFileParser.BankFileFormats
             {
                 // Hvis der er angivet en reg nr, så er det med sikkerhed den rigtige konto,
                 // hvis ikke så tilføj reg nr fra header.
+                if (string.IsNullOrWhiteSpace(line.BankRegNr)) { line.BankRegNr = BankRegNr; }
                 if (!string.IsNullOrWhiteSpace(line.BankRegNr)
                     && !line.BankRegNr.StartsWith(BankRegNotValid)
                     && !line.BankRegNr.StartsWith(BankRegNotAssigned))
@@ -179,11 +180,11 @@ namespace BankFileParser.BankFileFormats
         {
             // Lines are split on '\n' only, so a "\r" left at the end of a line stays part of its
             // last field. Blank lines are dropped.
-            FilIndhold.Clear();
+            _fileContents = new List<string>();
             foreach (var t in new StringBuilder(fileString).ToString()
                                                             .Split('\n'))
             {
-                if (!string.IsNullOrWhiteSpace(t)) { FilIndhold.Add(t); }
+                if (!string.IsNullOrWhiteSpace(t)) { _fileContents.Add(t); }
             }
         }
 
