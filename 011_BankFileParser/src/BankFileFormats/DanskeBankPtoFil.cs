@@ -52,7 +52,7 @@ namespace BankFileParser.BankFileFormats
                 trans.Valutakode = "DKK";
                 trans.BogfDato   = arrayData[(int) PtoField.BookingDate].Replace("\"", "")
                                                        .ToDateTime("ddMMyy");
-                trans.ValorDato  = arrayData[(int) PtoField.BookingDate].Replace("\"", "")
+                trans.ValorDato  = arrayData[(int) PtoField.ValueDate].Replace("\"", "")
                                                        .ToDateTime("ddMMyy");
                 // The creation field starts with a yyMMdd date; its first six characters set the
                 // file date, and each mapped line writes it again.
