@@ -52,7 +52,7 @@ namespace BankFileParser.BankFileFormats
                 trans.Valutakode  = arrayData[(int) PtxField.CurrencyCode];
                 trans.BogfDato    = arrayData[(int) PtxField.BookingDate].Replace("\"", "")
                                                          .ToDateTime("ddMMyy");
-                trans.ValorDato   = arrayData[(int) PtxField.BookingDate].Replace("\"", "")
+                trans.ValorDato   = arrayData[(int) PtxField.ValueDate].Replace("\"", "")
                                                          .ToDateTime("ddMMyy");
                 trans.Tekst       = arrayData[(int) PtxField.ShortAdvice];
                 var result        = arrayData[(int) PtxField.BookedAmount].Replace("\"", "")
