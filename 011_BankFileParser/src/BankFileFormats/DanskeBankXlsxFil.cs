@@ -102,12 +102,13 @@ namespace BankFileParser.BankFileFormats
                         string headerId = string.Empty;
                         try
                         {
-                            // A cell that is not text makes GetString throw; the id then stays
-                            // empty and the row is still read.
+                            // A cell that is not text makes GetString throw; the id is then
+                            // taken from the cell value and the row is still read.
                             headerId = reader.GetString(0);
                         }
                         catch
                         {
+                            headerId = CellText(reader, 0);
                         }
 
                         if (headerId.Equals("Dato")) { continue; }
@@ -144,19 +145,26 @@ namespace BankFileParser.BankFileFormats
                     default:
                         try
                         {
-                            // A failure whose message does not mention "Double" appends nothing,
-                            // so every later field moves one index to the left.
+                            // A failure whose message does not mention "Double" appends the
+                            // cell value as text, so every field keeps its index.
                             data.Append("|" + reader.GetString(i));
                         }
                         catch (Exception exception)
                         {
                             // Er det cifret, konverter til double
                             if (exception.Message.Contains("Double")) { data.Append($"|{reader.GetDouble(i)}"); }
+                            else { data.Append("|" + CellText(reader, i)); }
                         }
                         break;
                 }
             }
             _fileContents.Add(data.ToString());
+        }
+
+        private static string CellText(IDataRecord reader, int i)
+        {
+            var value = reader.GetValue(i);
+            return value is DateTime date ? date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) : Convert.ToString(value);
         }
 
         /// <summary>
