@@ -79,10 +79,11 @@ namespace BankFileParser.BankFileFormats
             {
                 while (true)
                 {
+                    header = string.Empty;
                     while (reader.Read())
                     {
-                        // Once header is set it is never reset, so on later sheets every row,
-                        // their header rows included, goes through ReadRecord.
+                        // header is cleared for each sheet, so each sheet's own header row is
+                        // taken as the header and not passed to ReadRecord.
                         if (string.IsNullOrWhiteSpace(header))
                         {
                             try
@@ -139,10 +140,11 @@ namespace BankFileParser.BankFileFormats
                 catch (Exception e)
                 {
                     // When a text column holds a number, it is written as a number. Any other
-                    // failure appends nothing, which shifts every later field one place to the
-                    // left.
+                    // value is written as its text, so every later field keeps its place.
                     if (e.Message.Contains("Double"))
                         sb.Append($"|{reader.GetDouble(i)}");
+                    else
+                        sb.Append($"|{reader.GetValue(i)}");
                 }
             }
 
@@ -158,9 +160,9 @@ namespace BankFileParser.BankFileFormats
             if (!felter[0].Equals("Bogføringsdato"))
             {
 
-                // The format string uses "hh", a 12-hour clock, so the text written from
+                // The format string uses "HH", a 24-hour clock, so the text written from
                 // GetDateTime must fit it.
-                trans.BogfDato = felter[1].ToDateTime("dd-MM-yyyy hh:mm:ss");
+                trans.BogfDato = felter[1].ToDateTime("dd-MM-yyyy HH:mm:ss");
                 trans.BankRegNr = "BRNV_DK_DynamicCrm";
                 trans.ValorDato = trans.BogfDato;
                 trans.Tekst = felter[5];
