@@ -94,9 +94,9 @@ namespace BankFileParser.BankFileFormats
                         // Code 00030 replaces the sender text with three 35-character pieces, and
                         // 00031 appends two more without a newline between the two parts.
                         case "00030":
-                            _workLinje.Afsender = linje.SafeSubstring(17, 35) + Environment.NewLine
-                                                 + linje.SafeSubstring(52, 35) + Environment.NewLine
-                                                 + linje.SafeSubstring(87, 35);
+                            _workLinje.Afsender = linje.SafeSubstring(16, 35) + Environment.NewLine
+                                                 + linje.SafeSubstring(51, 35) + Environment.NewLine
+                                                 + linje.SafeSubstring(86, 35);
                             break;
                         case "00031":
                             _workLinje.Afsender += linje.SafeSubstring(16, 35) + Environment.NewLine
