@@ -34,7 +34,7 @@ namespace BankFileParser.BankFileFormats
             var headertype = linje.SafeSubstring(1, 6);
 
 
-            // Lines with any other prefix are not filled in, but still return true.
+            // Lines with any other prefix are not filled in and return false.
             if (headertype.Equals("UNIBDK") || headertype.Equals("NDEADK"))
             {
                 var felter = linje.SafeSplitToArray('|');
@@ -74,8 +74,9 @@ namespace BankFileParser.BankFileFormats
                     trans.Saldo = felter[37].ToDecimal();
                 }
                 trans.EkstraTekst = wfri.ToString();
+                return true;
             }
-            return true;
+            return false;
         }
 
 
