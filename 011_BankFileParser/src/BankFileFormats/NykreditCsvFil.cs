@@ -34,9 +34,9 @@ namespace BankFileParser.BankFileFormats
         {
             var felter = linje.SafeSplitToArray(';');
 
-            // The data split does not remove quotes, so a quoted "Dato" header row is not caught
-            // here.
-            if (!felter[0].Equals("Dato"))
+            // The data split does not remove quotes, so they are removed before the check to also
+            // catch a quoted "Dato" header row here.
+            if (!felter[0].Replace("\"", "").Equals("Dato"))
             {
                 trans.BankRegNr = BankRegNr;
                 trans.BankkontoNr = BankKontoNr;
