@@ -121,7 +121,7 @@ namespace BankFileParser.BankFileFormats
                 {
                     // Columns 0 and 8 must be dates, and 5, 9, 14 and 15 numbers. A cell of
                     // another type makes these calls throw out of the whole load.
-                    sb.Append($"|{reader.GetDateTime(i)}");
+                    sb.Append("|" + reader.GetDateTime(i).ToString("dd-MM-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                     continue;
                 }
 

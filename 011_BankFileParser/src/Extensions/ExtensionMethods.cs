@@ -15,7 +15,7 @@ namespace BankFileParser.Extensions
         {
             //assume dateformat yyyyMMdd
             s = s.Trim().Replace("\uFEFF", "");
-            return DateTime.ParseExact(s, format, CultureInfo.CurrentCulture);
+            return DateTime.ParseExact(s, format, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
