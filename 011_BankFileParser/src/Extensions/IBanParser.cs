@@ -24,7 +24,7 @@ namespace BankFileParser.Extensions
                                                               new IBanClass("NO", 2, 2, 4, 6),
                                                               new IBanClass("SE", 2, 2, 3, 17),
                                                               new IBanClass("PL", 2, 2, 3, 17),
-                                                              new IBanClass("UK", 2, 6, 6, 8),
+                                                              new IBanClass("GB", 2, 6, 6, 8),
                                                               new IBanClass("NL", 2, 2, 4, 10),
                                                               new IBanClass("FI", 2, 2, 4, 8)
                                                           };
