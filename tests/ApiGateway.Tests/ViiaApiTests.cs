@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
@@ -131,6 +132,25 @@ namespace ApiGateway.Tests {
             Assert.Equal(2, Convert.ToInt32(Scalar($"select count(*) from DSBankAccount where DSUserId = {_user.UserId} and Id in ('A1', 'A2')")));
             Assert.Equal("1234-0001234567", Scalar("select Bban from DSBankAccount where Id = 'A1'"));
             Assert.Equal(1000.5m, Convert.ToDecimal(Scalar("select BookedBalance from DSBankAccount where Id = 'A1'")));
+        }
+
+        [Fact]
+        public void UpdatingTheAccountsGoesOnPastAUserWithoutLoginToken() {
+            var handler = new UserHandler(_db);
+            var other = handler.GetUser("AND");
+            var api = CreateApi(other);
+            Connect(api);
+            api.ConnectToAccountFromViia(FromDate, true, Translator.Instance, false, null, false);
+            _user.AccessToken = "udloebet";
+            _user.LoginToken = "";
+            handler.UpdateUser(_user);
+            Scalar("update DSBankAccount set Status = 0 where Id = 'A1'");
+
+            var accounts = new BankAccountList(_db);
+            accounts.GetBankAccounts(other, null, new List<int>(), new List<int>(), true);
+
+            Assert.Equal(SyncResult.NotConnected, CreateApi(null).SynchronizeBankAccountsFromViia(accounts));
+            Assert.Equal(1, Convert.ToInt32(Scalar("select Status from DSBankAccount where Id = 'A1'")));
         }
 
         [Fact]

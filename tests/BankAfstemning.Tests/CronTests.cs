@@ -49,6 +49,8 @@ namespace BankAfstemning.Tests
             Assert.Equal(CronType.Months, "0 0 8 ? 1-5/2 MON#2 *".GetTypeFromCron());
             Assert.Equal(CronType.Once, "0 0 8 15 3 ? 2030".GetTypeFromCron());
             Assert.Equal("Monday,Wednesday", string.Join(",", CronParser.GetCronObjectFromString("0 30 8 ? * MON,WED *").DayOfWeeks));
+            Assert.Equal("Monday,Wednesday", string.Join(",", CronParser.GetCronObjectFromString("0 30 8 ? * Monday,Wednesday *").DayOfWeeks));
+            Assert.Equal(new DateTime(2028, 2, 29), CronParser.GetCronObjectFromString("0 0 8 29 2 ? 2028").Date);
         }
     }
 }

@@ -104,6 +104,20 @@ namespace BankAfstemning.Tests
         }
 
         [Fact]
+        public void AutoMatching_MatchesByText_PastABankLineWithoutText()
+        {
+            var noText = Bank("2024-03-05", 30, "x");
+            Execute($"update DSBankTransaction set [Text] = null where DSBankTransactionId = {noText}");
+            Bank("2024-03-04", 60, "Husleje 1");
+            Bank("2024-03-04", 40, "Husleje 2");
+            Posting(1, "2024-03-04", 100, "Husleje");
+
+            Load().AutoMergeTransactionsOnAccount(User, AutoafstemMetode.Days, "0", false, new UserSettingsClass(), Params());
+
+            Assert.Equal(new[] { "1-Husleje 1", "1-Husleje 2" }, Links());
+        }
+
+        [Fact]
         public void AutoMatching_ByBankDays_BridgesAWeekend_WhereTheSameNumberOfDaysDoesNot()
         {
             Bank("2024-03-08", 100, "Fredag");

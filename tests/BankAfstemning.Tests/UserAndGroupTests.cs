@@ -24,6 +24,15 @@ namespace BankAfstemning.Tests
         }
 
         [Fact]
+        public void AStoredLoginToken_GivesTheConsentOfItsUrlSafePayload()
+        {
+            var user = new UserHandler(Db).GetUser("ab");
+            Execute($"update DSUser set LoginToken = 'h.eyJjb25zZW50SWRzIjoiPz8-In0.s' where DSUserId = {user.UserId}");
+
+            Assert.Equal("??>", new UserHandler(Db).GetUserById(user.UserId).ConsentId);
+        }
+
+        [Fact]
         public void TheLastAdministrator_KeepsTheAdministratorRight()
         {
             var handler = new UserHandler(Db);

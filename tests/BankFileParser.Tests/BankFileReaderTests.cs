@@ -82,6 +82,7 @@ namespace BankFileParser.Tests {
             psd2[0] = "NDEADKKK"; psd2[1] = "1234"; psd2[2] = "0001234567"; psd2[3] = "DKK"; psd2[5] = "L1"; psd2[6] = "20240131";
             psd2[9] = "-"; psd2[10] = "123456"; psd2[12] = "77"; psd2[13] = "Overførsel"; psd2[17] = "Husleje januar"; psd2[36] = "+"; psd2[37] = "1000000";
             yield return new object[] { FileBankType.NordeaPsd2Fil, new[] { Quoted(psd2) }, "1234", "0001234567", "Husleje januar" };
+            yield return new object[] { FileBankType.NordeaPsd2Fil, new[] { Quoted(psd2), "\"Slut\"" }, "1234", "0001234567", "Husleje januar" };
             yield return new object[] { FileBankType.JyskeBankFil, new[] {
                 Fixed(30, 0, "00000000100102", 14, "0000000000000042"),
                 Fixed(60, 9, "10", 11, "1234", 15, "0001234567", 47, "0000001"),
@@ -169,6 +170,7 @@ namespace BankFileParser.Tests {
                 Fixed(60, 9, "10", 11, "1234", 15, "0001234567"),
                 Fixed(81, 9, "20", 11, "20240131", 27, "000000000000123456", 46, "Indbetaling"),
                 Fixed(121, 9, "21", 11, "00010", 16, "Lang 1", 51, "Lang 2", 86, "Lang 3"),
+                Fixed(121, 9, "21", 11, "00030", 16, "Afsender 1", 51, "Afsender 2", 86, "Afsender 3"),
                 Fixed(40, 9, "21", 11, "00040", 16, "000000000745120000", 34, "EUR"),
                 Fixed(40, 9, "90", 20, "000000000001000000", 38, "D"));
 
@@ -179,12 +181,15 @@ namespace BankFileParser.Tests {
             Assert.Equal(745.12m, line.Kurs);
             Assert.Equal("EUR", line.Valutakode);
             Assert.Equal(new[] { "Lang 1", "Lang 2", "Lang 3" }, line.LangTekst.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Select(s => s.Trim()));
+            Assert.Equal(new[] { "Afsender 1", "Afsender 2", "Afsender 3" }, line.Afsender.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Select(s => s.Trim()));
         }
 
-        [Fact]
-        public void XmlTurnedByXsltIsReadAsGeneralXml() {
+        [Theory]
+        [InlineData("DK5012340001234567", "1234", "0001234567")]
+        [InlineData("GB29NWBK60161331926819", "601613", "31926819")]
+        public void XmlTurnedByXsltIsReadAsGeneralXml(string iban, string bankCode, string accountNumber) {
             var xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Accounts><Account><EndDate>2024-01-31T00:00:00</EndDate>"
-                      + "<IBAN>DK5012340001234567</IBAN><Name>Drift</Name><Currency>DKK</Currency><Balance>10000.00</Balance>"
+                      + "<IBAN>" + iban + "</IBAN><Name>Drift</Name><Currency>DKK</Currency><Balance>10000.00</Balance>"
                       + "<Transaction><Id>7</Id><Date>2024-01-31</Date><CreationDate>2024-01-30</CreationDate><Text>Husleje januar</Text>"
                       + "<Amount>-1234.56</Amount><Type>T</Type><Currency>DKK</Currency><State>Booked</State><AccountBalance>10000.00</AccountBalance>"
                       + "<ExtraData>ekstra</ExtraData><NagId>1</NagId></Transaction></Account></Accounts>";
@@ -193,8 +198,8 @@ namespace BankFileParser.Tests {
 
             Assert.False(result.InfoMessages.HasError(), string.Join("; ", result.InfoMessages.Select(m => m.Message)));
             var account = Assert.Single(result.Accounts);
-            Assert.Equal("1234", account.BankCode);
-            Assert.Equal("0001234567", account.AccountNumber);
+            Assert.Equal(bankCode, account.BankCode);
+            Assert.Equal(accountNumber, account.AccountNumber);
             var line = Assert.Single(account.Poster);
             Assert.Equal(new DateTime(2024, 1, 30), line.ValorDato);
             Assert.Equal(-1234.56m, line.Belob);

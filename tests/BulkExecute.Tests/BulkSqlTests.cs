@@ -76,6 +76,18 @@ namespace BulkExecute.Tests {
         }
 
         [Fact]
+        public void BulkInsert_NumbersEachBatchFromItsOwnReservedIds() {
+            var insert = Inserter();
+            insert.CommitBatchSize = 1;
+            insert.NumratorFields.Add(new Numratorfield { FieldName = "Id", NumratorName = "Post" });
+            insert.InternalStore = Posts((0, "Husleje", 1250.50m), (0, "El", -310.75m));
+
+            insert.Commit();
+
+            Assert.Equal(new[] { "1 Husleje 1250.50 2024-03-05 True", "2 El -310.75 2024-03-05 True" }, ReadPosts());
+        }
+
+        [Fact]
         public void BulkInsert_WithUseExistsSkipsRowsWhoseKeyIsStored() {
             Execute("insert into Post values (1, 'Gammel', 5, '2024-01-01', 0)");
             var insert = Inserter();
