@@ -1,5 +1,5 @@
 // Stand-in for the public library DateTimeExtensions, which the package registry here does not serve.
-// It holds only the members that 010_DateFunctionsCore calls, and computes the public holidays of
+// It holds only the members that DateFunctionsCore calls, and computes the public holidays of
 // da-DK, de-DE and en-US. Any other culture has no holidays.
 using System;
 using System.Collections.Generic;
