@@ -326,6 +326,8 @@ namespace BankAfstemning.Cron
             string yearString)
         {
             var dateTime = DateTime.Today;
+            // Only the start of a year interval is used; "2020/2" gives 2020, while a range like
+            // "2020-2025" does not parse and keeps the current year.
             var targetYear = int.TryParse(yearString.Split('/').FirstOrDefault(), out int startYear) && 0 < startYear ? startYear : dateTime.Year;
 
 
@@ -350,12 +352,8 @@ namespace BankAfstemning.Cron
                         DateTimeKind.Local);
             }
 
-            // Only the start of a year interval is used; "2020/2" gives 2020, while a range like
-            // "2020-2025" does not parse and keeps the current year.
-            if (yearString.Contains("/"))
-                yearString = yearString.Split('/').FirstOrDefault() ?? "*";
-            if (int.TryParse(yearString, out int year) && 0 < year)
-                dateTime = new DateTime(year, dateTime.Month, dateTime.Day, 0, 0, 0, DateTimeKind.Local);
+            // Without a parsed day or month, dateTime is still today and gets the year here.
+            dateTime = new DateTime(targetYear, dateTime.Month, dateTime.Day, 0, 0, 0, DateTimeKind.Local);
 
             return dateTime;
         }
