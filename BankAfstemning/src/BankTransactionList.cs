@@ -1609,14 +1609,14 @@ namespace BankAfstemning
                 wherePhrase.AppendLine("WHERE 1=1");
                 wherePhrase.AppendLine(GetWhereAccountSql(args));
                 wherePhrase.AppendLine(GetDatoAfg(args.DateSearchType));
+                wherePhrase.AppendLine(GetAfstemtDatoDatoAfg(args.AfstemDateSearchType));
+                wherePhrase.AppendLine(GetAfstemNoteTextAfg(args.AfstemNoteText));
+                wherePhrase.AppendLine(GetAfstemtAfTextAfg(args.AfstemtAfText));
                 wherePhrase.AppendLine("group by date");
                 wherePhrase.AppendLine("having COUNT(*) > 1");
                 wherePhrase.AppendLine(") tmp");
                 wherePhrase.AppendLine("where ((Amount = @fraAmount) or (-Amount = @fraAmount))");
                 wherePhrase.AppendLine(GetTextAfg(args.Text));
-                wherePhrase.AppendLine(GetAfstemtDatoDatoAfg(args.AfstemDateSearchType));
-                wherePhrase.AppendLine(GetAfstemNoteTextAfg(args.AfstemNoteText));
-                wherePhrase.AppendLine(GetAfstemtAfTextAfg(args.AfstemtAfText));
                 wherePhrase.AppendLine(GetPosteringsNoteTextAfg(args.PosteringsNoteText));
             }
             wherePhrase.AppendLine(") mdl where 1 = 1 ");

@@ -1042,7 +1042,10 @@ namespace BankAfstemningUI
                     {
                         global::BankFileParser.FindBankType findBankType = new global::BankFileParser.FindBankType();
                         findBankType.Parse(fileName);
-                        SetSelectedItem((int)findBankType.BankTypeType);
+                        if (fileEdit == this.importtypecb)
+                            SetSelectedItem((int)findBankType.BankTypeType);
+                        else
+                            fileEdit.EditValue = findBankType.BankTypeType;
                     }
                 }
             }

@@ -653,9 +653,9 @@ namespace BankAfstemningUI
                     foundAccounts.BankCode, foundAccounts.AccountNumber).ToString();
             }
 
-            // The result is No unless a multi-account file is answered otherwise. The caller
-            // imports only on No, so a Yes or Cancel on a multi-account file skips the
-            // single-account import below.
+            // The result is No unless a multi-account file is answered otherwise. The callers
+            // import every account of the file on Yes, only the selected one on No, and nothing
+            // on Cancel.
             var res = DialogResult.No;
             if (ku.MultipleAccounts)
             {
@@ -761,6 +761,9 @@ namespace BankAfstemningUI
 
             if (res == DialogResult.No) {
                 ExternalFileImportOneAccount(ku, account);
+            }
+            if (res == DialogResult.Yes) {
+                FileImportMultipleAccounts(false, ku, bank);
             }
         }
     }

@@ -190,10 +190,8 @@ namespace BankAfstemningUI
 
         private void Godkend(GodkendelseType approvalType, ExternalAccount workAccount, UserMessages messages, DateTime endDate, ApproveLevel approveLevel, bool multiple = false)
         {
-            if (!ValidateApproveSettings(approvalType, workAccount, messages, false)) return;
-            // The null check comes after validation, so IsLastSyncDateOk would receive a null
-            // account first.
             if (workAccount == null) return;
+            if (!ValidateApproveSettings(approvalType, workAccount, messages, false)) return;
 
             if (!multiple)
             {

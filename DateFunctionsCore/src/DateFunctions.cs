@@ -321,6 +321,7 @@ namespace DateFunctionsCore
         public bool IsHolyDay(DateTime inputYear)
         {
             var res = inputYear.IsHoliday(_language.GetWorkingDayCultureInfo());
+            if (_inExtraHoliday) return res;
             if (!res)
             {
                 if (_language?.ExtraHolidays != null)
@@ -332,14 +333,13 @@ namespace DateFunctionsCore
                         {
                             if (h.FixedDate != null)
                             {
-                                // Throws if FixedDate does not exist in this year, for example 29
-                                // February in a non-leap year.
+                                // A FixedDate that does not exist in this year, for example 29
+                                // February in a non-leap year, is no holiday that year.
+                                if (h.FixedDate.Day > DateTime.DaysInMonth(inputYear.Year, h.FixedDate.Month)) continue;
                                 var fixedDate = new DateTime(inputYear.Year, h.FixedDate.Month, h.FixedDate.Day);
                                 if (!string.IsNullOrWhiteSpace(h.DateStr))
                                 {
-                                    // RelativeDate can call back into IsHolyDay through bank or
-                                    // work-day codes, so a DateStr with such codes recurses.
-                                    fixedDate = RelativeDate(fixedDate, h.DateStr);
+                                    fixedDate = ExtraHolidayDate(fixedDate, h.DateStr);
                                 }
                                 if (fixedDate == inputYear) return true;
                             }
@@ -350,7 +350,7 @@ namespace DateFunctionsCore
                                 var fixedDate = new DateTime(inputYear.Year, 1, 1);
                                 if (!string.IsNullOrWhiteSpace(h.DateStr))
                                 {
-                                    fixedDate = RelativeDate(fixedDate, h.DateStr);
+                                    fixedDate = ExtraHolidayDate(fixedDate, h.DateStr);
                                     if (fixedDate == inputYear) return true;
                                 }
                             }
@@ -369,10 +369,11 @@ namespace DateFunctionsCore
                         {
                             if (h.FixedDate != null)
                             {
+                                if (h.FixedDate.Day > DateTime.DaysInMonth(inputYear.Year, h.FixedDate.Month)) continue;
                                 var fixedDate = new DateTime(inputYear.Year, h.FixedDate.Month, h.FixedDate.Day);
                                 if (!string.IsNullOrWhiteSpace(h.DateStr))
                                 {
-                                    fixedDate = RelativeDate(fixedDate, h.DateStr);
+                                    fixedDate = ExtraHolidayDate(fixedDate, h.DateStr);
                                 }
                                 if (fixedDate == inputYear) return false;
                             }
@@ -381,7 +382,7 @@ namespace DateFunctionsCore
                                 var fixedDate = new DateTime(inputYear.Year, 1, 1);
                                 if (!string.IsNullOrWhiteSpace(h.DateStr))
                                 {
-                                    fixedDate = RelativeDate(fixedDate, h.DateStr);
+                                    fixedDate = ExtraHolidayDate(fixedDate, h.DateStr);
                                     if (fixedDate == inputYear) return false;
                                 }
                             }
@@ -392,6 +393,25 @@ namespace DateFunctionsCore
             return res;
         }
 
+        [ThreadStatic]
+        private static bool _inExtraHoliday;
+
+        /// <summary>
+        /// An extra holiday's date code is applied with the calendar's own holidays only, so its bank
+        /// or work-day units don't call back into the extra holidays.
+        /// </summary>
+        private DateTime ExtraHolidayDate(DateTime fixedDate, string dateStr)
+        {
+            _inExtraHoliday = true;
+            try
+            {
+                return RelativeDate(fixedDate, dateStr);
+            }
+            finally
+            {
+                _inExtraHoliday = false;
+            }
+        }
 
         public bool IsWeekend(DateTime inputYear) => inputYear.DayOfWeek == DayOfWeek.Saturday | inputYear.DayOfWeek == DayOfWeek.Sunday;
 
@@ -768,12 +788,11 @@ namespace DateFunctionsCore
                             break;
                         case ValidInput.ViWorkDay:
                             // Keeps stepping while any count is left or the current date is not a
-                            // workday, so even 0 moves to the next workday. The count falls on
-                            // weekdays, which include Saturday.
+                            // workday, so even 0 moves to the next workday.
                             while (valueInt > 0 | !IsWorkDay(returnDate))
                             {
                                 returnDate = returnDate.AddDays(plusMinus ? 1 : -1);
-                                if (IsWeekDay(returnDate))
+                                if (IsWorkDay(returnDate))
                                     valueInt -= 1;
                             }
                             break;

@@ -56,6 +56,19 @@ namespace BankAfstemning.Tests
         }
 
         [Fact]
+        public void AnAccountWithoutBankCode_TakesItFromItsOwnIban_OrElseFromItsBban()
+        {
+            var full = new BankAccount { Iban = "DK5012340001234567" };
+            var shortIban = new BankAccount { Iban = "DK50 9999", Bban = "9999-555" };
+
+            full.FixAccount();
+            shortIban.FixAccount();
+
+            Assert.Equal("1234 0001234567", full.BankCode + " " + full.AccountNumber);
+            Assert.Equal("9999 555", shortIban.BankCode + " " + shortIban.AccountNumber);
+        }
+
+        [Fact]
         public void SavingAnAccountForAGroup_GivesItToTheGroup_AndTheGroupSeesOnlyItsAccounts()
         {
             Assert.Equal(new[] { _drift }, new GruppeHandler(Db).GetGroupById(_groupId).OwnedAccounts);

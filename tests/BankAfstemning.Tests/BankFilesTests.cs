@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -104,6 +105,17 @@ namespace BankAfstemning.Tests
             {
                 CultureInfo.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void TheXmlImportTypes_AreLoadedFromTheDatabase_AndAFailedLoadThrows()
+        {
+            StoreXslt("1.0.0.0");
+            Assert.Equal(new Version(1, 0, 0, 0), Assert.Single(new XmlXslImportTypeHelper(Server.ConnectionString).XmlXslTyper).XsltVersion);
+
+            Execute("drop table DsXsltConverter");
+
+            Assert.Throws<SqlException>(() => new XmlXslImportTypeHelper(Server.ConnectionString));
         }
 
         [Fact]

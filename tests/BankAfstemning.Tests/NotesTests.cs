@@ -30,7 +30,13 @@ namespace BankAfstemning.Tests
             SystemData.Instance.SystemSetting = new SystemSettings { GemPaaLikvidKonto = true, GemPaaFinansenhed = true };
         }
 
-        private static Note ReportNote(byte[] data) => Note(0, 5, data, "rapport.pdf");
+        private static Note ReportNote(byte[] data)
+        {
+            var note = Note(0, 5, data, "rapport.pdf");
+            note.MIMEType = "application/pdf";
+            note.FilExt = "pdf";
+            return note;
+        }
 
         private static Note Note(int id, int type, byte[] data, string file = null) => new Note
         {
@@ -45,6 +51,7 @@ namespace BankAfstemning.Tests
 
             var id = NoteWriter.SaveNoteInBririZa(ReportNote(data), new Numrator(Server.ConnectionString), _account, 0);
 
+            Assert.Equal("application/pdf pdf", Scalar<string>($"select MIMEType + ' ' + FilExt from Note where NoteID = {id + 1}"));
             Assert.Equal("CHECKKONTO 1,FINSELSKAB 7", Scalar<string>(
                 $"select Tabelnavn + ' ' + cast(RecordID as varchar(9)) + ',' + (select Tabelnavn + ' ' + cast(RecordID as varchar(9)) from Note where NoteID = {id + 1}) from Note where NoteID = {id}"));
             var file = NoteReader.GetNote(id + 1);

@@ -54,6 +54,9 @@ namespace BankAfstemning.Tests
             args.AfstemTo = To;
 
             Assert.Equal(new[] { "Bank:Husleje 1:-", "Bogholderi:Husleje marts:10-5810" }, Search(args));
+            args.AmountSearchType = 1;
+            args.FraBelob = 100;
+            Assert.Equal(new[] { "Bank:Husleje 1:-", "Bogholderi:Husleje marts:10-5810" }, Search(args));
         }
 
         [Fact]

@@ -63,6 +63,7 @@ namespace BankAfstemning.Tests
             Assert.Null(Formula("DoSql('delete from DSBankTransaction')"));
             Assert.Null(Formula("DoSql('delete from DSBankTransaction')"));
             Assert.Null(Formula("DoSql('select nothing from NoTable')"));
+            Assert.Null(Formula("DoSql('drop table DSBankTransaction')"));
             Assert.Equal(2, Scalar<int>("select count(*) from DSBankTransaction"));
         }
 

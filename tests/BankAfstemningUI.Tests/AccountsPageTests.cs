@@ -158,18 +158,59 @@ namespace BankAfstemningUI.Tests
         }
 
         [Fact]
+        public void ImportLedgerFile_OfSeveralAccounts_ReadsTheirStatementsWhenAllAreChosen()
+        {
+            _ui.Execute($"update DSBankAccount set Type = 'Manuel', ReconciliationType = {(int)ReconType.Arkiv}, ReconciliationFileBankType = {(int)FileBankType.BankDataCsv7Fil}");
+            var path = Path.GetTempFileName();
+            var line = "\"ED010103000011\";\"x\";\"x\";\"K{0}\";\"31-01-2024\";\"x\";\"Husleje januar\";\"DKK\";\"-1.234,56\";\"x\";\"10.000,00\"";
+            File.WriteAllText(path, "\"-----  Bankdata CSV udgave 7 -----\"\r\n" + string.Format(line, "12340001234567") + "\r\n" + string.Format(line, "56780007654321"), Encoding.GetEncoding(1252));
+            var form = _ui.ShowMainForm();
+            _ui.Click(form, "Afstemfane");
+            AnswerFile(UiFixture.Field<OpenFileDialog>(form, "openFileDialog1"), path);
+            _ui.AnswerMessage(DialogResult.Yes);
+
+            _ui.Click(form, "importbtn");
+
+            Assert.Equal(new[] { "Husleje januar" }, _ui.Column<string>($"select Text from DSBankTransaction where DSBankAccountId = {_ui.BankAccountId}"));
+        }
+
+        [Fact]
+        public void AResponsibleGivenByAnAddressFunction_IsFoundOnTheLinkedCashAccount()
+        {
+            _ui.Execute($@"insert into CheckKonto (CheckKontoId, FinSelskabNr, CheckKontoNavn, Art, LikvidStatus) values (2, 10, 'Byg', '5810', 101)
+                           update DSBankAccount set LinkedAccountId = 2, AnsvarligId = -7
+                           insert into Adresse (AdresseId, AdresseIdent, FraDato) values (1, 1, '2000-01-01')
+                           insert into AdrFunk (AdresseIdent, Tabelnavn, RecordID, Funktion, FraDato) values (1, 'CHECKKONTO', 2, 7, '2000-01-01'), (1, 'BRUGER', 1, 0, NULL)
+                           insert into Bruger (BrugerId, BrugerInit) values (1, '{UiFixture.UserInit}')");
+
+            ShowAccounts();
+
+            _ui.WaitUntil(() => PersistentData.VisibleBankAccountList.Single().Ansvarlig == UiFixture.UserInit, 30);
+        }
+
+        [Fact]
         public void EditAccount_StoresTheDialogsFields()
         {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, "\"-----  Bankdata CSV udgave 7 -----\"\r\n\"ED010103000011\";\"x\";\"x\";\"K12340001234567\";\"31-01-2024\";\"x\";\"Husleje januar\";\"DKK\";\"-1.234,56\";\"x\";\"10.000,00\"", Encoding.GetEncoding(1252));
             ShowAccounts();
             Focus(_ui.BankAccountId);
             _ui.Answer<EditAccountDlg>(dlg =>
             {
                 UiFixture.Field<Control>(dlg, "memoEdit1").Text = "Husk kvartalsafstemning";
                 UiFixture.Field<Control>(dlg, "krditrammeedt").Text = "5000";
-                UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
+                // The origin's file type is found from a file of that bank, from the dialog's own message loop.
+                AnswerFile(UiFixture.Field<OpenFileDialog>(dlg, "openFileDialog1"), path);
+                dlg.BeginInvoke((MethodInvoker)(() =>
+                {
+                    UiFixture.Call(dlg, "simpleButton3_Click", dlg, EventArgs.Empty);
+                    UiFixture.Field<SimpleButton>(dlg, "okbtn").PerformClick();
+                }));
             });
 
             _ui.Click(PersistentData.AccountsPage, "barButtonItem13");
+
+            Assert.Equal((int)FileBankType.BankDataCsv7Fil, _ui.Scalar<int>("select ReconciliationFileBankType from DSBankAccount"));
 
             Assert.Equal("Husk kvartalsafstemning", _ui.Scalar<string>("select Kommentar from DSBankAccount"));
             Assert.Equal(5000m, _ui.Scalar<decimal>("select KreditRamme from DSBankAccount"));

@@ -429,6 +429,8 @@ namespace BankAfstemningUI.Tests
         public void ApproveWithoutNote_ApprovesWithNoNote_AndACancelledQuestionApprovesNothing()
         {
             var form = OpenReconciled();
+            // The report page's own approval, with no report account chosen, approves nothing.
+            _ui.Click(form, "barButtonItem37");
             _ui.AnswerMessage(DialogResult.Cancel);
             _ui.Click(form, "barButtonItem40");
             Assert.Equal("-|-|-", Approval());

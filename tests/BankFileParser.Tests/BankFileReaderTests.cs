@@ -207,6 +207,24 @@ namespace BankFileParser.Tests {
         }
 
         [Fact]
+        public void EachParsedIbanKeepsItsOwnParts() {
+            var parser = new IBanParser();
+            var first = parser.ParseString("DK5012340001234567");
+            parser.ParseString("DK5056780007654321");
+
+            Assert.Equal("1234 0001234567", first.BankCode + " " + first.AccountNumber);
+        }
+
+        [Fact]
+        public void DanskeBankXlsxRowsTakeNoAmountAsTheirCurrency() {
+            var line = new TransactionLine();
+
+            Assert.True(new BankFileFormats.DanskeBankXlsxFil().Map("2024-01-31|Kategori|Under|0001234567|Husleje|Ekstra|Status|-123,45|1000|Afstemt", line, 1));
+
+            Assert.Equal("DKK", line.Valutakode);
+        }
+
+        [Fact]
         public void SdcCsvV3IsReadAsUtf8WithSenderAndVoucher() {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
             File.WriteAllText(path, "31-01-2024;Husleje æøå;-123456;DKK;REF1;Afsender;B42\r\n", Encoding.UTF8);

@@ -58,6 +58,7 @@ namespace DateFunctionsCore.Tests {
             Assert.True(df.IsWeekDay(saturday));
             Assert.False(df.IsWorkDay(saturday));
             Assert.Equal(new DateTime(2024, 3, 18), df.RelativeDate(saturday, "+0A"));
+            Assert.Equal(new DateTime(2024, 3, 19), df.RelativeDate(new DateTime(2024, 3, 15), "+2A"));
             Assert.Equal(saturday, df.RelativeDate(new DateTime(2024, 3, 15), "+1H"));
         }
 
@@ -66,8 +67,10 @@ namespace DateFunctionsCore.Tests {
             var df = new DateFunctions();
             var language = new Languages.DkLanguage { LanguageCulture = new Languages.DkLanguageCulture { SubCulture = "firma" } };
             language.ExtraHolidays.Add(new ExtraHoliday { FixedDate = new HolidayDate { Month = 6, Day = 5 }, StartYear = 2024 });
+            language.ExtraHolidays.Add(new ExtraHoliday { FixedDate = new HolidayDate { Month = 2, Day = 29 }, DateStr = "+1B" });
             df.AddLanguage(language, true);
             Assert.True(df.IsHolyDay(new DateTime(2024, 6, 5)));
+            Assert.True(df.IsHolyDay(new DateTime(2024, 3, 1)));
             Assert.False(df.IsHolyDay(new DateTime(2023, 6, 5)));
             Assert.Throws<ArgumentException>(() => df.AddLanguage(new Languages.DkLanguage { Day = 'M' }));
         }

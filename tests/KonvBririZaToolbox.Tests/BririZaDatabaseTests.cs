@@ -74,6 +74,16 @@ namespace KonvBririZaToolbox.Tests
             Assert.Equal(-41.66m, rows[1].BelobVal);
             Assert.Equal(new DateTime(2024, 4, 1), rows[1].AfstemtDen);
             Assert.False(rows[1].Indtaegt);
+            Assert.Equal(new DateTime(2024, 3, 1), BririZaDatabase.GetDatetimeValueFromInt(45352));
+        }
+
+        [Fact]
+        public void LedgerBalances_OfAFailingQuery_ThrowInsteadOfGivingZero()
+        {
+            Execute("drop table FinKtoPlanArter");
+
+            Assert.Throws<SqlException>(() => Finans.FinansCalc.FetchPrimoSaldo(_server.ConnectionString, 10, "5810", new DateTime(2024, 3, 1)));
+            Assert.Throws<SqlException>(() => Finans.FinansCalc.FetchUltimoSaldo(_server.ConnectionString, 10, "5810", new DateTime(2024, 3, 1), new DateTime(2024, 3, 31)));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using DevExpress.Data.Controls.ExpressionEditor;
 using DevExpress.Data.Filtering;
 
@@ -117,6 +118,10 @@ namespace BankAfstemning.Formel
                 return false;
             }
             if (sql.ToLower().Contains("insert"))
+            {
+                return false;
+            }
+            if (Regex.IsMatch(sql, @"\b(drop|truncate|exec|execute|alter|create|merge)\b", RegexOptions.IgnoreCase))
             {
                 return false;
             }

@@ -104,8 +104,6 @@ namespace BankAfstemning.Noter
         /// <returns></returns>
         private static Note Clone(Note note)
         {
-            // MIMEType and FilExt are not copied, so for every target after the first these mapped
-            // columns are inserted with their default values.
             var result = new Note();
             result.NoteId = note.NoteId;
             result.TabelNavn = note.TabelNavn;
@@ -122,6 +120,8 @@ namespace BankAfstemning.Noter
             result.Beskrivelse = note.Beskrivelse;
             result.Type = note.Type;
             result.Filnavn = note.Filnavn;
+            result.MIMEType = note.MIMEType;
+            result.FilExt = note.FilExt;
             result.AttachmentJN = note.AttachmentJN;
             result.OprettetDato = note.OprettetDato;
             result.OprettetAf = note.OprettetAf;

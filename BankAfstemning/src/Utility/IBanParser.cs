@@ -5,7 +5,7 @@ namespace BankAfstemning.Utility
     public class IBanParser
     {
         // ReSharper disable once StringLiteralTypo
-        private static readonly List<IBanClass> Formats=new List<IBanClass>
+        private static List<IBanClass> Formats=>new List<IBanClass>
         {
             // Danske IBAN formater
             new IBanClass("DK" ,2,2,4,10),
@@ -31,8 +31,7 @@ namespace BankAfstemning.Utility
             // Find returns the first match, so for a repeated prefix only the earlier entry is
             // ever used.
             var format = Formats.Find(c => workstr.StartsWith(c.CountryCode));
-            // The shared list instance is returned and changed, so results from two calls are the
-            // same object and overwrite each other.
+            // Formats builds new instances on each call, so each call returns its own object.
             format?.Parse(workstr);
 
             return format;

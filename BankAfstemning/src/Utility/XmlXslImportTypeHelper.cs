@@ -17,8 +17,7 @@ namespace BankAfstemning.Utility
         public XmlXslImportTypeHelper(string connectionString)
         {
             _connectionString = connectionString;
-            // Loading happens in the constructor; a failed load leaves an empty list without any
-            // error.
+            // Loading happens in the constructor; a failed load throws to the caller.
             LoadTyper();
         }
 
@@ -61,6 +60,7 @@ namespace BankAfstemning.Utility
             }
             catch
             {
+                throw;
             }
         }
 

@@ -131,7 +131,7 @@ namespace BankAfstemningUI.BackgroundWorkers
                         bankAccount.Ansvarlig = GetBankAddressFromFunction(
                             (-bankAccount.AnsvarligId).GetValueOrDefault(),
                             bankAccount.FinSelskabNr.GetValueOrDefault(),
-                            bankAccount.AccountId);
+                            bankAccount.LinkedAccountId.GetValueOrDefault());
                     }
                 }
             }

@@ -136,7 +136,7 @@ namespace BankAfstemningUI.BackgroundWorkers
                     // function 12.
                     if ((account.AnsvarligId??0) < 0)
                     {
-                        account.Ansvarlig = GetBankAdressFromFunction(-(account.AnsvarligId ?? 0), account.FinSelskabNr ?? 0, account.AccountId);
+                        account.Ansvarlig = GetBankAdressFromFunction(-(account.AnsvarligId ?? 0), account.FinSelskabNr ?? 0, account.LinkedAccountId ?? 0);
                     }
                 }
             }

@@ -181,12 +181,11 @@ namespace BankFileParser.BankFileFormats
             {
                 trans.BankRegNr   = BankRegNotAssigned + "_" + ProviderIdDanskeBankErhverv;
                 trans.BankkontoNr = arrayData[3];
-                trans.Valutakode  = arrayData[7];
+                trans.Valutakode  = "DKK";
                 // Dates are expected as yyyy-MM-dd text; index 0 holds the first cell of the row.
                 trans.BogfDato    = arrayData[0].ToDateTime("yyyy-MM-dd");
                 trans.ValorDato   = arrayData[0].ToDateTime("yyyy-MM-dd");
                 trans.Tekst       = arrayData[4];
-                // The currency code and the amount are both read from index 7.
                 var result        = arrayData[7].ToDecimal();
                 trans.Belob       = result;
                 trans.EkstraTekst = arrayData[5];

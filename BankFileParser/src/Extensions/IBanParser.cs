@@ -11,12 +11,11 @@ namespace BankFileParser.Extensions
         #region Data Members (1)
 
         /// <summary>
-        /// Shared static instances: Parse writes the parsed parts into these objects, so each
-        /// result is the same object every caller gets and is overwritten by the next parse for
-        /// that country. Find returns the first match, so of two entries with the same country code
-        /// only the first is ever used.
+        /// New instances on each use: Parse writes the parsed parts into the one that is found, so
+        /// each parse returns its own object. Find returns the first match, so of two entries with
+        /// the same country code only the first is ever used.
         /// </summary>
-        private static readonly List<IBanClass> Formats = new List<IBanClass>
+        private static List<IBanClass> Formats => new List<IBanClass>
                                                           {
                                                               new IBanClass("DK", 2, 2, 4, 10),
                                                               new IBanClass("FI", 2, 2, 4, 10),

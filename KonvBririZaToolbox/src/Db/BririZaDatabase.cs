@@ -502,9 +502,12 @@ END";
             return Convert.IsDBNull(value) ? (DateTime?)null : Convert.ToDateTime(value);
         }
 
+        /// <summary>
+        /// The integer is a day number counted as a Delphi date, from 30 December 1899 (day 0).
+        /// </summary>
         public static DateTime? GetDatetimeValueFromInt(object value)
         {
-            return Convert.IsDBNull(value) ? (DateTime?)null : Convert.ToDateTime(value);
+            return Convert.IsDBNull(value) ? (DateTime?)null : DateTime.FromOADate(Convert.ToDouble(value));
         }
 
         /// <summary>

@@ -126,12 +126,11 @@ namespace KonvBririZaToolbox.Db
         }
 
         /// <summary>
-        /// defaultValue is not passed on, so this overload behaves exactly like
-        /// GetValue&lt;T&gt;(value).
+        /// DBNull or a value that cannot be converted gives defaultValue.
         /// </summary>
         protected T GetValue<T>(object value, T defaultValue)
         {
-            return BririZaDatabase.GetValue<T>(value);
+            return BririZaDatabase.GetValue<T>(value, defaultValue);
         }
 
         protected T GetValue<T>(object value)

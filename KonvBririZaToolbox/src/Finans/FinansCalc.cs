@@ -7,8 +7,7 @@ namespace KonvBririZaToolbox.Finans
 {
     /// <summary>
     /// Computes ledger balances by summing FinPos amounts for one company and one Art. Every method
-    /// returns 0 when nothing matches or when the query fails, so a zero result does not tell those
-    /// two cases apart.
+    /// returns 0 when nothing matches; a failed connection or query throws to the caller.
     /// </summary>
     public class FinansCalc
     {
@@ -59,7 +58,7 @@ namespace KonvBririZaToolbox.Finans
             }
             catch
             {
-                // ignored
+                throw;
             }
             return belob;
         }
@@ -102,7 +101,7 @@ namespace KonvBririZaToolbox.Finans
             }
             catch
             {
-                // ignored
+                throw;
             }
             return belob;
         }
@@ -138,7 +137,7 @@ namespace KonvBririZaToolbox.Finans
             }
             catch
             {
-                // ignored
+                throw;
             }
             return belob;
         }
@@ -172,7 +171,7 @@ namespace KonvBririZaToolbox.Finans
             }
             catch
             {
-                // ignored
+                throw;
             }
             return belob;
         }

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace Valdafen.OpenBanking.Utils
 {
@@ -79,7 +83,8 @@ namespace Valdafen.OpenBanking.Utils
                 var settings = new JsonSerializerSettings
                 {
                     TypeNameHandling = TypeNameHandling.All,
-                    TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Full
+                    TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Full,
+                    SerializationBinder = new KnownTypesBinder(typeof(T))
                 };
 
                 var result = JsonConvert.DeserializeObject<T>(jsonString, settings);
@@ -88,6 +93,43 @@ namespace Valdafen.OpenBanking.Utils
             {
                 var result = JsonConvert.DeserializeObject<T>(jsonString);
                 return result;
+            }
+        }
+
+        /// <summary>
+        /// Binds only the type names that ObjectToSting writes for T: the types of the assemblies that
+        /// hold T and its generic arguments outside the framework, the framework's generic collections
+        /// and arrays of them, object, strings and the framework's value types. Any other type named in
+        /// the text is refused, so the text cannot create it.
+        /// </summary>
+        private class KnownTypesBinder : DefaultSerializationBinder
+        {
+            private readonly HashSet<Assembly> _assemblies = new HashSet<Assembly>();
+
+            public KnownTypesBinder(Type type)
+            {
+                AddAssemblies(type);
+            }
+
+            private void AddAssemblies(Type type)
+            {
+                if (type.Namespace == null || !type.Namespace.StartsWith("System")) _assemblies.Add(type.Assembly);
+                foreach (var argument in type.IsGenericType ? type.GetGenericArguments() : Type.EmptyTypes) AddAssemblies(argument);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = base.BindToType(assemblyName, typeName);
+                if (!IsKnown(type)) throw new JsonSerializationException($"Type {type.FullName} is not allowed here.");
+                return type;
+            }
+
+            private bool IsKnown(Type type)
+            {
+                if (type.IsArray) return IsKnown(type.GetElementType());
+                if (type.IsGenericType && (_assemblies.Contains(type.Assembly) || type.Namespace == "System.Collections.Generic" || type.GetGenericTypeDefinition() == typeof(Nullable<>)))
+                    return type.GetGenericArguments().All(IsKnown);
+                return _assemblies.Contains(type.Assembly) || type == typeof(string) || type == typeof(object) || (type.IsValueType && type.Assembly == typeof(object).Assembly);
             }
         }
     }
