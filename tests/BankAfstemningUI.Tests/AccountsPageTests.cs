@@ -157,13 +157,20 @@ namespace BankAfstemningUI.Tests
             }
         }
 
+        /// <summary>A Bankdata CSV file with one line "Husleje januar" for each account (bank code and number).</summary>
+        private static string BankdataFile(params string[] accounts)
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, "\"-----  Bankdata CSV udgave 7 -----\"\r\n" + string.Join("\r\n", accounts.Select(account =>
+                $"\"ED010103000011\";\"x\";\"x\";\"K{account}\";\"31-01-2024\";\"x\";\"Husleje januar\";\"DKK\";\"-1.234,56\";\"x\";\"10.000,00\"")), Encoding.GetEncoding(1252));
+            return path;
+        }
+
         [Fact]
         public void ImportLedgerFile_OfSeveralAccounts_ReadsTheirStatementsWhenAllAreChosen()
         {
             _ui.Execute($"update DSBankAccount set Type = 'Manuel', ReconciliationType = {(int)ReconType.Arkiv}, ReconciliationFileBankType = {(int)FileBankType.BankDataCsv7Fil}");
-            var path = Path.GetTempFileName();
-            var line = "\"ED010103000011\";\"x\";\"x\";\"K{0}\";\"31-01-2024\";\"x\";\"Husleje januar\";\"DKK\";\"-1.234,56\";\"x\";\"10.000,00\"";
-            File.WriteAllText(path, "\"-----  Bankdata CSV udgave 7 -----\"\r\n" + string.Format(line, "12340001234567") + "\r\n" + string.Format(line, "56780007654321"), Encoding.GetEncoding(1252));
+            var path = BankdataFile("12340001234567", "56780007654321");
             var form = _ui.ShowMainForm();
             _ui.Click(form, "Afstemfane");
             AnswerFile(UiFixture.Field<OpenFileDialog>(form, "openFileDialog1"), path);
@@ -191,8 +198,7 @@ namespace BankAfstemningUI.Tests
         [Fact]
         public void EditAccount_StoresTheDialogsFields()
         {
-            var path = Path.GetTempFileName();
-            File.WriteAllText(path, "\"-----  Bankdata CSV udgave 7 -----\"\r\n\"ED010103000011\";\"x\";\"x\";\"K12340001234567\";\"31-01-2024\";\"x\";\"Husleje januar\";\"DKK\";\"-1.234,56\";\"x\";\"10.000,00\"", Encoding.GetEncoding(1252));
+            var path = BankdataFile("12340001234567");
             ShowAccounts();
             Focus(_ui.BankAccountId);
             _ui.Answer<EditAccountDlg>(dlg =>
